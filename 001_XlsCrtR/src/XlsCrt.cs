@@ -719,6 +719,7 @@ namespace XlsCrtR
 		// セルのデフォルト幅
 		public int ColWidth2
 		{
+			get { return (int)ColWidthEx; }
 			set	// 値の設定
 			{
 				ColWidthEx = value;

@@ -216,19 +216,6 @@ namespace XlsCrtR
 
 	}
 
-	// Excelのバージョン指定
-	public enum xlVersion
-	{
-		xlVersionNone,  // 自動指定 
-		xlVer5,
-		xlVer7,
-		xlVer8,
-		xlVer9,
-        xlVer1,
-        xlVer11,
-        xlVer12,
-	}
-
 	public enum pxlVerSaveAs
 	{
 		eVerSaveNone,

@@ -770,6 +770,8 @@ namespace XlsReport {
 	/// Excel version use to output
 	/// </summary>
 	public enum xlVersion{
+		/// <summary>XLS95 Version</summary>
+		ver95 = 95,
 		/// <summary>XLS97 Version</summary>
 		ver97 = 97,
 		/// <summary>XLS2000 Version</summary>

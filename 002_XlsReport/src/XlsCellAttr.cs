@@ -10,7 +10,7 @@ namespace XlsReport
 		}
 		public void Box(xlBoxType nType, xlLineStyle nStyle) 
 		{
-			m_XlsReport.XlsCrtR.Box(nStyle, nType);
+			m_XlsReport.XlsCrtR.Box((XlsCrtR.xlLineStyle)nStyle, (XlsCrtR.xlBoxType)nType);
 			m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 		}
 
@@ -42,7 +42,7 @@ namespace XlsReport
 		{
 			set 
 			{
-				m_XlsReport.XlsCrtR.FontColor = value;
+				m_XlsReport.XlsCrtR.FontColor = (XlsCrtR.xlColor)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
@@ -50,7 +50,7 @@ namespace XlsReport
 		{
 			set 
 			{
-				m_XlsReport.XlsCrtR.FontStyle = value;
+				m_XlsReport.XlsCrtR.FontStyle = (XlsCrtR.xlFontStyle)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
@@ -58,49 +58,49 @@ namespace XlsReport
 		{
 			set 
 			{
-				m_XlsReport.XlsCrtR.FontULine = value;
+				m_XlsReport.XlsCrtR.FontULine = (XlsCrtR.xlFontULine)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
 		public xlLineStyle LineTop
 		{
 			set { 
-				m_XlsReport.XlsCrtR.LineTop = value;
+				m_XlsReport.XlsCrtR.LineTop = (XlsCrtR.xlLineStyle)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
 		public xlLineStyle LineBottom
 		{
 			set { 
-				m_XlsReport.XlsCrtR.LineBottom = value;
+				m_XlsReport.XlsCrtR.LineBottom = (XlsCrtR.xlLineStyle)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
 		public xlLineStyle LineLeft
 		{
 			set { 
-				m_XlsReport.XlsCrtR.LineLeft = value;
+				m_XlsReport.XlsCrtR.LineLeft = (XlsCrtR.xlLineStyle)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
 		public xlLineStyle LineRight
 		{
 			set { 
-				m_XlsReport.XlsCrtR.LineRight = value;
+				m_XlsReport.XlsCrtR.LineRight = (XlsCrtR.xlLineStyle)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
 		public xlLineStyle LineLeftUp
 		{
 			set { 
-				m_XlsReport.XlsCrtR.LineLeftUp = value;
+				m_XlsReport.XlsCrtR.LineLeftUp = (XlsCrtR.xlLineStyle)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
 		public xlLineStyle LineRightUp
 		{
 			set { 
-				m_XlsReport.XlsCrtR.LineRightUp = value;
+				m_XlsReport.XlsCrtR.LineRightUp = (XlsCrtR.xlLineStyle)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
@@ -108,7 +108,7 @@ namespace XlsReport
 		{
 			set 
 			{
-				m_XlsReport.XlsCrtR.Pattern = value;
+				m_XlsReport.XlsCrtR.Pattern = (XlsCrtR.xlPattern)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
@@ -116,28 +116,28 @@ namespace XlsReport
 		{
 			set 
 			{
-				m_XlsReport.XlsCrtR.BackColor = value;
+				m_XlsReport.XlsCrtR.BackColor = (XlsCrtR.xlColor)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
 		public xlPosHorz PosHorz
 		{
 			set { 
-				m_XlsReport.XlsCrtR.PosHorz = value;
+				m_XlsReport.XlsCrtR.PosHorz = (XlsCrtR.xlPosHorz)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
 		public xlPosVert PosVert
 		{
 			set { 
-				m_XlsReport.XlsCrtR.PosVert = value;
+				m_XlsReport.XlsCrtR.PosVert = (XlsCrtR.xlPosVert)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}
 		public xlPosTurn PosTurn
 		{
 			set { 
-				m_XlsReport.XlsCrtR.PosTurn = value;
+				m_XlsReport.XlsCrtR.PosTurn = (XlsCrtR.xlPosTurn)value;
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 			}
 		}

@@ -10,7 +10,7 @@ namespace XlsReport
 	/// <summary>
 	/// draws contents of object
 	/// </summary>
-	public class XlsDraw
+	public partial class XlsDraw
 	{
 		//Control parameter
 		/// <summary>
@@ -1699,7 +1699,7 @@ namespace XlsReport
 				return Color.Black;
 
 			// for version
-			if(m_nVersion == xlVersion.xlWorkbook95)
+			if(m_nVersion == xlVersion.ver95)
 			{
 				// for ver 95
 				return Pal95[shIndex];

@@ -201,7 +201,7 @@ namespace XlsReport
 		{
 			m_XlsCrtR.RowDelete(sy, 1);			// 呪文実行
 
-			SetError(XlsCrtR.ErrorNo);
+			SetError(m_XlsCrtR.ErrorNo);
 		}
 		
 		//--- 行削除 ---
@@ -209,7 +209,7 @@ namespace XlsReport
 		{
 			m_XlsCrtR.RowDelete(sy, nCount);			// 呪文実行
 
-			SetError(XlsCrtR.ErrorNo);
+			SetError(m_XlsCrtR.ErrorNo);
 		}
 		
 		//--- 行クリア ---
@@ -343,7 +343,7 @@ namespace XlsReport
 		//--- データ使用範囲取得 ---
 		public Size GetMaxData()
 		{
-			Size s = m_XlsCrtR.get_MaxData(xlPoint.pAbs);
+			Size s = m_XlsCrtR.get_MaxData(global::XlsCrtR.xlPoint.ptMaxPoint);
 
 			SetError(m_XlsCrtR.ErrorNo);
 
@@ -353,7 +353,7 @@ namespace XlsReport
 		//--- データ使用範囲取得 ---
 		public Size GetMaxData(xlPoint pt)
 		{
-			Size s = m_XlsCrtR.get_MaxData(pt);
+			Size s = m_XlsCrtR.get_MaxData((global::XlsCrtR.xlPoint)pt);
 
 			SetError(m_XlsCrtR.ErrorNo);
 
@@ -363,7 +363,7 @@ namespace XlsReport
 		//--- 書式使用範囲取得 ---
 		public Size GetMaxArea()
 		{
-			Size s = m_XlsCrtR.get_MaxArea(xlPoint.pRel);
+			Size s = m_XlsCrtR.get_MaxArea(global::XlsCrtR.xlPoint.ptEndPoint);
 
 			SetError(m_XlsCrtR.ErrorNo);
 
@@ -373,7 +373,7 @@ namespace XlsReport
 		//--- 書式使用範囲取得 ---
 		public Size GetMaxArea(xlPoint pt)
 		{
-			Size s = m_XlsCrtR.get_MaxArea(pt);
+			Size s = m_XlsCrtR.get_MaxArea((global::XlsCrtR.xlPoint)pt);
 
 			SetError(m_XlsCrtR.ErrorNo);
 
@@ -408,8 +408,8 @@ namespace XlsReport
 			{
 				m_nCtrlMode = value;
 
-				//cmProgの時のコントロールは不可視
-				if (m_nCtrlMode == xlCtrlMode.cmProg)
+				//cmHideの時のコントロールは不可視
+				if (m_nCtrlMode == xlCtrlMode.cmHide)
 				{
 					if (DesignMode == false)
 						Visible = false;
@@ -812,7 +812,7 @@ namespace XlsReport
 				// テンプレートを使う
 				m_XlsCrtR.OpenBook(fd.strFileName, m_strFileName);
 
-				if (m_XlsCrtR.ErrorNo != xlErrorNo.errNoError)
+				if ((xlErrorNo)m_XlsCrtR.ErrorNo != xlErrorNo.errNoError)
 				{
 					// エラー
 					SetError(m_XlsCrtR.ErrorNo);
@@ -848,9 +848,9 @@ namespace XlsReport
 			else
 			{
 				// テンプレートを使わない
-				m_XlsCrtR.CreateBook(fd.strFileName, 1, m_nVersion);
+				m_XlsCrtR.CreateBook(fd.strFileName, 1, (global::XlsCrtR.xlVersion)m_nVersion);
 
-				if (m_XlsCrtR.ErrorNo != xlErrorNo.errNoError)
+				if ((xlErrorNo)m_XlsCrtR.ErrorNo != xlErrorNo.errNoError)
 				{
 					// エラー
 					SetError(m_XlsCrtR.ErrorNo);
@@ -905,7 +905,7 @@ namespace XlsReport
 			// PageStartで行数指定なし時
 			if(nCount == -1) 
 			{
-				Size s = m_XlsCrtR.get_MaxArea(xlPoint.pRel);
+				Size s = m_XlsCrtR.get_MaxArea(global::XlsCrtR.xlPoint.ptEndPoint);
 				nCount = s.Height += 1;
 			}
 
@@ -2012,6 +2012,12 @@ namespace XlsReport
 			}
 		}
 
+		//--- エラーセット(XlsCrtのエラー) ---
+		internal void SetError(global::XlsCrtR.xlErrorNo nErrorNo)
+		{
+			SetError((xlErrorNo)nErrorNo);
+		}
+
 		//--- 上限値更新ダイアログ表示 ---
 		internal bool SetProgress(xlProgressType nType, int nCount, int nTotal)
 		{
@@ -2185,7 +2191,7 @@ namespace XlsReport
 		//--- フォームロード時の処理 ---
 		private void XlsReport_Load(object sender, System.EventArgs e)
 		{
-			if ((!DesignMode) && (m_nCtrlMode == xlCtrlMode.cmProg))
+			if ((!DesignMode) && (m_nCtrlMode == xlCtrlMode.cmHide))
 				Visible = false;
 		}
 

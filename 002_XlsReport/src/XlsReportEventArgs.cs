@@ -42,7 +42,7 @@ namespace XlsReport
 	/// </summary>
 	public class XlsReportProgressArgs : EventArgs
 	{
-		private readonly xlProgressType m_nType	= xlProgressType.pgWorkBook;
+		private readonly xlProgressType m_nType	= xlProgressType.pgFile;
 		private readonly int m_nCount = 0;
 		private readonly int m_nTotal = 0;
 

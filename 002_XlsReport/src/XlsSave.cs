@@ -4,7 +4,6 @@ using System.Collections;
 using System.Drawing;
 using Microsoft.VisualBasic;
 
-using Excel;
 
 namespace XlsReport
 {

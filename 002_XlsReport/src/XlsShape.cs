@@ -1,5 +1,4 @@
 using System.Drawing;
-using Excel;
 
 namespace XlsReport {
 	internal class XlsShape

@@ -339,7 +339,7 @@ namespace XlsReport
 				Enabled = true;
 				// The report's save message is shown only after a save that ended with NO_ERROR,
 				// and only if the message is not empty.
-				if( m_XlsReport.ErrorNo == xlReportErr.NO_ERROR && m_XlsReport.SaveMessage.Length != 0 )
+				if( m_XlsReport.ErrorNo == xlErrorNo.errNoError && m_XlsReport.SaveMessage.Length != 0 )
 				{
 					MessageBox.Show(m_XlsReport.SaveMessage, m_XlsReport.ViewCaption);
 				}
