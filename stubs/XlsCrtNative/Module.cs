@@ -1,8 +1,12 @@
 // Replacement for the native .xls engine (XlsCrt.dll) that XlsCrtR.XlsCrt calls as XlsCrtR.Module.
 // The engine itself cannot be had; this stand-in does its work on .xls (BIFF8) files through NPOI.
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using NPOI;
+using NPOI.HSSF.UserModel;
 
 namespace XlsCrtR
 {
@@ -69,20 +73,126 @@ namespace XlsCrtR
 		#endregion
 
 		#region ブック
-		public static int XM_CreateVW(ushort* fileName, int sheetMax, int version) { throw new NotImplementedException(NotYet); }
-		public static int XM_ReadOpenW(ushort* fileName) { throw new NotImplementedException(NotYet); }
-		public static int XM_OpenW(ushort* src, ushort* dst) { throw new NotImplementedException(NotYet); }
-		public static int XM_Close(int hBook) { throw new NotImplementedException(NotYet); }
-		public static int XM_Cancel(int hBook) { throw new NotImplementedException(NotYet); }
-		public static int XM_ReadClose(int hBook) { throw new NotImplementedException(NotYet); }
-		public static int XM_OpenClose(int hBook, int save) { throw new NotImplementedException(NotYet); }
+		// ブック管理情報
+		internal class Book
+		{
+			public HSSFWorkbook	Wb;			// ブック
+			public string		Dst;		// 保存ファイル名
+			public int			Mode;		// 1:新規作成  2:読み込み  3:上書き
+			public int			Version;	// Excelのバージョン
+			public int			Sheet;		// 選択シートNo
+		}
+		static readonly Dictionary<int, Book> m_Books = new Dictionary<int, Book>();
+		static int m_nNextBook = 0;
+
+		// ハンドルからブックを得る(無ければnull)
+		internal static Book GetBook(int hBook)
+		{
+			Book b;
+			lock (m_Books)
+				return m_Books.TryGetValue(hBook, out b) ? b : null;
+		}
+
+		// ブックを登録してハンドルを返す
+		static int AddBook(Book b)
+		{
+			lock (m_Books)
+			{
+				int h = m_nNextBook++;
+				m_Books[h] = b;
+				return h;
+			}
+		}
+
+		// ブックを読み込む(失敗時は負のエラー番号)
+		static int OpenFile(string file, int mode, string dst)
+		{
+			if (string.IsNullOrEmpty(file))
+				return -3;				// errNotOpen
+			try
+			{
+				using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+				{
+					Book b = new Book();
+					b.Wb = new HSSFWorkbook(fs);
+					b.Mode = mode;
+					b.Dst = dst ?? file;
+					b.Version = 97;
+					return AddBook(b);
+				}
+			}
+			catch (EncryptedDocumentException)
+			{
+				return -304;			// errProtect
+			}
+			catch (Exception)
+			{
+				return -1;				// errDontOpen
+			}
+		}
+
+		// ブックを書き込んで閉じる
+		static int CloseFile(int hBook, bool save)
+		{
+			Book b = GetBook(hBook);
+			if (b == null)
+				return 2;				// errFileHandle
+			lock (m_Books)
+				m_Books.Remove(hBook);
+			if (!save)
+				return 0;
+			try
+			{
+				using (FileStream fs = new FileStream(b.Dst, FileMode.Create, FileAccess.Write))
+					b.Wb.Write(fs);
+			}
+			catch (Exception)
+			{
+				return 5;				// errWrite
+			}
+			return 0;
+		}
+
+		public static int XM_CreateVW(ushort* fileName, int sheetMax, int version)
+		{
+			string file = new string((char*)fileName);
+			if (file.Length == 0)
+				return -3;				// errNotOpen
+			Book b = new Book();
+			b.Wb = new HSSFWorkbook();
+			for (int i = 1; i <= sheetMax; i++)
+				b.Wb.CreateSheet("Sheet" + i);
+			b.Mode = 1;
+			b.Dst = file;
+			b.Version = version;
+			return AddBook(b);
+		}
+		public static int XM_ReadOpenW(ushort* fileName) { return OpenFile(new string((char*)fileName), 2, null); }
+		public static int XM_OpenW(ushort* src, ushort* dst) { return OpenFile(new string((char*)src), 3, dst == null ? null : new string((char*)dst)); }
+		public static int XM_Close(int hBook) { return CloseFile(hBook, true); }
+		public static int XM_Cancel(int hBook) { return CloseFile(hBook, false); }
+		public static int XM_ReadClose(int hBook) { return CloseFile(hBook, false); }
+		public static int XM_OpenClose(int hBook, int save) { return CloseFile(hBook, save != 0); }
 		public static int XM_GetVersion(int hBook) { throw new NotImplementedException(NotYet); }
 		public static int XM_GetVersionEx(int hBook) { throw new NotImplementedException(NotYet); }
 		#endregion
 
 		#region シート
-		public static int XM_GetSheetCount(int hBook) { throw new NotImplementedException(NotYet); }
-		public static int XM_SelSheetNo(int hBook, int sheetNo) { throw new NotImplementedException(NotYet); }
+		public static int XM_GetSheetCount(int hBook)
+		{
+			Book b = GetBook(hBook);
+			return b == null ? 0 : b.Wb.NumberOfSheets;
+		}
+		public static int XM_SelSheetNo(int hBook, int sheetNo)
+		{
+			Book b = GetBook(hBook);
+			if (b == null)
+				return 2;				// errFileHandle
+			if (sheetNo < 0 || sheetNo >= b.Wb.NumberOfSheets)
+				return 4;				// errSheetNo
+			b.Sheet = sheetNo;
+			return 0;
+		}
 		public static int XM_SetActiveSheet(int hBook, int sheetNo) { throw new NotImplementedException(NotYet); }
 		public static int XM_GetActiveSheet(int hBook) { throw new NotImplementedException(NotYet); }
 		public static int XM_SetAddSheet(int hBook, int count) { throw new NotImplementedException(NotYet); }
