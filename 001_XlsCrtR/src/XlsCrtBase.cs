@@ -49,10 +49,5 @@ namespace XlsCrtR
 		{
 			m_Mutex.ReleaseMutex();
 		}
-
-		protected void SetAttr(xlAttr attr, string str, double dbl, int nVal) { throw new NotImplementedException(NotYetEngine); }
-		public void Func2(string func, object ans) { throw new NotImplementedException(NotYetCell); }
-		public double ColWidthEx { get { throw new NotImplementedException(NotYetCell); } set { throw new NotImplementedException(NotYetCell); } }
-		public double RowHeight2 { get { throw new NotImplementedException(NotYetCell); } set { throw new NotImplementedException(NotYetCell); } }
 	}
 }

@@ -8,6 +8,10 @@ namespace XlsCrtR
 {
 	public partial class XlsCrt
 	{
+		protected void SetAttr(xlAttr attr, string str, double dbl, int nVal) { throw new NotImplementedException(NotYetCell); }
+		public void Func2(string func, object ans) { throw new NotImplementedException(NotYetCell); }
+		public double ColWidthEx { get { throw new NotImplementedException(NotYetCell); } set { throw new NotImplementedException(NotYetCell); } }
+		public double RowHeight2 { get { throw new NotImplementedException(NotYetCell); } set { throw new NotImplementedException(NotYetCell); } }
 		public object Value { get { throw new NotImplementedException(NotYetCell); } set { throw new NotImplementedException(NotYetCell); } }
 		public void Value2(object value, int attrNo) { throw new NotImplementedException(NotYetCell); }
 		public bool Break { set { throw new NotImplementedException(NotYetCell); } }

@@ -234,8 +234,6 @@ namespace XlsCrtR
 		#endregion
 
 		#region CExcelCtrl
-		public static sbyte* ExcelCtrlCell(CExcelCtrl* ctrl, sbyte* cell, int cx, int cy) { throw new NotImplementedException(NotYet); }
-		public static sbyte* ExcelCtrlPos(CExcelCtrl* ctrl, int sx, int sy, int ex, int ey) { throw new NotImplementedException(NotYet); }
 		public static int ExcelCtrlHeaderFooter(CExcelCtrl* ctrl, int hBook, int sheetNo, ushort* headL, ushort* headC, ushort* headR, ushort* footL, ushort* footC, ushort* footR, int allPage) { throw new NotImplementedException(NotYet); }
 		public static int ExcelCtrlFontHeight(CExcelCtrl* ctrl, sbyte* fontName, int point) { throw new NotImplementedException(NotYet); }
 		#endregion
