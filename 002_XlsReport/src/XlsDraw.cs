@@ -1730,12 +1730,12 @@ namespace XlsReport
 				// if rotation angle is zero, only parallel move is considered
 				if(angle!=0)
 				{
-					dblAngle=1e10;
+					dblAngle=(pt[i].Y<0)? -1e10 : 1e10;
 					if(pt[i].X!=0)
 					{
 						dblAngle = (double)pt[i].Y/(double)(pt[i].X);
 					}
-					dblAngle = Math.Atan(dblAngle)+dblAll;
+					dblAngle = Math.Atan(dblAngle)+dblAll+((pt[i].X<0)? m_dblPai : 0);
 					double dblDist = Math.Sqrt((double)(pt[i].X*pt[i].X+pt[i].Y*pt[i].Y));
 					pt[i].X = (int)(Math.Cos(dblAngle)*dblDist);
 					pt[i].Y = (int)(Math.Sin(dblAngle)*dblDist);
