@@ -836,7 +836,7 @@ namespace XlsCrtR
 				nSize = m_strDefFont.Length;
 				chvalue = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
 				StringToLPSTR(m_strDefFont, chvalue);
-				dblPoint = m_dblDefFont / 100;
+				dblPoint = m_dblDefFont;
 				nResult = XlsCrtR.Module.XM_SetDefFont(m_hBook, chvalue, dblPoint);
 				SetError((xlErrorNo)nResult);
 
@@ -1483,6 +1483,15 @@ unsafe public void ReleaseDevMode(IntPtr hDevMode)
 
 		public virtual void Dispose()
 		{
+			unsafe
+			{
+				if (m_pExcelCtrl == (void*)0)
+					return;
+				if (m_nOpenMode != -1) // オープン状態
+					CloseBook(false);
+				Module.delete(m_pExcelCtrl);
+				m_pExcelCtrl = null;
+			}
 		}
 
 		#region "プライベート関数"

@@ -6,7 +6,9 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using NPOI;
+using NPOI.HSSF.Record;
 using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 
 namespace XlsCrtR
 {
@@ -29,17 +31,32 @@ namespace XlsCrtR
 		const string NotYet = "Replace the native .xls engine behind XlsCrtR.Module (stubs/, over NPOI) so that XlsCrt's own calls work on real files";
 
 		#region メモリ・文字列
+		// 確保したブロックのサイズ(件数を渡されない XM_GetShapeData が使う)
+		static readonly Dictionary<IntPtr, uint> m_Sizes = new Dictionary<IntPtr, uint>();
 		public static void* @new(uint size)
 		{
 			IntPtr p = Marshal.AllocHGlobal((int)size);
 			for (uint i = 0; i < size; i++)
 				((byte*)p)[i] = 0;
+			lock (m_Sizes)
+				m_Sizes[p] = size;
 			return (void*)p;
 		}
 		public static void delete(void* p)
 		{
 			if (p != null)
+			{
+				lock (m_Sizes)
+					m_Sizes.Remove((IntPtr)p);
 				Marshal.FreeHGlobal((IntPtr)p);
+			}
+		}
+		// @newで確保したブロックのサイズ(不明なら0)
+		internal static uint SizeOf(void* p)
+		{
+			uint n;
+			lock (m_Sizes)
+				return m_Sizes.TryGetValue((IntPtr)p, out n) ? n : 0;
 		}
 		public static int lstrlenA(sbyte* s)
 		{
@@ -81,6 +98,9 @@ namespace XlsCrtR
 			public int			Mode;		// 1:新規作成  2:読み込み  3:上書き
 			public int			Version;	// Excelのバージョン
 			public int			Sheet;		// 選択シートNo
+			public RowBuf		RowCopy;	// 行コピーバッファ(XM_RowCopy dy=-1)
+			public ColBuf		ColCopy;	// 列コピーバッファ(XM_ColumnCopy dx=-1)
+			public Dictionary<ISheet, string> RefSheet = new Dictionary<ISheet, string>();	// 参照シート名
 		}
 		static readonly Dictionary<int, Book> m_Books = new Dictionary<int, Book>();
 		static int m_nNextBook = 0;
@@ -173,8 +193,19 @@ namespace XlsCrtR
 		public static int XM_Cancel(int hBook) { return CloseFile(hBook, false); }
 		public static int XM_ReadClose(int hBook) { return CloseFile(hBook, false); }
 		public static int XM_OpenClose(int hBook, int save) { return CloseFile(hBook, save != 0); }
-		public static int XM_GetVersion(int hBook) { throw new NotImplementedException(NotYet); }
-		public static int XM_GetVersionEx(int hBook) { throw new NotImplementedException(NotYet); }
+		// Excelのバージョン(97/2000/2002/2003、読み込んだBIFF8ブックは97、0は未対応)
+		public static int XM_GetVersion(int hBook)
+		{
+			Book b = GetBook(hBook);
+			return b == null ? 0 : b.Version;
+		}
+		// BOFレコードのバージョン(BIFF8は0x0600)
+		public static int XM_GetVersionEx(int hBook)
+		{
+			Book b = GetBook(hBook);
+			BOFRecord bof = b == null ? null : b.Wb.Workbook.Records[0] as BOFRecord;
+			return bof == null ? 0 : bof.Version;
+		}
 		#endregion
 
 		#region シート
@@ -193,60 +224,328 @@ namespace XlsCrtR
 			b.Sheet = sheetNo;
 			return 0;
 		}
-		public static int XM_SetActiveSheet(int hBook, int sheetNo) { throw new NotImplementedException(NotYet); }
-		public static int XM_GetActiveSheet(int hBook) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetAddSheet(int hBook, int count) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetDelSheet(int hBook, int sheetNo, int count) { throw new NotImplementedException(NotYet); }
-		public static int XM_CopySheetW(int hBook, int sheetNo, int insertPos, ushort* sheetName) { throw new NotImplementedException(NotYet); }
-		public static int XM_SheetName(int hBook, int sheetNo, sbyte* name) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetRefSheetW(int hBook, int sheetNo, ushort* refSheet) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetKeyWord(sbyte* keyWord) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetDefFont(int hBook, sbyte* fontName, double point) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetGridMode(int hBook, int sheetNo, int mode) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetZoom(int hBook, int sheetNo, int zoom) { throw new NotImplementedException(NotYet); }
-		public static int XM_FmtNo(int hBook, sbyte* format) { throw new NotImplementedException(NotYet); }
+		public static int XM_SetActiveSheet(int hBook, int sheetNo)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			Book b = GetBook(hBook);
+			b.Wb.SetActiveSheet(sheetNo);
+			b.Wb.SetSelectedTab(sheetNo);
+			return 0;
+		}
+		public static int XM_GetActiveSheet(int hBook)
+		{
+			Book b = GetBook(hBook);
+			return b == null ? -1 : b.Wb.ActiveSheetIndex;
+		}
+		public static int XM_SetAddSheet(int hBook, int count)
+		{
+			Book b = GetBook(hBook);
+			if (b == null)
+				return 2;				// errFileHandle
+			for (int i = 0; i < count; i++)
+				b.Wb.CreateSheet(NewSheetName(b.Wb));
+			return 0;
+		}
+		public static int XM_SetDelSheet(int hBook, int sheetNo, int count)
+		{
+			Book b = GetBook(hBook);
+			if (b == null)
+				return 2;				// errFileHandle
+			// 全シートは削除できない
+			if (sheetNo < 0 || count <= 0 || sheetNo + count > b.Wb.NumberOfSheets || count >= b.Wb.NumberOfSheets)
+				return 4;				// errSheetNo
+			for (int i = 0; i < count; i++)
+				b.Wb.RemoveSheetAt(sheetNo);
+			if (b.Sheet >= b.Wb.NumberOfSheets)
+				b.Sheet = b.Wb.NumberOfSheets - 1;
+			return 0;
+		}
+		// シートをコピーして insertPos の位置に挿入する(名前がnullなら自動命名)
+		public static int XM_CopySheetW(int hBook, int sheetNo, int insertPos, ushort* sheetName)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			HSSFWorkbook wb = GetBook(hBook).Wb;
+			try
+			{
+				ISheet copy = wb.CloneSheet(sheetNo);
+				if (sheetName != null)
+					wb.SetSheetName(wb.GetSheetIndex(copy), new string((char*)sheetName));
+				wb.SetSheetOrder(copy.SheetName, Math.Min(insertPos, wb.NumberOfSheets - 1));
+			}
+			catch (Exception)
+			{
+				return -1;				// errCopy
+			}
+			return 0;
+		}
+		public static int XM_SheetName(int hBook, int sheetNo, sbyte* name)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			try
+			{
+				GetBook(hBook).Wb.SetSheetName(sheetNo, FromAnsi(name));
+			}
+			catch (ArgumentException)
+			{
+				return 34;				// errParam(重複・長過ぎ)
+			}
+			return 0;
+		}
+		// 参照シート名(意味は未定義、保存のみ)
+		public static int XM_SetRefSheetW(int hBook, int sheetNo, ushort* refSheet)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			GetBook(hBook).RefSheet[sh] = new string((char*)refSheet);
+			return 0;
+		}
+		// キーワード(ブレイクワード)はブックに依らず保存のみ
+		internal static string KeyWord;
+		public static int XM_SetKeyWord(sbyte* keyWord)
+		{
+			KeyWord = FromAnsi(keyWord);
+			return 0;
+		}
+		// 標準フォント(フォント0)
+		public static int XM_SetDefFont(int hBook, sbyte* fontName, double point)
+		{
+			Book b = GetBook(hBook);
+			if (b == null)
+				return 2;				// errFileHandle
+			if (point <= 0 || point > 409)
+				return 37;				// errVarPoint
+			IFont f = b.Wb.GetFontAt(0);
+			f.FontName = FromAnsi(fontName);
+			f.FontHeightInPoints = point;
+			return 0;
+		}
+		public static int XM_SetGridMode(int hBook, int sheetNo, int mode)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			sh.DisplayGridlines = mode != 0;
+			return 0;
+		}
+		public static int XM_SetZoom(int hBook, int sheetNo, int zoom)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			if (zoom < 10 || zoom > 400)
+				return 34;				// errParam
+			sh.SetZoom(zoom);
+			return 0;
+		}
+		// 表示形式の番号(無ければ追加)
+		public static int XM_FmtNo(int hBook, sbyte* format)
+		{
+			Book b = GetBook(hBook);
+			return b == null ? 0 : b.Wb.CreateDataFormat().GetFormat(FromAnsi(format));
+		}
+
+		// ハンドル・シートNoからシートを得る(無ければnull)
+		internal static HSSFSheet GetSheet(int hBook, int sheetNo)
+		{
+			Book b = GetBook(hBook);
+			if (b == null || sheetNo < 0 || sheetNo >= b.Wb.NumberOfSheets)
+				return null;
+			return (HSSFSheet)b.Wb.GetSheetAt(sheetNo);
+		}
+		// GetSheetがnullのときのエラー番号
+		internal static int SheetError(int hBook)
+		{
+			return GetBook(hBook) == null ? 2 : 4;		// errFileHandle / errSheetNo
+		}
+		// 未使用の "SheetN"
+		static string NewSheetName(HSSFWorkbook wb)
+		{
+			int n = wb.NumberOfSheets + 1;
+			while (wb.GetSheetIndex("Sheet" + n) >= 0)
+				n++;
+			return "Sheet" + n;
+		}
 		#endregion
 
 		#region ページ設定
-		public static int XM_SetPageMode(int hBook, int sheetNo, int pageMode, int scale, int orientation, int headerMargin, int footerMargin) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetPageMode2(int hBook, int sheetNo, int orientation, int scale, int fitWidth, int fitHeight, int paperSize, int quality, int pageStart) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetMargin(int hBook, int sheetNo, short left, short right, short top, short bottom) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetMargin2(int hBook, int sheetNo, short left, short right, short top, short bottom, short header, short footer) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetPaperSize(int hBook, int sheetNo, ushort height, ushort width, sbyte* paperName, sbyte* printerName) { throw new NotImplementedException(NotYet); }
-		public static int XM_PrintCenter(int hBook, int sheetNo, short center) { throw new NotImplementedException(NotYet); }
-		public static int XM_SetSheetMode(int hBook, int sheetNo, int grid, int blackWhite, int draft, int headNo, int comment, int order) { throw new NotImplementedException(NotYet); }
-		public static int XM_PutHeadFooterW(int hBook, int sheetNo, ushort* left, ushort* center, ushort* right, int kind) { throw new NotImplementedException(NotYet); }
-		public static int XM_GetHeadFootW(int hBook, int sheetNo, ushort* head, ushort* foot) { throw new NotImplementedException(NotYet); }
-		#endregion
+		const int NOCHG = -2;		// 変更なし(XL_NOCHG)
 
-		#region 行・列
-		public static int XM_RowDelete(int hBook, int sheetNo, int sy, int count) { throw new NotImplementedException(NotYet); }
-		public static int XM_RowClear(int hBook, int sheetNo, int sy, int count) { throw new NotImplementedException(NotYet); }
-		public static int XM_RowInsert(int hBook, int sheetNo, int sy, int count) { throw new NotImplementedException(NotYet); }
-		public static int XM_RowCopy(int hBook, int sheetNo, int sy, int dy) { throw new NotImplementedException(NotYet); }
-		public static int XM_RowPaste(int hBook, int sheetNo, int dy) { throw new NotImplementedException(NotYet); }
-		public static int XM_RowCopyEx(int hBook, int sheetNo, int sy, int count, int dstSheetNo, int dy) { throw new NotImplementedException(NotYet); }
-		public static int XM_ColumnDelete(int hBook, int sheetNo, int sx, int count) { throw new NotImplementedException(NotYet); }
-		public static int XM_ColumnClear(int hBook, int sheetNo, int sx, int count) { throw new NotImplementedException(NotYet); }
-		public static int XM_ColumnInsert(int hBook, int sheetNo, int sx, int count) { throw new NotImplementedException(NotYet); }
-		public static int XM_ColumnCopy(int hBook, int sheetNo, int sx, int dx) { throw new NotImplementedException(NotYet); }
-		public static int XM_ColumnPaste(int hBook, int sheetNo, int dx) { throw new NotImplementedException(NotYet); }
-		#endregion
-
-		#region CExcelCtrl
-		public static int ExcelCtrlHeaderFooter(CExcelCtrl* ctrl, int hBook, int sheetNo, ushort* headL, ushort* headC, ushort* headR, ushort* footL, ushort* footC, ushort* footR, int allPage) { throw new NotImplementedException(NotYet); }
-		public static int ExcelCtrlFontHeight(CExcelCtrl* ctrl, sbyte* fontName, int point) { throw new NotImplementedException(NotYet); }
-		#endregion
-
-		#region 読み込み
-		public static int XM_GetfMCellCnt(int hBook, int sheetNo) { throw new NotImplementedException(NotYet); }
-		public static int XM_GetfMCellScope(int hBook, int sheetNo, tagRECT* rect, int count) { throw new NotImplementedException(NotYet); }
-		public static int XM_GetColXfNo(int hBook, int sheetNo, int column) { throw new NotImplementedException(NotYet); }
-		public static int XM_GetColWidth(int hBook, int sheetNo, int column) { throw new NotImplementedException(NotYet); }
-		public static double XM_GetRowHeight(int hBook, int sheetNo, int row) { throw new NotImplementedException(NotYet); }
-		public static int XM_GetVBreak(int hBook, int sheetNo, int* vbreak, int vcount) { throw new NotImplementedException(NotYet); }
-		public static int XM_GetHBreak(int hBook, int sheetNo, int* hbreak, int hcount) { throw new NotImplementedException(NotYet); }
-		public static int XM_GetShapeData(int hBook, int sheetNo, int pos, SHAPEDATA_t* data, SHAPEPOS_t* shapePos) { throw new NotImplementedException(NotYet); }
+		// pageMode:用紙(DMPAPER) orientation:0横 2縦 余白はmm
+		public static int XM_SetPageMode(int hBook, int sheetNo, int pageMode, int scale, int orientation, int headerMargin, int footerMargin)
+		{
+			int n = XM_SetPageMode2(hBook, sheetNo, orientation, scale, NOCHG, NOCHG, pageMode, NOCHG, NOCHG);
+			if (n != 0)
+				return n;
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			sh.SetMargin(MarginType.HeaderMargin, headerMargin / 25.4);
+			sh.SetMargin(MarginType.FooterMargin, footerMargin / 25.4);
+			return 0;
+		}
+		// 並びはExcelの「ページ」タブ: 向き,倍率,横/縦ページ数,用紙,印刷品質,先頭ページ番号 (-2は変更なし)
+		public static int XM_SetPageMode2(int hBook, int sheetNo, int orientation, int scale, int fitWidth, int fitHeight, int paperSize, int quality, int pageStart)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			IPrintSetup ps = sh.PrintSetup;
+			if (orientation == 0 || orientation == 2)
+				ps.Landscape = orientation == 0;
+			if (scale != NOCHG)
+			{
+				if (scale < 10 || scale > 400)
+					return 34;			// errParam
+				ps.Scale = (short)scale;
+				sh.FitToPage = false;
+			}
+			if (fitWidth != NOCHG)
+			{
+				ps.FitWidth = (short)fitWidth;
+				sh.FitToPage = true;
+			}
+			if (fitHeight != NOCHG)
+			{
+				ps.FitHeight = (short)fitHeight;
+				sh.FitToPage = true;
+			}
+			if (paperSize != NOCHG)
+				ps.PaperSize = (short)paperSize;
+			if (quality != NOCHG)
+				ps.HResolution = (short)quality;
+			if (pageStart != NOCHG)
+			{
+				ps.UsePage = pageStart > 0;
+				if (pageStart > 0)
+					ps.PageStart = (short)pageStart;
+			}
+			return 0;
+		}
+		public static int XM_SetMargin(int hBook, int sheetNo, short left, short right, short top, short bottom)
+		{
+			return XM_SetMargin2(hBook, sheetNo, left, right, top, bottom, NOCHG, NOCHG);
+		}
+		// 余白(mm、負は変更なし)
+		public static int XM_SetMargin2(int hBook, int sheetNo, short left, short right, short top, short bottom, short header, short footer)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			short[] mm = { left, right, top, bottom, header, footer };
+			MarginType[] type = { MarginType.LeftMargin, MarginType.RightMargin, MarginType.TopMargin, MarginType.BottomMargin, MarginType.HeaderMargin, MarginType.FooterMargin };
+			for (int i = 0; i < mm.Length; i++)
+				if (mm[i] >= 0)
+					sh.SetMargin(type[i], mm[i] / 25.4);
+			return 0;
+		}
+		// 主な定形用紙(DMPAPER番号, 短辺mm, 長辺mm)
+		static readonly double[,] m_Papers = {
+			{ 1, 215.9, 279.4 }, { 3, 279.4, 431.8 }, { 5, 215.9, 355.6 }, { 7, 184.2, 266.7 },
+			{ 8, 297, 420 }, { 9, 210, 297 }, { 11, 148, 210 }, { 12, 257, 364 }, { 13, 182, 257 },
+			{ 43, 100, 148 }, { 70, 105, 148 }, { 88, 128, 182 } };
+		// ユーザー定義用紙(0.1mm単位)
+		// HSSFは自由サイズを保存できないので、最も近い定形用紙を設定し、
+		// 指定サイズはシートの非表示名前 "XlsCrtPaperSize" に {高さ,幅}(0.1mm) で残す
+		public static int XM_SetPaperSize(int hBook, int sheetNo, ushort height, ushort width, sbyte* paperName, sbyte* printerName)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			if (height == 0 || width == 0)
+				return 34;				// errParam
+			double s = Math.Min(height, width) / 10.0, l = Math.Max(height, width) / 10.0;
+			int best = 0;
+			for (int i = 1; i < m_Papers.GetLength(0); i++)
+				if (Math.Abs(m_Papers[i, 1] - s) + Math.Abs(m_Papers[i, 2] - l) < Math.Abs(m_Papers[best, 1] - s) + Math.Abs(m_Papers[best, 2] - l))
+					best = i;
+			sh.PrintSetup.PaperSize = (short)m_Papers[best, 0];
+			HSSFWorkbook wb = GetBook(hBook).Wb;
+			IName name = null;
+			foreach (IName n in wb.GetNames("XlsCrtPaperSize"))
+				if (n.SheetIndex == sheetNo)
+					name = n;
+			if (name == null)
+			{
+				name = wb.CreateName();
+				name.NameName = "XlsCrtPaperSize";
+				name.SheetIndex = sheetNo;
+				wb.Workbook.GetNameRecord(wb.NumberOfNames - 1).IsHiddenName = true;
+			}
+			name.RefersToFormula = "{" + height + "," + width + "}";
+			return 0;
+		}
+		// center: 0なし 1垂直 2水平 3両方 (xlPrintCenter)
+		public static int XM_PrintCenter(int hBook, int sheetNo, short center)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			if (center < 0 || center > 3)
+				return 34;				// errParam
+			sh.VerticallyCenter = (center & 1) != 0;
+			sh.HorizontallyCenter = (center & 2) != 0;
+			return 0;
+		}
+		// 並びはExcelの「シート」タブ: 枠線,白黒,簡易印刷,行列番号,コメント,ページの方向 (-2は変更なし)
+		// comment: 0印刷しない 1シートの末尾 2画面表示イメージ  order: 1左から右 2上から下 (0は未設定)
+		public static int XM_SetSheetMode(int hBook, int sheetNo, int grid, int blackWhite, int draft, int headNo, int comment, int order)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			IPrintSetup ps = sh.PrintSetup;
+			if (grid != NOCHG)
+				sh.IsPrintGridlines = grid != 0;
+			if (blackWhite != NOCHG)
+				ps.NoColor = blackWhite != 0;
+			if (draft != NOCHG)
+				ps.Draft = draft != 0;
+			if (headNo != NOCHG)
+				sh.IsPrintRowAndColumnHeadings = headNo != 0;
+			if (comment != NOCHG)
+			{
+				ps.Notes = comment != 0;
+				ps.EndNote = comment == 1;
+			}
+			if (order == 1 || order == 2)
+				ps.LeftToRight = order == 1;
+			return 0;
+		}
+		// kind: 0ヘッダー 1フッター
+		public static int XM_PutHeadFooterW(int hBook, int sheetNo, ushort* left, ushort* center, ushort* right, int kind)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			IHeaderFooter hf = kind == 0 ? (IHeaderFooter)sh.Header : sh.Footer;
+			hf.Left = new string((char*)left);
+			hf.Center = new string((char*)center);
+			hf.Right = new string((char*)right);
+			return 0;
+		}
+		// ヘッダー・フッターの生文字列(&L…&C…&R…)、各513文字バッファ
+		public static int XM_GetHeadFootW(int hBook, int sheetNo, ushort* head, ushort* foot)
+		{
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			if (sh == null)
+				return SheetError(hBook);
+			PutWide(((HSSFHeader)sh.Header).RawText, head);
+			PutWide(((HSSFFooter)sh.Footer).RawText, foot);
+			return 0;
+		}
+		// 513文字(NUL込み)のバッファへ書き込む
+		internal static void PutWide(string s, ushort* buf)
+		{
+			int n = Math.Min(s == null ? 0 : s.Length, 512);
+			for (int i = 0; i < n; i++)
+				buf[i] = s[i];
+			buf[n] = 0;
+		}
 		#endregion
 	}
 }
