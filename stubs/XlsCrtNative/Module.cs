@@ -28,7 +28,6 @@ namespace XlsCrtR
 
 	public static unsafe partial class Module
 	{
-		const string NotYet = "Replace the native .xls engine behind XlsCrtR.Module (stubs/, over NPOI) so that XlsCrt's own calls work on real files";
 
 		#region メモリ・文字列
 		// 確保したブロックのサイズ(件数を渡されない XM_GetShapeData が使う)

@@ -66,7 +66,7 @@ namespace XlsCrtR
 					sh.RemoveRow(r);
 			}
 			if (sy + count <= last)
-				sh.ShiftRows(sy + count, last, -count, true, false);
+				ShiftRows(sh, sy + count, last, -count);
 			return 0;
 		}
 		// 値のみ消す(書式は残す)
@@ -98,7 +98,13 @@ namespace XlsCrtR
 				return 0;
 			if (last + count > MaxRow)
 				return -1;				// 下端からはみ出す
-			sh.ShiftRows(sy, last, count, true, false);
+			ShiftRows(sh, sy, last, count);
+			for (int y = sy; y < sy + count; y++)		// 挿入した行は空にする(行高も標準)
+			{
+				IRow r = sh.GetRow(y);
+				if (r != null)
+					sh.RemoveRow(r);
+			}
 			return 0;
 		}
 		// dy=-1 はバッファへのコピーのみ
@@ -137,6 +143,23 @@ namespace XlsCrtR
 			return 0;
 		}
 
+		// 行をずらす(NPOIは上へずらすと結合セルを落とすので、結合セルは自分で移す)
+		static void ShiftRows(ISheet sh, int start, int last, int n)
+		{
+			List<CellRangeAddress> moved = new List<CellRangeAddress>();
+			for (int i = sh.NumMergedRegions - 1; i >= 0; i--)
+			{
+				CellRangeAddress m = sh.GetMergedRegion(i);
+				if (m.FirstRow >= start)
+				{
+					moved.Add(m);
+					sh.RemoveMergedRegion(i);
+				}
+			}
+			sh.ShiftRows(start, last, n, true, false);
+			foreach (CellRangeAddress m in moved)
+				sh.AddMergedRegion(new CellRangeAddress(m.FirstRow + n, m.LastRow + n, m.FirstColumn, m.LastColumn));
+		}
 		// 行の写しを取る
 		static RowBuf CopyRows(HSSFSheet sh, int sheetNo, int sy, int count)
 		{
