@@ -28,7 +28,6 @@ namespace XlsCrtR
 
 	public static unsafe partial class Module
 	{
-
 		#region メモリ・文字列
 		// 確保したブロックのサイズ(件数を渡されない XM_GetShapeData が使う)
 		static readonly Dictionary<IntPtr, uint> m_Sizes = new Dictionary<IntPtr, uint>();
@@ -268,15 +267,18 @@ namespace XlsCrtR
 			if (sh == null)
 				return SheetError(hBook);
 			HSSFWorkbook wb = GetBook(hBook).Wb;
+			ISheet copy = null;
 			try
 			{
-				ISheet copy = wb.CloneSheet(sheetNo);
+				copy = wb.CloneSheet(sheetNo);
 				if (sheetName != null)
 					wb.SetSheetName(wb.GetSheetIndex(copy), new string((char*)sheetName));
 				wb.SetSheetOrder(copy.SheetName, Math.Min(insertPos, wb.NumberOfSheets - 1));
 			}
 			catch (Exception)
 			{
+				if (copy != null)		// 名前の重複など: コピーを取り消す
+					wb.RemoveSheetAt(wb.GetSheetIndex(copy));
 				return -1;				// errCopy
 			}
 			return 0;

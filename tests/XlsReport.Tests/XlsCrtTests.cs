@@ -125,6 +125,9 @@ namespace XlsReport.Tests
 			Assert.Equal(Crt.xlErrorNo.errParam, m_crt.ErrorNo);
 			m_crt.DelSheet(5, 1);
 			Assert.Equal(Crt.xlErrorNo.errSheetNo, m_crt.ErrorNo);
+			m_crt.CopySheet(0, 1, "Two");			// duplicate name: no copy is left behind
+			Assert.Equal(Crt.xlErrorNo.errCopy, m_crt.ErrorNo);
+			Assert.Equal(3, m_crt.SheetCount);
 			m_crt.CloseBook(true);
 
 			HSSFWorkbook wb = Load(saved);
