@@ -93,7 +93,7 @@ namespace XlsReport.Tests
 		{
 			m_crt.ReadBook(FilePath("missing.xls"));
 			Assert.Equal(Crt.xlErrorNo.errDontOpen, m_crt.ErrorNo);
-			Assert.False(string.IsNullOrEmpty(m_crt.ErrorMessage));
+			Assert.Equal("ファイルオープンに失敗しました。", m_crt.ErrorMessage);
 			Assert.Equal(-1, m_crt.SheetCount);
 			m_crt.OpenBook(FilePath("out.xls"), FilePath("missing.xls"));
 			Assert.Equal(Crt.xlErrorNo.errDontOpen, m_crt.ErrorNo);
