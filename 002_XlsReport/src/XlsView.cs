@@ -15,14 +15,52 @@ namespace XlsReport
 		const string NotYetCanvas = "Canvas drawing on a cell: the other half of XlsCanvas, and the canvas in preview, print and saved files";
 
 		private XlsReport m_XlsReport;
+		private System.Collections.ArrayList m_alSheet;		// 読み込んだシート (XlsViewSheet、ページグループ順)
+		private System.Collections.ArrayList m_alPage;		// 表示ページ (PageData、全体の通し番号順)
+		private System.Collections.ArrayList m_alCanvasSheet;	// ページグループ毎のキャンバス (CanvasData の ArrayList)
+		private frmPreView m_frmPreView;					// 開いているプレビュー画面
 
 		public XlsView(XlsReport report)
 		{
 			m_XlsReport = report;
+			m_alSheet = new System.Collections.ArrayList();
+			m_alPage = new System.Collections.ArrayList();
+			m_alCanvasSheet = new System.Collections.ArrayList();
 		}
 
-		public void AllClose() { throw new NotImplementedException(NotYetView); }
-		public void InitViewData(bool bAll) { throw new NotImplementedException(NotYetView); }
+		/// <summary>
+		/// プレビュー画面を閉じ、保持しているデータを解放する
+		/// </summary>
+		public void AllClose()
+		{
+			if(m_frmPreView != null && !m_frmPreView.IsDisposed)
+				m_frmPreView.Close();
+			m_frmPreView = null;
+			InitViewData(true);
+		}
+
+		/// <summary>
+		/// true＝プレビューシートとキャンパスをクリアする。false＝ページグループのキャンバス枠を１つ追加する
+		/// </summary>
+		public void InitViewData(bool bAll)
+		{
+			if(bAll)
+			{
+				InitData();
+				m_alCanvasSheet.Clear();
+			}
+			else
+				m_alCanvasSheet.Add(new System.Collections.ArrayList());
+		}
+
+		/// <summary>
+		/// 読み込んだシートとページ一覧をクリアする (キャンバスは残す)
+		/// </summary>
+		public void InitData()
+		{
+			m_alSheet.Clear();
+			m_alPage.Clear();
+		}
 		public bool IsPrinterInstalled { get { throw new NotImplementedException(NotYetView); } }
 		public string GetSelectedPrinter() { throw new NotImplementedException(NotYetView); }
 		public void SetViewBounds(Rectangle rc) { throw new NotImplementedException(NotYetView); }
@@ -30,7 +68,6 @@ namespace XlsReport
 		public int GetAllPage() { throw new NotImplementedException(NotYetView); }
 		public int GetPage() { throw new NotImplementedException(NotYetView); }
 		public void SetPage(int nPage) { throw new NotImplementedException(NotYetView); }
-		public void InitData() { throw new NotImplementedException(NotYetView); }
 		public void SetData(string strFileName, string strSheetName, int nIndex, string strPage) { throw new NotImplementedException(NotYetView); }
 		public void TermData() { throw new NotImplementedException(NotYetView); }
 		public int GetPageCount(int nIndex) { throw new NotImplementedException(NotYetView); }
