@@ -54,7 +54,7 @@ namespace XlsReport
 				// ReleaseComObject returns the remaining reference count, and the field is cleared
 				// only when that count reaches zero, so a repeated Release keeps decrementing
 				// until then.
-				int nR = Marshal.ReleaseComObject(m_objPageSetup);
+				int nR = Marshal.IsComObject(m_objPageSetup) ? Marshal.ReleaseComObject(m_objPageSetup) : 0;
 				if(nR <= 0)
 					m_objPageSetup = null;
 			}

@@ -27,16 +27,14 @@ namespace XlsReport
 		{
 			if(m_typeExcelApp == null && m_objExcelApp == null)
 			{
-				m_typeExcelApp = Type.GetTypeFromProgID("Excel.Application");
-				if(m_typeExcelApp == null)
+				// CreateObject finds Excel (COM) on Windows and a [ProgId] class on Mono
+				try { m_objExcelApp = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application", ""); }
+				catch(Exception) { return false; }
+				if(m_objExcelApp == null)
 				{
 					return false;
 				}
-				m_objExcelApp = Activator.CreateInstance(m_typeExcelApp);
-				if(m_typeExcelApp == null)
-				{
-					return false;
-				}
+				m_typeExcelApp = m_objExcelApp.GetType();
 				m_Workbooks = new Workbooks(m_typeExcelApp, m_objExcelApp);
 			}
 			if(m_typeExcelApp == null)
@@ -57,7 +55,7 @@ namespace XlsReport
 				m_Workbooks.Release();
 			if(null != m_objExcelApp)
 			{
-				int idx = Marshal.ReleaseComObject(m_objExcelApp);
+				int idx = Marshal.IsComObject(m_objExcelApp) ? Marshal.ReleaseComObject(m_objExcelApp) : 0;
 				if(0 == idx)
 					m_objExcelApp = null;
 			}
@@ -158,7 +156,7 @@ namespace XlsReport
 
 			if(null != m_objWorkbooks)
 			{
-				int idx = Marshal.ReleaseComObject(m_objWorkbooks);
+				int idx = Marshal.IsComObject(m_objWorkbooks) ? Marshal.ReleaseComObject(m_objWorkbooks) : 0;
 				if(0 >= idx)
 					m_objWorkbooks = null;
 			}
@@ -315,8 +313,8 @@ namespace XlsReport
 
 		public void Release()
 		{
-			m_Sheets.Release();
-			m_Styles.Release();
+			if(m_Sheets != null) m_Sheets.Release();
+			if(m_Styles != null) m_Styles.Release();
 
 			if(m_ActiveSheet != null)
 			{
@@ -326,7 +324,7 @@ namespace XlsReport
 
 			if(null != m_objWorkbook)
 			{
-				int idx = Marshal.ReleaseComObject(m_objWorkbook);
+				int idx = Marshal.IsComObject(m_objWorkbook) ? Marshal.ReleaseComObject(m_objWorkbook) : 0;
 				if(0 >= idx)
 					m_objWorkbook = null;
 			}
@@ -497,7 +495,7 @@ namespace XlsReport
 
 			if(null != m_objSheets)
 			{
-				int idx = Marshal.ReleaseComObject(m_objSheets);
+				int idx = Marshal.IsComObject(m_objSheets) ? Marshal.ReleaseComObject(m_objSheets) : 0;
 				if(0 >= idx)
 					m_objSheets = null;
 			}
@@ -677,8 +675,8 @@ namespace XlsReport
 
 		public void Release()
 		{
-			m_Shapes.Release();
-			m_PageSetup.Release();
+			if(m_Shapes != null) m_Shapes.Release();
+			if(m_PageSetup != null) m_PageSetup.Release();
 			if(null != m_alRange)
 			{
 				int nSize = m_alRange.Count;
@@ -692,7 +690,7 @@ namespace XlsReport
 
 			if(null != m_objWorksheet)
 			{
-				int idx = Marshal.ReleaseComObject(m_objWorksheet);
+				int idx = Marshal.IsComObject(m_objWorksheet) ? Marshal.ReleaseComObject(m_objWorksheet) : 0;
 				if(0 >= idx)
 					m_objWorksheet = null;
 			}
@@ -927,7 +925,7 @@ namespace XlsReport
 		{
 			if(null != m_objStyles)
 			{
-				int idx = Marshal.ReleaseComObject(m_objStyles);
+				int idx = Marshal.IsComObject(m_objStyles) ? Marshal.ReleaseComObject(m_objStyles) : 0;
 				if(0 >= idx)
 					m_objStyles = null;
 			}
@@ -1004,7 +1002,7 @@ namespace XlsReport
 
 			if(null != m_objShapes)
 			{
-				int idx = Marshal.ReleaseComObject(m_objShapes);
+				int idx = Marshal.IsComObject(m_objShapes) ? Marshal.ReleaseComObject(m_objShapes) : 0;
 				if(0 >= idx)
 					m_objShapes = null;
 			}
@@ -1086,7 +1084,7 @@ namespace XlsReport
 		{
 			if(null != m_objShape)
 			{
-				int idx = Marshal.ReleaseComObject(m_objShape);
+				int idx = Marshal.IsComObject(m_objShape) ? Marshal.ReleaseComObject(m_objShape) : 0;
 				if(0 >= idx)
 					m_objShape = null;
 			}
@@ -1232,7 +1230,7 @@ namespace XlsReport
 		{
 			if(null != m_objRange)
 			{
-				int idx = Marshal.ReleaseComObject(m_objRange);
+				int idx = Marshal.IsComObject(m_objRange) ? Marshal.ReleaseComObject(m_objRange) : 0;
 				if(0 >= idx)
 					m_objRange = null;
 			}

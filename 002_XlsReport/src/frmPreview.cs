@@ -669,10 +669,12 @@ namespace XlsReport
 				btnClose.Location = pt;
 			}
 			// インストール確認
-			Type typeExcelApplication =  Type.GetTypeFromProgID("Excel.Application");
-			// GetTypeFromProgID returns null when the ProgID is not registered. Saving is then
+			XlsObject xlsExcel = new XlsObject();
+			bool bExcel = xlsExcel.StartExcel();
+			xlsExcel.ReleaseExcel();
+			// StartExcel fails when Excel (or its stand-in) is not found. Saving is then
 			// disabled, and m_bInstalled = false is later passed to frmPrintSet.
-			if( typeExcelApplication == null )
+			if( bExcel == false )
 			{
 				// 未インストール。　アセンブリで
 				m_bInstalled = false;
