@@ -160,13 +160,40 @@ namespace XlsCrtR
 		// セルのコピー  cell:貼付け先(""はバッファへのコピーのみ)
 		unsafe public void Copy(string cell)
 		{
-			throw new NotImplementedException(NotYetCell);
+			if (!IsValid())	// オブジェクトのインスタンス存在チェック
+				return;		// オブジェクトがない
+
+			if (IsValidString(m_strCell) == false)
+				return;
+
+			sbyte* chCell = NewLPSTR(m_strCell);
+			sbyte* chDst = (cell == null || cell.Length == 0) ? null : NewLPSTR(cell);
+			int nResult = Module.XM_CellCopy(m_hBook, m_nSheetNo, chCell, chDst);
+
+			Module.delete(chDst);
+			Module.delete(chCell);
+
+			if (nResult == -1)
+				nResult = 21;	/* コピーエラー */
+			SetError((xlErrorNo)nResult);
 		}
 
 		// バッファのセルを貼付け
 		unsafe public void Paste()
 		{
-			throw new NotImplementedException(NotYetCell);
+			if (!IsValid())	// オブジェクトのインスタンス存在チェック
+				return;		// オブジェクトがない
+
+			if (IsValidString(m_strCell) == false)
+				return;
+
+			sbyte* chCell = NewLPSTR(m_strCell);
+			int nResult = Module.XM_CellPaste(m_hBook, m_nSheetNo, chCell);
+			Module.delete(chCell);
+
+			if (nResult == -1)
+				nResult = 22;	/* 貼付けエラー */
+			SetError((xlErrorNo)nResult);
 		}
 		#endregion
 

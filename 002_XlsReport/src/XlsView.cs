@@ -42,10 +42,13 @@ namespace XlsReport
 			m_nZoom = m_nZoomReal = 100;
 			m_rcView = new Rectangle(0, 0, 0, 0);
 
-			// 通常使うプリンタ
-			m_PrinterSettings = new PrinterSettings();
-			m_strPrinterName = m_PrinterSettings.IsValid ? m_PrinterSettings.PrinterName : "";
-			SetHardMargin();
+			// 通常使うプリンタ(Monoのプリンタ一覧の読み込みはスレッドセーフでないので排他する)
+			lock (typeof(PrinterSettings))
+			{
+				m_PrinterSettings = new PrinterSettings();
+				m_strPrinterName = m_PrinterSettings.IsValid ? m_PrinterSettings.PrinterName : "";
+				SetHardMargin();
+			}
 		}
 
 		/// <summary>

@@ -208,8 +208,74 @@ namespace XlsCrtR
 			int n = CellTarget(hBook, sheetNo, cell, out sh, out area);
 			if (n != 0)
 				return n;
-			foreach (ICell c in AreaCells(sh, area))
-				c.SetBlank();
+			for (int y = area.FirstRow; y <= area.LastRow; y++)
+				for (int x = area.FirstColumn; x <= area.LastColumn; x++)
+					sh.GetRow(y)?.GetCell(x)?.SetBlank();
+			return 0;
+		}
+		// セル範囲の写し(コピー元のシートNo・左上、無いセルは null)
+		internal class CellAreaBuf
+		{
+			public int			Sheet, Row, Col;
+			public CellBuf[,]	Cells;
+		}
+		static readonly ConditionalWeakTable<IWorkbook, CellAreaBuf> m_CellCopy = new ConditionalWeakTable<IWorkbook, CellAreaBuf>();
+
+		// 範囲をセルバッファへコピーし、dst があればそこへ貼り付ける
+		public static int XM_CellCopy(int hBook, int sheetNo, sbyte* cell, sbyte* dst)
+		{
+			ISheet sh;
+			CellRangeAddress area;
+			int n = CellTarget(hBook, sheetNo, cell, out sh, out area);
+			if (n != 0)
+				return n;
+			CellAreaBuf cb = new CellAreaBuf();
+			cb.Sheet = sheetNo;
+			cb.Row = area.FirstRow;
+			cb.Col = area.FirstColumn;
+			cb.Cells = new CellBuf[area.LastRow - area.FirstRow + 1, area.LastColumn - area.FirstColumn + 1];
+			for (int y = area.FirstRow; y <= area.LastRow; y++)
+				for (int x = area.FirstColumn; x <= area.LastColumn; x++)
+				{
+					ICell c = sh.GetRow(y)?.GetCell(x);
+					if (c != null)
+						cb.Cells[y - cb.Row, x - cb.Col] = CopyCell(c, x);
+				}
+			lock (m_CellCopy)
+			{
+				m_CellCopy.Remove(sh.Workbook);
+				m_CellCopy.Add(sh.Workbook, cb);
+			}
+			return dst == null ? 0 : XM_CellPaste(hBook, sheetNo, dst);
+		}
+		// セルバッファを範囲の左上から貼り付ける(貼り付け先のセルは置き換える)
+		public static int XM_CellPaste(int hBook, int sheetNo, sbyte* cell)
+		{
+			ISheet sh;
+			CellRangeAddress area;
+			int n = CellTarget(hBook, sheetNo, cell, out sh, out area);
+			if (n != 0)
+				return n;
+			CellAreaBuf cb;
+			if (!m_CellCopy.TryGetValue(sh.Workbook, out cb) || CellArea(area.FirstColumn, area.FirstRow,
+				area.FirstColumn + cb.Cells.GetLength(1) - 1, area.FirstRow + cb.Cells.GetLength(0) - 1) == null)
+				return -1;				// errPaste
+			HSSFWorkbook wb = (HSSFWorkbook)sh.Workbook;
+			int dRow = area.FirstRow - cb.Row, dCol = area.FirstColumn - cb.Col;
+			for (int y = 0; y < cb.Cells.GetLength(0); y++)
+				for (int x = 0; x < cb.Cells.GetLength(1); x++)
+				{
+					IRow r = CellUtil.GetRow(area.FirstRow + y, sh);
+					ICell c = r.GetCell(area.FirstColumn + x);
+					if (c != null)
+						r.RemoveCell(c);
+					if (cb.Cells[y, x] == null)
+						continue;
+					c = r.CreateCell(area.FirstColumn + x);
+					PasteCell(wb, cb.Cells[y, x], c, cb.Sheet, dRow, 0);	// 数式の参照は行・列ともずらす
+					if (cb.Cells[y, x].Formula != null && dCol != 0)
+						c.SetCellFormula(ShiftFormula(wb, c.CellFormula, cb.Sheet, 0, dCol));
+				}
 			return 0;
 		}
 		// セルの書式番号(XF)  負はエラー番号
@@ -501,7 +567,7 @@ namespace XlsCrtR
 			IRow r = sh.GetRow(area.FirstRow);
 			return r == null ? sh.DefaultRowHeightInPoints : r.HeightInPoints;
 		}
-		// 使用範囲  area 0:データ(空白セルを除く) 1:書式(書式だけのセル・行も含む)
+		// 使用範囲  area 0:データ(空白セルを除く) 1:書式(書式だけのセル、書式・高さのある行も含む)
 		// point 0:列数・行数(ptMaxPoint)  1:最終列・最終行の 0 始まりの位置(ptEndPoint)
 		public static int XM_GetMaxPoint(int hBook, int sheetNo, int area, int point, int* col, int* row)
 		{
@@ -513,7 +579,7 @@ namespace XlsCrtR
 			int ex = -1, ey = -1;
 			foreach (IRow r in sh)
 			{
-				if (area != 0)
+				if (area != 0 && (r.IsFormatted || r.Height != sh.DefaultRowHeight))	// 書式・高さのある行
 					ey = Math.Max(ey, r.RowNum);
 				foreach (ICell c in r)
 					if (area != 0 || c.CellType != CellType.Blank)
