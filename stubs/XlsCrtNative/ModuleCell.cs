@@ -77,14 +77,10 @@ namespace XlsCrtR
 		// ブック・シート・セル範囲を得る(0 以外はエラー番号)  cell=null はシートのみ
 		static int CellTarget(int hBook, int sheetNo, sbyte* cell, out ISheet sheet, out CellRangeAddress area)
 		{
-			sheet = null;
 			area = null;
-			Book b = GetBook(hBook);
-			if (b == null)
-				return 2;				// errFileHandle
-			if (sheetNo < 0 || sheetNo >= b.Wb.NumberOfSheets)
-				return 4;				// errSheetNo
-			sheet = b.Wb.GetSheetAt(sheetNo);
+			sheet = GetSheet(hBook, sheetNo);
+			if (sheet == null)
+				return SheetError(hBook);
 			if (cell == null)
 				return 0;
 			area = CellArea(FromAnsi(cell), 0, 0);
@@ -103,6 +99,8 @@ namespace XlsCrtR
 		// 値の種類 0:空白  1:数値  2:文字列  3:論理値  4:日付(dbl は OLE オートメーション日付)
 		static void PutValue(ICell c, int type, double dbl, string str)
 		{
+			if (c.CellType == CellType.Formula)
+				c.SetBlank();			// 数式は値で置き換える
 			switch (type)
 			{
 				case 1: c.SetCellValue(dbl); break;
@@ -377,17 +375,14 @@ namespace XlsCrtR
 			Dictionary<short, ICellStyle> done = new Dictionary<short, ICellStyle>();
 			foreach (ICell c in AreaCells(sh, area))
 			{
-				if (1 <= attr && attr <= 5)
-				{
-					IFont f = ChangeFont(sh.Workbook, c.CellStyle.GetFont(sh.Workbook), attr, s, dbl, nVal);
-					SetStyle(c, new Dictionary<short, ICellStyle>(), st => st.SetFont(f));
-					continue;
-				}
 				SetStyle(c, done, st =>
 				{
 					switch (attr)
 					{
 						case 0: st.DataFormat = a[1]; break;														// Format
+						case 1: case 2: case 3: case 4: case 5:													// Font*
+							st.SetFont(ChangeFont(sh.Workbook, st.GetFont(sh.Workbook), attr, s, dbl, nVal));
+							break;
 						case 6: st.BorderRight = LineStyle(a[9]); st.RightBorderColor = LineColor(a[13]); break;	// LineRight
 						case 7: st.BorderLeft = LineStyle(a[8]); st.LeftBorderColor = LineColor(a[12]); break;	// LineLeft
 						case 8: st.BorderTop = LineStyle(a[6]); st.TopBorderColor = LineColor(a[10]); break;		// LineTop
