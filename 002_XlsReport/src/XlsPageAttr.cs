@@ -73,8 +73,10 @@ namespace XlsReport
 		{
 			set
 			{
+				// XlsCrtの中央寄せ(xlPrintCenter)は 1:垂直 2:水平
+				m_XlsReport.XlsCrtR.SetPrintCenter((value == xlPageCenter.pcHorz) ? XlsCrtR.xlPrintCenter.csXl_Center_H
+					: (value == xlPageCenter.pcVert) ? XlsCrtR.xlPrintCenter.csXl_Center_V : XlsCrtR.xlPrintCenter.csXl_No_Center);
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
-				m_XlsReport.XlsCrtR.SetPrintCenter((int)value);
 
 			}
 		}
@@ -83,8 +85,8 @@ namespace XlsReport
 		{
 			set
 			{
-				// Four fixed true flags and -2 are passed along with the page order value.
-				m_XlsReport.XlsCrtR.SetSheetMode(true, true, true, true, -2, (int)value);
+				// Four fixed true flags and -2 are passed along with the page order value (XlsCrt: 1 over then down, 2 down then over).
+				m_XlsReport.XlsCrtR.SetSheetMode(true, true, true, true, -2, (int)value + 1);
 				m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 
 			}

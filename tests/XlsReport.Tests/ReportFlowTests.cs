@@ -68,7 +68,7 @@ namespace XlsReport.Tests
 			m_Report.Page.Attr.Header("", "Head", "");
 			m_Report.Page.Attr.Footer("", "", "&P");
 			m_Report.Page.Attr.Center = xlPageCenter.pcHorz;
-			m_Report.Page.Attr.PageOrder = xlPageOrder.poBottomFromTop;
+			m_Report.Page.Attr.PageOrder = xlPageOrder.poRightFromLeft;
 			m_Report.Page.Name = "Renamed";
 			m_Report.Page.End();
 			m_Report.Page.Begin("Other", "1-2");
@@ -87,6 +87,7 @@ namespace XlsReport.Tests
 			Assert.Equal(25, At(sh, "B4").NumericCellValue);
 			Assert.True(sh.PrintSetup.Landscape);
 			Assert.Equal("Head", sh.Header.Center);
+			Assert.True(sh.HorizontallyCenter && !sh.VerticallyCenter && sh.PrintSetup.LeftToRight);
 			Assert.Equal("Other", Group(1, "Other").GetRow(0).GetCell(0).StringCellValue);
 			Assert.Equal(7, At(Group(1, "Other"), "A2").NumericCellValue);
 		}
