@@ -47,7 +47,7 @@ namespace ReportSample
 			m_Report.Page.Begin("Report", "1");
 			m_Report.Page.Start(1, 3);					// 見出し
 			m_Report.Cell("A1").Value = "Sales report " + DateTime.Today.ToString("yyyy-MM-dd");
-			m_Report.Page.Next();
+			m_Report.Page.Next(false);
 			for (int i = 0; i < items.Length; i++)		// 明細行
 			{
 				m_Report.Page.Start(4, 1);
@@ -56,7 +56,7 @@ namespace ReportSample
 				m_Report.Cell("C4").Value = (i + 1) * 1250;
 				if (i % 2 == 1)
 					m_Report.Cell("A4").Attr.FontColor = xlColor.xcBlue;
-				m_Report.Page.Next();
+				m_Report.Page.Next(false);
 			}
 			m_Report.Page.End();
 			ShowError();
