@@ -479,7 +479,6 @@ namespace XlsCrtR
 			nSkip = nS;
 		}
 
-		public void SetClipboard(IntPtr hWnd, Metafile mf) { throw new NotImplementedException("Canvas drawing on a cell: the other half of XlsCanvas, and the canvas in preview, print and saved files"); }
 		#endregion
 
 		#region "プライベート関数"

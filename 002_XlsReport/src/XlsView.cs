@@ -11,7 +11,6 @@ namespace XlsReport
 	public partial class XlsView
 	{
 		const string NotYetPrint = "Print the report with the built-in renderer; printer selection and settings; frmPrintSet";
-		const string NotYetCanvas = "Canvas drawing on a cell: the other half of XlsCanvas, and the canvas in preview, print and saved files";
 
 		private XlsReport m_XlsReport;
 		private XlsDraw m_XlsDraw;							// 罫線・パターン・図形の描画
@@ -270,9 +269,5 @@ namespace XlsReport
 		public bool ColorMode { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
 		public PrinterResolution PrinterResolution { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
 		public PaperSource PaperSource { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
-
-		internal void SetCanvasData(CanvasData cd) { throw new NotImplementedException(NotYetCanvas); }
-		public int GetCanvasCount() { throw new NotImplementedException(NotYetCanvas); }
-		public Metafile GetCanvasMeta(int x, int y, ref int cx, ref int cy, ref int xOffset, ref int yOffset, ref int width, ref int height, ref bool bDraw) { throw new NotImplementedException(NotYetCanvas); }
 	}
 }
