@@ -99,8 +99,10 @@ namespace XlsReport
 
 			GraphicsState gs = g.Save();
 			g.SetClip(Rectangle.FromLTRB(xs[0], ys[0], xs[xs.Length - 1] + 1, ys[ys.Length - 1] + 1));
+			DrawCanvas(g, vs, pr, xs, ys, true);
 			DrawCells(g, vs, pr, xs, ys);
 			DrawShapes(g, vs, pr, xs, ys);
+			DrawCanvas(g, vs, pr, xs, ys, false);
 			g.Restore(gs);
 
 			DrawHeaderFooter(g, vs, nPage, vs.m_strHeader, true);
