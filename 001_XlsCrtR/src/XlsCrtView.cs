@@ -8,33 +8,6 @@ namespace XlsCrtR
 	public partial class XlsCrt
 	{
 #region ビュワー用シート情報取得
-// シート名
-unsafe public String GetSheetName()
-{
-	if (!IsValid())	// オブジェクトのインスタンス存在チェック
-		return "";		// オブジェクトがない
-
-	int nSize = 256 + 1;	// 最大文字数分 +1はＮＵＬターミネイター分
-	char* chName = (char*)Module.@new((uint)nSize * 2);
-	chName[0] = '\0';
-	Module.XM_GetSheetNameW(m_hBook, m_nSheetNo, (ushort*)chName, nSize);
-	String str = new String(chName);
-	Module.delete(chName);
-	return str;
-}
-
-// 使用範囲 (X:左列 Y:上行 Width:右列 Height:下行)  データが無ければfalse
-unsafe public bool GetDataArea(ref Rectangle area)
-{
-	if (!IsValid())	// オブジェクトのインスタンス存在チェック
-		return false;	// オブジェクトがない
-
-	tagRECT rect;
-	int nResult = Module.XM_GetDataArea(m_hBook, m_nSheetNo, &rect);
-	area = new Rectangle(rect.left, rect.top, rect.right, rect.bottom);
-	return nResult != 0;
-}
-
 // セルの表示文字列(表示形式を適用)  戻り値:XF番号(セル無し:-1)
 // type 0:空白 1:文字列 2:数値 3:論理値 4:エラー
 unsafe public int GetCellText(int col, int row, ref String text, ref int type)

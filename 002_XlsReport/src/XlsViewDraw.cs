@@ -159,13 +159,14 @@ namespace XlsReport
 			{
 				CellAttr ca = (CellAttr)vs.m_alAttrInfo[cell.m_nXf];
 				Rectangle rc = CellRect(new Rectangle(cell.m_nCol, cell.m_nRow, cell.m_nCol, cell.m_nRow), pr, xs, ys);
-				if(ca.sTop > 0)
+				Rectangle ma = cell.m_rcArea;		// 結合範囲の内側の罫線は描かない
+				if(ca.sTop > 0 && cell.m_nRow == ma.Y)
 					m_XlsDraw.LineOut(rc.X, rc.Y, rc.Width, rc.Y, ca.sTop << 24, ca.pTop);
-				if(ca.sBtm > 0)
+				if(ca.sBtm > 0 && cell.m_nRow == ma.Height)
 					m_XlsDraw.LineOut(rc.X, rc.Height, rc.Width, rc.Height, ca.sBtm << 24, ca.pBtm);
-				if(ca.sLft > 0)
+				if(ca.sLft > 0 && cell.m_nCol == ma.X)
 					m_XlsDraw.LineOut(rc.X, rc.Y, rc.X, rc.Height, ca.sLft << 24, ca.pLft);
-				if(ca.sRit > 0)
+				if(ca.sRit > 0 && cell.m_nCol == ma.Width)
 					m_XlsDraw.LineOut(rc.Width, rc.Y, rc.Width, rc.Height, ca.sRit << 24, ca.pRit);
 				if(ca.sDiag <= 0 || cell.m_bMerged)
 					continue;

@@ -42,18 +42,10 @@ namespace XlsReport
 			if(crt.ReadBook(strFileName) < 0)
 				return;
 			if(nIndex < 0)
-			{
-				for(nIndex = crt.SheetCount - 1; nIndex >= 0; nIndex--)
-				{
-					crt.SheetNo = nIndex;
-					if(crt.GetSheetName() == strSheetName)
-						break;
-				}
-			}
+				nIndex = crt.get_SheetNo2(strSheetName);
 			if(nIndex >= 0 && nIndex < crt.SheetCount)
 			{
 				crt.SheetNo = nIndex;
-				vs.m_strSheetName = crt.GetSheetName();
 				LoadSheet(crt, vs);
 			}
 			crt.CloseBook(false);
@@ -108,11 +100,14 @@ namespace XlsReport
 			int nFitW = 0, nFitH = 0;
 			LoadPageSetup(crt, vs, ref nFitW, ref nFitH);
 
-			// 印刷範囲 (無ければ使用範囲、データが無ければA1)
+			// 印刷範囲 (無ければA1から書式の使用範囲まで)
 			Rectangle rcArea = new Rectangle(0, 0, 0, 0);
 			vs.m_strArea = crt.GetPrintArea();
-			if(!ParseArea(vs.m_strArea, ref rcArea) && !crt.GetDataArea(ref rcArea))
-				rcArea = new Rectangle(0, 0, 0, 0);
+			if(!ParseArea(vs.m_strArea, ref rcArea))
+			{
+				Size sz = crt.get_MaxArea(XlsCrtR.xlPoint.ptEndPoint);
+				rcArea = new Rectangle(0, 0, Math.Max(0, sz.Width), Math.Max(0, sz.Height));
+			}
 
 			// 図形の右下まで幅・高さを持つ
 			vs.m_nShapeCount = crt.GetShapeCnt();
@@ -287,14 +282,14 @@ namespace XlsReport
 			vs.m_nPageRectCount = vs.m_alPageRect.Count;
 		}
 
-		// 列(行)の範囲を用紙の幅(高さ)と改ページで分ける  (X:開始 Y:終了)
+		// 列(行)の範囲を用紙の幅(高さ)と改ページ(その列・行の前で改ページ)で分ける  (X:開始 Y:終了)
 		private static ArrayList Split(int[] alSize, int nStart, int nEnd, int nPrint, ArrayList alBreak)
 		{
 			ArrayList al = new ArrayList();
 			int nFrom = nStart, nSize = 0;
 			for(int i = nStart; i <= nEnd; i++)
 			{
-				if(i > nFrom && (nSize + alSize[i] > nPrint || alBreak.Contains(i - 1)))
+				if(i > nFrom && (nSize + alSize[i] > nPrint || alBreak.Contains(i)))
 				{
 					al.Add(new Point(nFrom, i - 1));
 					nFrom = i;
@@ -365,8 +360,10 @@ namespace XlsReport
 			s.m_nYellowPoint1 = sd.YelowPoint;
 			s.m_nYellowPoint2 = sd.YelowPoint2;
 			s.m_ShapeLine.nWidth = sd.LineWidth;
-			s.m_ShapeLine.nStyle = (uint)xlASLineType.altNormal | (uint)xlASLineStyle.alsNormal;
-			s.m_ShapeLine.clrForeColor = (sd.LineStyle < 0) ? Color.Transparent : ShapeColor(sd.LineColor, pal);
+			// 線の種類(一重・二重…)と破線の種類
+			s.m_ShapeLine.nStyle = (uint)((Math.Min(Math.Max(sd.LineStyle, 0), 4) + 1) << 4)
+				| (uint)LineDash[Math.Min(Math.Max(sd.LineDash, 0), LineDash.Length - 1)];
+			s.m_ShapeLine.clrForeColor = ShapeColor(sd.LineColor, pal);
 			s.m_ShapeLine.clrBackColor = ShapeColor(sd.LineBcolor, pal);
 			s.m_ShapeLine.bArrowStyleS = (byte)sd.SArrowStyl;
 			s.m_ShapeLine.bArrowSizeS = (byte)sd.SArrowSize;
@@ -383,6 +380,9 @@ namespace XlsReport
 				Sum(vs.m_alHeightOrg, 0, sp.Ey - 1) + vs.m_alHeightOrg[sp.Ey] * Math.Min((int)sp.Eyv, 256) / 256);
 			return s;
 		}
+
+		// 図形の破線(0:実線 1:破線 2:点線 3:一点鎖線 4:二点鎖線 5:点線 6:破線 7:長破線 8:一点鎖線 9:長一点鎖線 10:長二点鎖線) → xlASLineStyle
+		private static readonly int[] LineDash = { 1, 4, 2, 5, 8, 2, 4, 6, 5, 7, 8 };
 
 		// 図形の色 (0x08000000|INDEX:パレット  それ以外:0x00BBGGRR)
 		private Color ShapeColor(int nColor, Color[] pal)

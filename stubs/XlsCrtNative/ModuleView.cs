@@ -1,5 +1,5 @@
 // Replacement for the native .xls engine (XlsCrt.dll): the viewer's read-back of a sheet
-// (cells with their display text, XF and font tables, palette, page setup, breaks, shapes), over NPOI.
+// (cells with their display text, XF and font tables, palette, page setup, counts of breaks and shapes), over NPOI.
 using System;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
@@ -10,15 +10,6 @@ namespace XlsCrtR
 {
 	public static unsafe partial class Module
 	{
-		// ハンドルとシートNoからシートを得る(無ければnull)
-		static HSSFSheet GetViewSheet(int hBook, int sheetNo)
-		{
-			Book b = GetBook(hBook);
-			if (b == null || sheetNo < 0 || sheetNo >= b.Wb.NumberOfSheets)
-				return null;
-			return (HSSFSheet)b.Wb.GetSheetAt(sheetNo);
-		}
-
 		// 文字列をワイド文字バッファへ(NUL終端)
 		static void PutWide(string s, ushort* buf, int size)
 		{
@@ -33,50 +24,11 @@ namespace XlsCrtR
 		static HSSFWorkbook m_EvalBook;
 		static HSSFFormulaEvaluator m_Evaluator;
 
-		public static int XM_GetSheetNameW(int hBook, int sheetNo, ushort* name, int size)
-		{
-			Book b = GetBook(hBook);
-			if (b == null || sheetNo < 0 || sheetNo >= b.Wb.NumberOfSheets)
-				return 4;				// errSheetNo
-			PutWide(b.Wb.GetSheetName(sheetNo), name, size);
-			return 0;
-		}
-
-		// 値のあるセル・結合範囲の外接範囲
-		public static int XM_GetDataArea(int hBook, int sheetNo, tagRECT* rect)
-		{
-			rect->left = rect->top = int.MaxValue;
-			rect->right = rect->bottom = -1;
-			HSSFSheet sh = GetViewSheet(hBook, sheetNo);
-			if (sh == null)
-				return 0;
-			for (int r = sh.FirstRowNum; r <= sh.LastRowNum; r++)
-			{
-				IRow row = sh.GetRow(r);
-				if (row == null || row.FirstCellNum < 0)
-					continue;
-				AddArea(rect, row.FirstCellNum, r, row.LastCellNum - 1, r);
-			}
-			for (int i = 0; i < sh.NumMergedRegions; i++)
-			{
-				CellRangeAddress ca = sh.GetMergedRegion(i);
-				AddArea(rect, ca.FirstColumn, ca.FirstRow, ca.LastColumn, ca.LastRow);
-			}
-			return rect->right < 0 ? 0 : 1;
-		}
-		static void AddArea(tagRECT* rect, int sx, int sy, int ex, int ey)
-		{
-			rect->left = Math.Min(rect->left, sx);
-			rect->top = Math.Min(rect->top, sy);
-			rect->right = Math.Max(rect->right, ex);
-			rect->bottom = Math.Max(rect->bottom, ey);
-		}
-
 		public static int XM_GetCellW(int hBook, int sheetNo, int col, int row, ushort* text, int size, int* type)
 		{
 			*type = 0;
 			text[0] = 0;
-			HSSFSheet sh = GetViewSheet(hBook, sheetNo);
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
 			IRow r = (sh == null) ? null : sh.GetRow(row);
 			ICell c = (r == null) ? null : r.GetCell(col);
 			if (c == null)
@@ -201,7 +153,7 @@ namespace XlsCrtR
 
 		public static int XM_GetPageMode(int hBook, int sheetNo, int* orientation, int* scale, int* paperSize, int* fitWidth, int* fitHeight)
 		{
-			HSSFSheet sh = GetViewSheet(hBook, sheetNo);
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
 			if (sh == null)
 				return 4;				// errSheetNo
 			IPrintSetup ps = sh.PrintSetup;
@@ -216,7 +168,7 @@ namespace XlsCrtR
 		// 余白(mm) 左・右・上・下・ヘッダー・フッター
 		public static int XM_GetMargin(int hBook, int sheetNo, double* margin)
 		{
-			HSSFSheet sh = GetViewSheet(hBook, sheetNo);
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
 			if (sh == null)
 				return 4;				// errSheetNo
 			for (int i = 0; i < 6; i++)
@@ -226,7 +178,7 @@ namespace XlsCrtR
 
 		public static int XM_GetPrintCenter(int hBook, int sheetNo)
 		{
-			HSSFSheet sh = GetViewSheet(hBook, sheetNo);
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
 			if (sh == null)
 				return 0;
 			return (sh.HorizontallyCenter ? 1 : 0) | (sh.VerticallyCenter ? 2 : 0);
@@ -234,7 +186,7 @@ namespace XlsCrtR
 
 		public static int XM_GetPageOrder(int hBook, int sheetNo)
 		{
-			HSSFSheet sh = GetViewSheet(hBook, sheetNo);
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
 			return (sh == null || sh.PrintSetup.LeftToRight) ? 0 : 1;
 		}
 
@@ -250,24 +202,21 @@ namespace XlsCrtR
 			return 0;
 		}
 
-		// 図形数 (グループは中の図形を数える：XM_GetShapeDataと同じ並び)
+		// 図形数 (XM_GetShapeDataと同じ並び：グループを展開、コメントを除く)
 		public static int XM_GetShapeCnt(int hBook, int sheetNo)
 		{
-			HSSFSheet sh = GetViewSheet(hBook, sheetNo);
-			HSSFPatriarch pat = (sh == null) ? null : (HSSFPatriarch)sh.DrawingPatriarch;
-			return (pat == null) ? 0 : CountShapes(pat.Children);
-		}
-		static int CountShapes(System.Collections.Generic.IList<HSSFShape> shapes)
-		{
-			int n = 0;
-			foreach (HSSFShape s in shapes)
-				n += (s is HSSFShapeGroup) ? CountShapes(((HSSFShapeGroup)s).Children) : 1;
-			return n;
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
+			HSSFPatriarch pat = (sh == null) ? null : sh.DrawingPatriarch as HSSFPatriarch;
+			if (pat == null)
+				return 0;
+			System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<HSSFShape, double[]>> list = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<HSSFShape, double[]>>();
+			ListShapes(pat.Children, null, null, list);
+			return list.Count;
 		}
 
 		public static int XM_GetPageBreakCnt(int hBook, int sheetNo, int* hcount, int* vcount)
 		{
-			HSSFSheet sh = GetViewSheet(hBook, sheetNo);
+			HSSFSheet sh = GetSheet(hBook, sheetNo);
 			*hcount = (sh == null) ? 0 : sh.RowBreaks.Length;
 			*vcount = (sh == null) ? 0 : sh.ColumnBreaks.Length;
 			return 0;
