@@ -100,26 +100,32 @@ namespace XlsReport
 			int nFitW = 0, nFitH = 0;
 			LoadPageSetup(crt, vs, ref nFitW, ref nFitH);
 
-			// 印刷範囲 (無ければA1から書式の使用範囲まで)
+			// 図形
+			vs.m_nShapeCount = crt.GetShapeCnt();
+			ShapeData[] sd = new ShapeData[vs.m_nShapeCount];
+			ShapePos[] sp = new ShapePos[vs.m_nShapeCount];
+			if(vs.m_nShapeCount > 0)
+				crt.GetShapeData(0, vs.m_nShapeCount, sd, sp);
+
+			// 印刷範囲 (無ければA1から書式の使用範囲と図形まで)
 			Rectangle rcArea = new Rectangle(0, 0, 0, 0);
 			vs.m_strArea = crt.GetPrintArea();
 			if(!ParseArea(vs.m_strArea, ref rcArea))
 			{
 				Size sz = crt.get_MaxArea(XlsCrtR.xlPoint.ptEndPoint);
 				rcArea = new Rectangle(0, 0, Math.Max(0, sz.Width), Math.Max(0, sz.Height));
+				for(int i = 0; i < vs.m_nShapeCount; i++)
+				{
+					rcArea.Width = Math.Max(rcArea.Width, (sp[i].Exh > 0) ? sp[i].Ex : sp[i].Ex - 1);
+					rcArea.Height = Math.Max(rcArea.Height, (sp[i].Eyv > 0) ? sp[i].Ey : sp[i].Ey - 1);
+				}
 			}
-
 			// 図形の右下まで幅・高さを持つ
-			vs.m_nShapeCount = crt.GetShapeCnt();
-			ShapeData[] sd = new ShapeData[vs.m_nShapeCount];
-			ShapePos[] sp = new ShapePos[vs.m_nShapeCount];
-			if(vs.m_nShapeCount > 0)
-				crt.GetShapeData(0, vs.m_nShapeCount, sd, sp);
 			int nCols = rcArea.Width + 1, nRows = rcArea.Height + 1;
 			for(int i = 0; i < vs.m_nShapeCount; i++)
 			{
-				nCols = Math.Max(nCols, sp[i].Ex + 2);
-				nRows = Math.Max(nRows, sp[i].Ey + 2);
+				nCols = Math.Max(nCols, sp[i].Ex + 1);
+				nRows = Math.Max(nRows, sp[i].Ey + 1);
 			}
 
 			// 列幅(1/256文字)・行高さ(ポイント)
@@ -169,7 +175,6 @@ namespace XlsReport
 				}
 			}
 
-			// 図形
 			for(int i = 0; i < vs.m_nShapeCount; i++)
 				vs.m_alXlsShape.Add(MakeShape(vs, sd[i], sp[i], pal));
 

@@ -42,18 +42,21 @@ namespace XlsCrtR
 				case CellType.Error:	*type = 4; break;
 			}
 			string s;
-			try
+			lock (m_Formatter)
 			{
-				if (m_EvalBook != sh.Workbook)
+				try
 				{
-					m_EvalBook = (HSSFWorkbook)sh.Workbook;
-					m_Evaluator = new HSSFFormulaEvaluator(m_EvalBook);
+					if (m_EvalBook != sh.Workbook)
+					{
+						m_EvalBook = (HSSFWorkbook)sh.Workbook;
+						m_Evaluator = new HSSFFormulaEvaluator(m_EvalBook);
+					}
+					s = m_Formatter.FormatCellValue(c, m_Evaluator);
 				}
-				s = m_Formatter.FormatCellValue(c, m_Evaluator);
-			}
-			catch (Exception)
-			{
-				s = c.ToString();		// 計算できない数式
+				catch (Exception)
+				{
+					s = c.ToString();		// 計算できない数式
+				}
 			}
 			PutWide(s, text, size);
 			return c.CellStyle.Index;

@@ -14,7 +14,7 @@ namespace XlsReport.Tests
 	// Preview through the control: in-control and window preview, paging, zoom.
 	public class ViewTests
 	{
-		// Template: 1 inch margins, rows 40 px high, B3 red with a thick box, A5:D5 merged,
+		// Template: 1 inch margins, rows 40 px high, B3 red with a thick box, A5:D5 merged, a green oval over E1:F3,
 		// "&P/&N" header; "Breaks" has three printed pages (rows 0-1, 2-3, 4-5) with a blue fill on the second.
 		static string Template()
 		{
@@ -43,6 +43,9 @@ namespace XlsReport.Tests
 			for (int c = 0; c < 4; c++)
 				sh.GetRow(4).CreateCell(c).CellStyle = merged;
 			sh.AddMergedRegion(new CellRangeAddress(4, 4, 0, 3));
+			HSSFSimpleShape oval = ((HSSFPatriarch)sh.CreateDrawingPatriarch()).CreateSimpleShape(new HSSFClientAnchor(0, 0, 0, 0, 4, 0, 6, 3));
+			oval.ShapeType = HSSFSimpleShape.OBJECT_TYPE_OVAL;
+			oval.SetFillColor(0, 255, 0);
 			br.GetRow(3).CreateCell(0).CellStyle = Style(wb, HSSFColor.Blue.Index, BorderStyle.None);
 			br.SetRowBreak(1);
 			br.SetRowBreak(3);
@@ -140,6 +143,9 @@ namespace XlsReport.Tests
 					Rectangle text = Box(bmp, Rectangle.Inflate(Rectangle.FromLTRB(a5.Left, band.Top, a5.Right, band.Bottom), -3, 0), Dark);
 					Assert.InRange(text.Left + text.Right - a5.Left - a5.Right, -6, 6);
 					Assert.False(Box(bmp, new Rectangle(paper.Left + 96, paper.Top + 48, paper.Width - 192, 40), Dark).IsEmpty);
+					Rectangle oval = Box(bmp, All(bmp), c => c.G > 200 && c.R < 60 && c.B < 60);
+					Assert.InRange(oval.Top - paper.Top, 96, 96 + 3);
+					Assert.InRange(oval.Bottom - paper.Top, 96 + 120 - 3, 96 + 120);
 
 					// &P: the second page's header differs from the first
 					report.Option.ViewPage = 2;
