@@ -28,6 +28,8 @@ namespace XlsReport
 		private PrinterSettings m_PrinterSettings;			// 選択しているプリンタの設定
 		private Rectangle m_rcHardMargin;					// プリンタの印刷不可領域 (0.01mm、X:左 Y:上 Width:右 Height:下)
 
+		private static readonly object m_PrinterLock = new object();	// Monoのプリンタ一覧は複数スレッドから同時に読めない
+
 		private const int DspDpi = 96;						// 画面の解像度
 		private const int DspGap = 10;						// 用紙の周りの余白(ピクセル)
 
@@ -43,9 +45,12 @@ namespace XlsReport
 			m_rcView = new Rectangle(0, 0, 0, 0);
 
 			// 通常使うプリンタ
-			m_PrinterSettings = new PrinterSettings();
-			m_strPrinterName = m_PrinterSettings.IsValid ? m_PrinterSettings.PrinterName : "";
-			SetHardMargin();
+			lock(m_PrinterLock)
+			{
+				m_PrinterSettings = new PrinterSettings();
+				m_strPrinterName = m_PrinterSettings.IsValid ? m_PrinterSettings.PrinterName : "";
+				SetHardMargin();
+			}
 		}
 
 		/// <summary>
@@ -143,7 +148,11 @@ namespace XlsReport
 		/// </summary>
 		public bool IsPrinterInstalled
 		{
-			get { return PrinterSettings.InstalledPrinters.Count > 0; }
+			get
+			{
+				lock(m_PrinterLock)
+					return PrinterSettings.InstalledPrinters.Count > 0;
+			}
 		}
 
 		public string GetSelectedPrinter()
@@ -168,7 +177,8 @@ namespace XlsReport
 			if(m_frmPreView != null && !m_frmPreView.IsDisposed)
 				m_frmPreView.Close();
 			m_frmPreView = new frmPreView(m_XlsReport, this, m_nPage, m_nZoom, m_alPage.Count, sx, sy, nWidth, nHeight);
-			m_frmPreView.Show();
+			lock(m_PrinterLock)
+				m_frmPreView.Show();		// Load でプリンタ一覧を読む
 			return 1;
 		}
 

@@ -223,10 +223,11 @@ namespace XlsReport.Tests
 			using (Form form = new Form())
 			{
 				XlsReport report = Report(form, Template(), xlCtrlMode.cmHide);
+				report.Option.ViewCaption = Guid.NewGuid().ToString();
 				report.Out.PreView();
 				Form frm = null;
 				foreach (Form f in Application.OpenForms)
-					if (f is frmPreView)
+					if (f is frmPreView && f.Text == report.Option.ViewCaption)
 						frm = f;
 				Assert.NotNull(frm);
 				Assert.Equal(1, report.Option.ViewPage);
