@@ -10,7 +10,6 @@ namespace XlsReport
 	/// </summary>
 	public partial class XlsView
 	{
-		const string NotYetPrint = "Print the report with the built-in renderer; printer selection and settings; frmPrintSet";
 		const string NotYetCanvas = "Canvas drawing on a cell: the other half of XlsCanvas, and the canvas in preview, print and saved files";
 
 		private XlsReport m_XlsReport;
@@ -43,9 +42,12 @@ namespace XlsReport
 			m_rcView = new Rectangle(0, 0, 0, 0);
 
 			// 通常使うプリンタ
-			m_PrinterSettings = new PrinterSettings();
-			m_strPrinterName = m_PrinterSettings.IsValid ? m_PrinterSettings.PrinterName : "";
-			SetHardMargin();
+			lock(m_objPrinterLock)
+			{
+				m_PrinterSettings = new PrinterSettings();
+				m_strPrinterName = m_PrinterSettings.IsValid ? m_PrinterSettings.PrinterName : "";
+				SetHardMargin();
+			}
 		}
 
 		/// <summary>
@@ -143,7 +145,7 @@ namespace XlsReport
 		/// </summary>
 		public bool IsPrinterInstalled
 		{
-			get { return PrinterSettings.InstalledPrinters.Count > 0; }
+			get { lock(m_objPrinterLock) return m_PrinterSettings.IsValid; }		// 既定(選択している)プリンタが有るか
 		}
 
 		public string GetSelectedPrinter()
@@ -261,15 +263,6 @@ namespace XlsReport
 			m_rcHardMargin = new Rectangle((int)(rc.X * 25.4), (int)(rc.Y * 25.4),
 				(int)Math.Max(0, (nW - rc.Right) * 25.4), (int)Math.Max(0, (nH - rc.Bottom) * 25.4));
 		}
-
-		public xlErrorNo ViewPrint(string strDocName, string strPage, int nCopies) { throw new NotImplementedException(NotYetPrint); }
-		public bool SetPrinter2(bool bDialogMode, string strPrinterName) { throw new NotImplementedException(NotYetPrint); }
-		public void ChangeDevice(bool bFlg) { throw new NotImplementedException(NotYetPrint); }
-		public short Copies { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
-		public Duplex Duplex { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
-		public bool ColorMode { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
-		public PrinterResolution PrinterResolution { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
-		public PaperSource PaperSource { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
 
 		internal void SetCanvasData(CanvasData cd) { throw new NotImplementedException(NotYetCanvas); }
 		public int GetCanvasCount() { throw new NotImplementedException(NotYetCanvas); }
