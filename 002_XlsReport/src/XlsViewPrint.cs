@@ -15,8 +15,6 @@ namespace XlsReport
 		private ArrayList m_alPrintPage;		// 印刷するページ (全体の通し番号)
 		private int m_nPrintIndex;				// 次に印刷する m_alPrintPage の位置
 		private bool m_bPrintStop;				// 印刷の中止
-		// プリンタ情報の読み込み・印刷は同時に行えない(Monoはプリンタ一覧を共有して読み直す)ので、この中で行う
-		private static readonly object m_objPrinterLock = new object();
 
 		#region プリンタの設定
 
@@ -64,7 +62,7 @@ namespace XlsReport
 		/// </summary>
 		public bool SetPrinter2(bool bDialogMode, string strPrinterName)
 		{
-			lock(m_objPrinterLock)
+			lock(m_PrinterLock)
 			{
 				string strName = null;
 				foreach(string str in PrinterSettings.InstalledPrinters)
@@ -125,7 +123,7 @@ namespace XlsReport
 		/// </summary>
 		public void ChangeDevice(bool bFlg)
 		{
-			lock(m_objPrinterLock)
+			lock(m_PrinterLock)
 			{
 				SetHardMargin();
 				foreach(XlsViewSheet vs in m_alSheet)
@@ -184,7 +182,7 @@ namespace XlsReport
 		// m_alPrintPage のページを印刷する
 		private xlErrorNo PrintPages(string strDocName, int nCopies)
 		{
-			lock(m_objPrinterLock)
+			lock(m_PrinterLock)
 			{
 				if(!m_PrinterSettings.IsValid)
 					return xlErrorNo.errNotPrinter;
