@@ -10,8 +10,6 @@ namespace XlsReport
 	/// </summary>
 	public partial class XlsView
 	{
-		const string NotYetPrint = "Print the report with the built-in renderer; printer selection and settings; frmPrintSet";
-
 		private XlsReport m_XlsReport;
 		private XlsDraw m_XlsDraw;							// 罫線・パターン・図形の描画
 		private System.Collections.ArrayList m_alSheet;		// 読み込んだシート (XlsViewSheet、ページグループ順)
@@ -26,6 +24,8 @@ namespace XlsReport
 		private string m_strPrinterName;					// 選択しているプリンタ
 		private PrinterSettings m_PrinterSettings;			// 選択しているプリンタの設定
 		private Rectangle m_rcHardMargin;					// プリンタの印刷不可領域 (0.01mm、X:左 Y:上 Width:右 Height:下)
+
+		private static readonly object m_PrinterLock = new object();	// Monoのプリンタ一覧は複数スレッドから同時に読めない
 
 		private const int DspDpi = 96;						// 画面の解像度
 		private const int DspGap = 10;						// 用紙の周りの余白(ピクセル)
@@ -42,9 +42,12 @@ namespace XlsReport
 			m_rcView = new Rectangle(0, 0, 0, 0);
 
 			// 通常使うプリンタ
-			m_PrinterSettings = new PrinterSettings();
-			m_strPrinterName = m_PrinterSettings.IsValid ? m_PrinterSettings.PrinterName : "";
-			SetHardMargin();
+			lock(m_PrinterLock)
+			{
+				m_PrinterSettings = new PrinterSettings();
+				m_strPrinterName = m_PrinterSettings.IsValid ? m_PrinterSettings.PrinterName : "";
+				SetHardMargin();
+			}
 		}
 
 		/// <summary>
@@ -142,7 +145,11 @@ namespace XlsReport
 		/// </summary>
 		public bool IsPrinterInstalled
 		{
-			get { return PrinterSettings.InstalledPrinters.Count > 0; }
+			get
+			{
+				lock(m_PrinterLock)
+					return PrinterSettings.InstalledPrinters.Count > 0;
+			}
 		}
 
 		public string GetSelectedPrinter()
@@ -167,7 +174,8 @@ namespace XlsReport
 			if(m_frmPreView != null && !m_frmPreView.IsDisposed)
 				m_frmPreView.Close();
 			m_frmPreView = new frmPreView(m_XlsReport, this, m_nPage, m_nZoom, m_alPage.Count, sx, sy, nWidth, nHeight);
-			m_frmPreView.Show();
+			lock(m_PrinterLock)
+				m_frmPreView.Show();		// Load でプリンタ一覧を読む
 			return 1;
 		}
 
@@ -260,14 +268,5 @@ namespace XlsReport
 			m_rcHardMargin = new Rectangle((int)(rc.X * 25.4), (int)(rc.Y * 25.4),
 				(int)Math.Max(0, (nW - rc.Right) * 25.4), (int)Math.Max(0, (nH - rc.Bottom) * 25.4));
 		}
-
-		public xlErrorNo ViewPrint(string strDocName, string strPage, int nCopies) { throw new NotImplementedException(NotYetPrint); }
-		public bool SetPrinter2(bool bDialogMode, string strPrinterName) { throw new NotImplementedException(NotYetPrint); }
-		public void ChangeDevice(bool bFlg) { throw new NotImplementedException(NotYetPrint); }
-		public short Copies { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
-		public Duplex Duplex { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
-		public bool ColorMode { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
-		public PrinterResolution PrinterResolution { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
-		public PaperSource PaperSource { get { throw new NotImplementedException(NotYetPrint); } set { throw new NotImplementedException(NotYetPrint); } }
 	}
 }
