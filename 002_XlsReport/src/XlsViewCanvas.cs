@@ -43,7 +43,6 @@ namespace XlsReport
 			return nCount;
 		}
 
-
 		/// <summary>
 		/// ページグループ nFile の nItem 番目(0〜)の描画オブジェクトをメタファイルにする (無ければ null)
 		/// nCol/nRow：付けたセル(0始まり)  nXOffset/nYOffset：そのセルの左上からの位置  nWidth/nHeight：大きさ (0.01mm)
