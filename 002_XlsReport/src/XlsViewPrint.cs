@@ -197,8 +197,11 @@ namespace XlsReport
 					SetPrintPaper(pd.DefaultPageSettings, (int)m_alPrintPage[0]);
 					pd.QueryPageSettings += new QueryPageSettingsEventHandler(PrintDocument_QueryPageSettings);
 					pd.PrintPage += new PrintPageEventHandler(PrintDocument_PrintPage);
+					// 処理中断のチェック (各ページの前)
 					m_nPrintIndex = 0;
-					m_bPrintStop = false;
+					m_bPrintStop = m_XlsReport.SetProgress(xlProgressType.pgPrint, 1, m_alPrintPage.Count);
+					if(m_bPrintStop)
+						return xlErrorNo.errPrintStop;
 					try
 					{
 						pd.Print();
@@ -232,12 +235,6 @@ namespace XlsReport
 
 		private void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
 		{
-			// 処理中断のチェック
-			if(m_XlsReport.SetProgress(xlProgressType.pgPrint, m_nPrintIndex + 1, m_alPrintPage.Count))
-			{
-				m_bPrintStop = e.Cancel = true;
-				return;
-			}
 			// ポイント単位(どの環境でも1/72インチ)をデバイスの解像度に分けて描く。原点は印刷可能領域の左上
 			// (Graphics がページ間で使い回されることがあるので変換は毎ページ設定し直す)
 			Graphics g = e.Graphics;
@@ -248,7 +245,9 @@ namespace XlsReport
 			Point pt = new Point(-(int)(e.PageSettings.HardMarginX * nDpiX / 100), -(int)(e.PageSettings.HardMarginY * nDpiY / 100));
 			DrawPage(g, (int)m_alPrintPage[m_nPrintIndex], pt, nDpiX, nDpiY, 100);
 			m_nPrintIndex++;
-			e.HasMorePages = (m_nPrintIndex < m_alPrintPage.Count);
+			if(m_nPrintIndex < m_alPrintPage.Count)
+				m_bPrintStop = m_XlsReport.SetProgress(xlProgressType.pgPrint, m_nPrintIndex + 1, m_alPrintPage.Count);
+			e.HasMorePages = (m_nPrintIndex < m_alPrintPage.Count && !m_bPrintStop);	// 中止：印刷したページまでで終える
 		}
 
 		#endregion

@@ -30,7 +30,7 @@ namespace XlsReport.Tests
 				Thread.Sleep(100);
 		}
 
-		// Two page groups: "Sheet1" with two pages (break after row 2), "Sheet2" with one.
+		// Two page groups: "Sheet1" with two pages (page break at row 2), "Sheet2" with one, on A4 landscape.
 		static XlsReport Report()
 		{
 			var r = new XlsReport();
@@ -41,13 +41,14 @@ namespace XlsReport.Tests
 			r.Cell("A3").Value = "Beta";
 			r.Page.End();
 			r.Page.Begin("Sheet2", "1");
+			r.Page.Attr.Size(xlOrientation.orLandscape, 100, System.Drawing.Printing.PaperKind.A4);
 			r.Cell("A1").Value = "Gamma";
 			r.Page.End();
 			return r;
 		}
 
-		// Prints and returns the words of each page of the one PDF that comes out, and where (in points) the first one starts.
-		static (string text, int x, int y)[] Print(Action<XlsReport> print, xlErrorNo expect = xlErrorNo.errNoError)
+		// Prints and returns the words of each page of the one PDF that comes out, where (in points) the first one starts, and the page size.
+		static (string text, int x, int y, int width, int height)[] Print(Action<XlsReport> print, xlErrorNo expect = xlErrorNo.errNoError)
 		{
 			WaitQueue();
 			Directory.CreateDirectory(PdfDir);
@@ -67,9 +68,11 @@ namespace XlsReport.Tests
 			int pages = int.Parse(Run("pdfinfo", "\"" + pdf + "\"").Split('\n').First(l => l.StartsWith("Pages:")).Substring(6).Trim());
 			return Enumerable.Range(1, pages).Select(p =>
 			{
-				var words = Regex.Matches(Run("pdftotext", "-bbox -f " + p + " -l " + p + " \"" + pdf + "\" -"), "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\"[^>]*>([^<]*)<").Cast<Match>().ToArray();
-				return (string.Join(" ", words.Select(m => m.Groups[3].Value)),
-					words.Length == 0 ? 0 : (int)double.Parse(words[0].Groups[1].Value), words.Length == 0 ? 0 : (int)double.Parse(words[0].Groups[2].Value));
+				string range = "-f " + p + " -l " + p + " \"" + pdf + "\"";
+				var words = Regex.Matches(Run("pdftotext", "-bbox " + range + " -"), "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\"[^>]*>([^<]*)<").Cast<Match>().ToArray();
+				var size = Regex.Match(Run("pdfinfo", range), "size: +([0-9.]+) x ([0-9.]+)").Groups;
+				return (string.Join(" ", words.Select(m => m.Groups[3].Value)), (int)double.Parse(words[0].Groups[1].Value), (int)double.Parse(words[0].Groups[2].Value),
+					(int)double.Parse(size[1].Value), (int)double.Parse(size[2].Value));
 			}).ToArray();
 		}
 
@@ -85,16 +88,20 @@ namespace XlsReport.Tests
 		}
 
 		[Fact]
-		public void DoPrintWithPageListPrintsTheSelectedGlobalPage()
+		public void DoPrintWithPageListPrintsTheSelectedGlobalPageInItsSheetsPaper()
 		{
-			Assert.Equal(new[] { "Beta" }, Print(r => r.Out.DoPrint("doc", "2")).Select(p => p.text));
+			// the page of the second group, in its sheet's paper: A4 landscape
+			var page = Assert.Single(Print(r => r.Out.DoPrint("doc", "3")));
+			Assert.Equal("Gamma", page.text);
+			Assert.InRange(page.width, 838, 845);
+			Assert.InRange(page.height, 592, 598);
 		}
 
 		[Fact]
 		public void PrinterCopiesIsTheJobsCopyCount()
 		{
 			// cups-pdf writes every copy into the PDF (collated by the pstops filter)
-			Assert.Equal(new[] { "Gamma", "Gamma" }, Print(r => { r.Printer.Copies = 2; r.Out.DoPrint("doc", "3"); }).Select(p => p.text));
+			Assert.Equal(new[] { "Beta", "Beta" }, Print(r => { r.Printer.Copies = 2; r.Out.DoPrint("doc", "2"); }).Select(p => p.text));
 		}
 
 		[Fact]
@@ -123,7 +130,7 @@ namespace XlsReport.Tests
 				r.Out.DoPrint();
 			}, xlErrorNo.errPrintStop);
 			Assert.Equal(xlErrorNo.errNowPrint, inner);
-			Assert.Equal("Alpha", pages[0].text);
+			Assert.Equal("Alpha", Assert.Single(pages).text);
 		}
 
 		[Fact]
