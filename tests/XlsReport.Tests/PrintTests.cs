@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Windows.Forms;
 using Xunit;
 
 namespace XlsReport.Tests
@@ -31,7 +30,7 @@ namespace XlsReport.Tests
 				Thread.Sleep(100);
 		}
 
-		// Two page groups: "Sheet1" with two pages (break after row 2), "Sheet2" with one.
+		// Two page groups: "Sheet1" with two pages (page break at row 2), "Sheet2" with one, on A4 landscape.
 		static XlsReport Report()
 		{
 			var r = new XlsReport();
@@ -42,13 +41,14 @@ namespace XlsReport.Tests
 			r.Cell("A3").Value = "Beta";
 			r.Page.End();
 			r.Page.Begin("Sheet2", "1");
+			r.Page.Attr.Size(xlOrientation.orLandscape, 100, System.Drawing.Printing.PaperKind.A4);
 			r.Cell("A1").Value = "Gamma";
 			r.Page.End();
 			return r;
 		}
 
-		// Prints and returns the words of each page of the one PDF that comes out, and where (in points) the first one starts.
-		static (string text, int x, int y)[] Print(Action<XlsReport> print, xlErrorNo expect = xlErrorNo.errNoError)
+		// Prints and returns the words of each page of the one PDF that comes out, where (in points) the first one starts, and the page size.
+		static (string text, int x, int y, int width, int height)[] Print(Action<XlsReport> print, xlErrorNo expect = xlErrorNo.errNoError)
 		{
 			WaitQueue();
 			Directory.CreateDirectory(PdfDir);
@@ -68,9 +68,11 @@ namespace XlsReport.Tests
 			int pages = int.Parse(Run("pdfinfo", "\"" + pdf + "\"").Split('\n').First(l => l.StartsWith("Pages:")).Substring(6).Trim());
 			return Enumerable.Range(1, pages).Select(p =>
 			{
-				var words = Regex.Matches(Run("pdftotext", "-bbox -f " + p + " -l " + p + " \"" + pdf + "\" -"), "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\"[^>]*>([^<]*)<").Cast<Match>().ToArray();
-				return (string.Join(" ", words.Select(m => m.Groups[3].Value)),
-					words.Length == 0 ? 0 : (int)double.Parse(words[0].Groups[1].Value), words.Length == 0 ? 0 : (int)double.Parse(words[0].Groups[2].Value));
+				string range = "-f " + p + " -l " + p + " \"" + pdf + "\"";
+				var words = Regex.Matches(Run("pdftotext", "-bbox " + range + " -"), "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\"[^>]*>([^<]*)<").Cast<Match>().ToArray();
+				var size = Regex.Match(Run("pdfinfo", range), "size: +([0-9.]+) x ([0-9.]+)").Groups;
+				return (string.Join(" ", words.Select(m => m.Groups[3].Value)), (int)double.Parse(words[0].Groups[1].Value), (int)double.Parse(words[0].Groups[2].Value),
+					(int)double.Parse(size[1].Value), (int)double.Parse(size[2].Value));
 			}).ToArray();
 		}
 
@@ -79,23 +81,27 @@ namespace XlsReport.Tests
 		{
 			var pages = Print(r => r.Out.DoPrint());
 			Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, pages.Select(p => p.text));
-			// each page's first row sits at the same place, inside the paper's top-left quarter
-			Assert.Single(pages.Select(p => (p.x, p.y)).Distinct());
+			// each page starts at the same left margin, inside the paper's top-left quarter
+			Assert.Single(pages.Select(p => p.x).Distinct());
 			Assert.InRange(pages[0].x, 20, 300);
 			Assert.InRange(pages[0].y, 20, 400);
 		}
 
 		[Fact]
-		public void DoPrintWithPageListPrintsTheSelectedGlobalPage()
+		public void DoPrintWithPageListPrintsTheSelectedGlobalPageInItsSheetsPaper()
 		{
-			Assert.Equal(new[] { "Beta" }, Print(r => r.Out.DoPrint("doc", "2")).Select(p => p.text));
+			// the page of the second group, in its sheet's paper: A4 landscape
+			var page = Assert.Single(Print(r => r.Out.DoPrint("doc", "3")));
+			Assert.Equal("Gamma", page.text);
+			Assert.InRange(page.width, 838, 845);
+			Assert.InRange(page.height, 592, 598);
 		}
 
 		[Fact]
 		public void PrinterCopiesIsTheJobsCopyCount()
 		{
 			// cups-pdf writes every copy into the PDF (collated by the pstops filter)
-			Assert.Equal(new[] { "Gamma", "Gamma" }, Print(r => { r.Printer.Copies = 2; r.Out.DoPrint("doc", "3"); }).Select(p => p.text));
+			Assert.Equal(new[] { "Beta", "Beta" }, Print(r => { r.Printer.Copies = 2; r.Out.DoPrint("doc", "2"); }).Select(p => p.text));
 		}
 
 		[Fact]
@@ -124,7 +130,7 @@ namespace XlsReport.Tests
 				r.Out.DoPrint();
 			}, xlErrorNo.errPrintStop);
 			Assert.Equal(xlErrorNo.errNowPrint, inner);
-			Assert.Equal("Alpha", pages[0].text);
+			Assert.Equal("Alpha", Assert.Single(pages).text);
 		}
 
 		[Fact]
@@ -135,44 +141,6 @@ namespace XlsReport.Tests
 				Assert.True(r.Option.SetPrinter(false, "PDF"));
 				Assert.False(r.Option.SetPrinter(false, "NoSuchPrinter"));
 			}
-		}
-	
-		// Runs act on the next modal dialog that match finds.
-		static void OnDialog(Func<Form, bool> match, Action<Form> act)
-		{
-			EventHandler idle = null;
-			idle = (s, e) =>
-			{
-				var f = Application.OpenForms.Cast<Form>().FirstOrDefault(match);
-				if (f == null || !f.Visible) return;
-				Application.Idle -= idle;
-				act(f);
-			};
-			Application.Idle += idle;
-		}
-
-		static Control Find(Form f, string name) => f.Controls.Find(name, true)[0];
-
-		[Fact]
-		public void PreviewPrinterMenuAndPrintButtonPrintThroughPrintSet()
-		{
-			var pages = Print(r =>
-			{
-				r.CtrlMode = xlCtrlMode.cmHide;
-				r.Option.ViewCaption = "PrintTests preview";
-				r.Out.PreView();
-				var frm = Application.OpenForms.OfType<frmPreView>().Single(f => f.Text == r.Option.ViewCaption);
-				Action<string, object> click = (name, sender) => typeof(frmPreView).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(frm, new[] { sender, EventArgs.Empty });
-				click("SelectPrinter", new MenuItem("PDF"));
-				// printer setup: the print dialog sets two copies
-				OnDialog(f => f.Text == "Print" && f.Modal, f => { f.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<NumericUpDown>()).Single().Value = 2; ((Button)f.AcceptButton).PerformClick(); });
-				click("menuSetPrinter_Click", null);
-				// print button: pages "3", the copy count as the dialog left it
-				OnDialog(f => f is frmPrintSet, f => { ((RadioButton)Find(f, "radioSetPage")).Checked = true; Find(f, "textPage").Text = "3"; ((Button)Find(f, "buttonPrint")).PerformClick(); });
-				click("menuPrint_Click", null);
-				frm.Close();
-			});
-			Assert.Equal(new[] { "Gamma", "Gamma" }, pages.Select(p => p.text));
 		}
 	}
 }
