@@ -46,6 +46,7 @@ namespace XlsReport
 			if(nIndex >= 0 && nIndex < crt.SheetCount)
 			{
 				crt.SheetNo = nIndex;
+				vs.m_strSheetName = crt.GetSheetName();		// Excelでまとめたブックでは名前が変わることがある
 				LoadSheet(crt, vs);
 			}
 			crt.CloseBook(false);

@@ -205,6 +205,13 @@ namespace XlsCrtR
 			return 0;
 		}
 
+		public static int XM_GetSheetNameW(int hBook, int sheetNo, ushort* name, int size)
+		{
+			Book b = GetBook(hBook);
+			PutWide((b == null || sheetNo < 0 || sheetNo >= b.Wb.NumberOfSheets) ? "" : b.Wb.GetSheetName(sheetNo), name, size);
+			return 0;
+		}
+
 		// 図形数 (XM_GetShapeDataと同じ並び：グループを展開、コメントを除く)
 		public static int XM_GetShapeCnt(int hBook, int sheetNo)
 		{
