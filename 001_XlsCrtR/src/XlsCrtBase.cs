@@ -7,7 +7,6 @@ namespace XlsCrtR
 {
 	public partial class XlsCrt
 	{
-		const string NotYetCell = "Build reports through the XlsReport control: the cell members of XlsCrt that 002 calls, and the report flow";
 
 		private static Mutex	m_Mutex = new Mutex(false, "XlsCrtR.XlsCrt");	// オープン・クローズの排他
 
