@@ -7,7 +7,6 @@ namespace XlsCrtR
 {
 	public partial class XlsCrt
 	{
-
 		private static Mutex	m_Mutex = new Mutex(false, "XlsCrtR.XlsCrt");	// オープン・クローズの排他
 
 		// 生成
