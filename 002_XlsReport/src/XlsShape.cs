@@ -25,6 +25,30 @@ namespace XlsReport {
 			m_nYellowPoint1		= 0;
 			m_nYellowPoint2		= 0;
 		}
+		// 図形の種類の調整値(黄色のハンドル)の既定値: Excelで挿入したままの図形の形。21600単位、XlsDrawShape が調整値で形を決める種類のみ
+		internal static int DefaultYellowPoint(xlShapeType type)
+		{
+			switch(type)
+			{
+				case xlShapeType.astIsoscelesTriangle:	return 10800;
+				case xlShapeType.astOctagon:			return 6326;
+				case xlShapeType.astMemo:				return 18900;
+				case xlShapeType.astPictureFrame:		return 2700;
+				case xlShapeType.astCornerQuadrangle:
+				case xlShapeType.astBrackets:
+				case xlShapeType.astBroach:				return 3600;
+				case xlShapeType.astCurlyBrace:
+				case xlShapeType.astLeftBrackets:
+				case xlShapeType.astRightBrackets:		return 1800;
+				case xlShapeType.astParallelogram:
+				case xlShapeType.astTrapezoid:
+				case xlShapeType.astHexagon:
+				case xlShapeType.astCrissCross:
+				case xlShapeType.astCylinder:
+				case xlShapeType.astRectangular:		return 5400;
+			}
+			return 0;
+		}
 	}
 	internal class XlsViewSheet
 	{

@@ -319,6 +319,7 @@ namespace XlsReport
 				case xlCanvasType.ctShape:
 					XlsShape shape = new XlsShape();
 					shape.m_nShapeType = (xlShapeType)cd.nShapeType;
+					shape.m_nYellowPoint1 = XlsShape.DefaultYellowPoint(shape.m_nShapeType);	// キャンバスの図形は調整値を持たない
 					shape.m_nAngle = cd.nAngle;
 					SetCanvasLine(shape, cd);
 					shape.m_ShapeFill.clrForeColor = Color.Transparent;

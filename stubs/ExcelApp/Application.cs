@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 
 namespace ExcelApp
 {
@@ -84,9 +85,19 @@ namespace ExcelApp
 		public Styles Styles { get { return m_Styles; } }
 
 		// FileFormat は -4143(xlWorkbookNormal) か 39(xlExcel7)。NPOI は BIFF8 しか書けないので、どちらも BIFF8 で書く
+		// Excel と同じく、数式はその計算結果と共に書く
 		public bool SaveAs(object Filename, object FileFormat)
 		{
 			m_Sheets.SaveShapes();
+			HSSFFormulaEvaluator eval = new HSSFFormulaEvaluator(m_Book);
+			foreach(ISheet sheet in m_Book)
+				foreach(IRow row in sheet)
+					foreach(ICell cell in row)
+						if(cell.CellType == CellType.Formula)
+						{
+							try { eval.EvaluateFormulaCell(cell); }
+							catch(System.Exception) { }		// NPOI が計算できない数式(未対応の関数など)は結果を書かない
+						}
 			using(FileStream fs = File.Create((string)Filename))
 				m_Book.Write(fs);
 			return true;

@@ -3,11 +3,16 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using NPOI;
+using NPOI.HSSF.Model;
 using NPOI.HSSF.Record;
+using NPOI.HSSF.Record.Aggregates;
 using NPOI.HSSF.UserModel;
+using NPOI.SS.Formula;
+using NPOI.SS.Formula.PTG;
 using NPOI.SS.UserModel;
 
 namespace XlsCrtR
@@ -99,6 +104,7 @@ namespace XlsCrtR
 			public RowBuf		RowCopy;	// 行コピーバッファ(XM_RowCopy dy=-1)
 			public ColBuf		ColCopy;	// 列コピーバッファ(XM_ColumnCopy dx=-1)
 			public Dictionary<ISheet, string> RefSheet = new Dictionary<ISheet, string>();	// 参照シート名
+			public List<NameRecord> PrintNames = new List<NameRecord>();	// コピーに付けた印刷範囲・タイトル(NPOIの名前の一覧には無い)
 		}
 		static readonly Dictionary<int, Book> m_Books = new Dictionary<int, Book>();
 		static int m_nNextBook = 0;
@@ -179,7 +185,7 @@ namespace XlsCrtR
 			Book b = new Book();
 			b.Wb = new HSSFWorkbook();
 			for (int i = 1; i <= sheetMax; i++)
-				b.Wb.CreateSheet("Sheet" + i);
+				b.Wb.CreateSheet("Sheet" + i).FitToPage = false;		// NPOIの新しいシートは1×1ページに合わせるので、Excelと同じく等倍にする
 			b.Mode = 1;
 			b.Dst = file;
 			b.Version = version;
@@ -243,7 +249,7 @@ namespace XlsCrtR
 			if (b == null)
 				return 2;				// errFileHandle
 			for (int i = 0; i < count; i++)
-				b.Wb.CreateSheet(NewSheetName(b.Wb));
+				b.Wb.CreateSheet(NewSheetName(b.Wb)).FitToPage = false;
 			return 0;
 		}
 		public static int XM_SetDelSheet(int hBook, int sheetNo, int count)
@@ -255,7 +261,15 @@ namespace XlsCrtR
 			if (sheetNo < 0 || count <= 0 || sheetNo + count > b.Wb.NumberOfSheets || count >= b.Wb.NumberOfSheets)
 				return 4;				// errSheetNo
 			for (int i = 0; i < count; i++)
+			{
+				for (int n = b.Wb.Workbook.NumNames - 1; n >= 0; n--)	// コピーに付けた印刷範囲・タイトルはシートと共に消す
+				{
+					NameRecord r = b.Wb.Workbook.GetNameRecord(n);
+					if (r.SheetNumber == sheetNo + 1 && b.PrintNames.Remove(r))
+						b.Wb.Workbook.RemoveName(n);
+				}
 				b.Wb.RemoveSheetAt(sheetNo);
+			}
 			if (b.Sheet >= b.Wb.NumberOfSheets)
 				b.Sheet = b.Wb.NumberOfSheets - 1;
 			return 0;
@@ -266,11 +280,17 @@ namespace XlsCrtR
 			HSSFSheet sh = GetSheet(hBook, sheetNo);
 			if (sh == null)
 				return SheetError(hBook);
-			HSSFWorkbook wb = GetBook(hBook).Wb;
+			Book b = GetBook(hBook);
+			HSSFWorkbook wb = b.Wb;
 			ISheet copy = null;
+			Dictionary<NameRecord, ISheet> names = GetPrintNames(wb);
 			try
 			{
+				int nRefs = ExternSheetRefs(wb).Count;
 				copy = wb.CloneSheet(sheetNo);
+				// NPOIは足したシートにも EXTERNSHEET の参照を足す(シートを削除しても残る)。まだどこからも使われていないので取り除く
+				if (ExternSheetRefs(wb).Count == nRefs + 1)
+					ExternSheetRefs(wb).RemoveAt(nRefs);
 				if (sheetName != null)
 					wb.SetSheetName(wb.GetSheetIndex(copy), new string((char*)sheetName));
 				wb.SetSheetOrder(copy.SheetName, Math.Min(insertPos, wb.NumberOfSheets - 1));
@@ -281,7 +301,94 @@ namespace XlsCrtR
 					wb.RemoveSheetAt(wb.GetSheetIndex(copy));
 				return -1;				// errCopy
 			}
+			// 印刷範囲・印刷タイトルはブックの名前で、NPOIはシートを並べ替えても付け替えないので付け直す。
+			// Excelのシートのコピーと同じく、コピーにも元のシートのものを付ける
+			foreach (KeyValuePair<NameRecord, ISheet> n in names)
+			{
+				SetPrintName(wb, n.Key, wb.GetSheetIndex(n.Value), names.Keys);
+				if (n.Value != sh)
+					continue;
+				NameRecord r = wb.Workbook.CreateBuiltInName(n.Key.BuiltInName, wb.GetSheetIndex(copy) + 1);
+				r.NameDefinition = n.Key.NameDefinition;
+				SetPrintName(wb, r, wb.GetSheetIndex(copy), names.Keys);
+				b.PrintNames.Add(r);
+			}
 			return 0;
+		}
+		// シートの印刷範囲・印刷タイトル(組み込みの名前)とそのシート
+		static Dictionary<NameRecord, ISheet> GetPrintNames(HSSFWorkbook wb)
+		{
+			Dictionary<NameRecord, ISheet> names = new Dictionary<NameRecord, ISheet>();
+			for (int i = 0; i < wb.Workbook.NumNames; i++)
+			{
+				NameRecord r = wb.Workbook.GetNameRecord(i);
+				if (r.IsBuiltInName && (r.BuiltInName == NameRecord.BUILTIN_PRINT_AREA || r.BuiltInName == NameRecord.BUILTIN_PRINT_TITLE)
+					&& r.SheetNumber > 0 && r.SheetNumber <= wb.NumberOfSheets)
+					names[r] = wb.GetSheetAt(r.SheetNumber - 1);
+			}
+			return names;
+		}
+		// 名前をシート sheetIdx のものにし、参照をそのシートを指す EXTERNSHEET の参照にする(skip の名前は付け直し中)
+		static void SetPrintName(HSSFWorkbook wb, NameRecord r, int sheetIdx, ICollection<NameRecord> skip)
+		{
+			int ext = CheckExternSheet(wb, sheetIdx, skip);
+			Ptg[] ptgs = r.NameDefinition;
+			foreach (Ptg p in ptgs)
+			{
+				if (p is Area3DPtg)
+					((Area3DPtg)p).ExternSheetIndex = ext;
+				else if (p is Ref3DPtg)
+					((Ref3DPtg)p).ExternSheetIndex = ext;
+			}
+			r.SheetNumber = sheetIdx + 1;
+			r.NameDefinition = ptgs;
+		}
+
+		static readonly FieldInfo m_LinkTable = typeof(InternalWorkbook).GetField("linkTable", BindingFlags.Instance | BindingFlags.NonPublic);
+		// ブックの EXTERNSHEET の参照の並び(無ければ空)
+		static IList<RefSubRecord> ExternSheetRefs(HSSFWorkbook wb)
+		{
+			object lt = m_LinkTable.GetValue(wb.Workbook);
+			if (lt == null)
+				return new RefSubRecord[0];
+			object es = lt.GetType().GetField("_externSheetRecord", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lt);
+			return (IList<RefSubRecord>)typeof(ExternSheetRecord).GetField("_list", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(es);
+		}
+		// シートを指す EXTERNSHEET の参照の番号。新しく足す時は、削除したシートの参照でどこからも使われていないものを
+		// 使い直す(NPOIは削除したシートの参照を残すので、シートのコピーと削除を繰り返すとレコードの上限を越える)
+		static int CheckExternSheet(HSSFWorkbook wb, int sheetIdx, ICollection<NameRecord> skip)
+		{
+			int n = ExternSheetRefs(wb).Count;
+			int ext = wb.Workbook.CheckExternSheet(sheetIdx);
+			IList<RefSubRecord> refs = ExternSheetRefs(wb);
+			for (int k = 0; k < n && refs.Count > n; k++)
+				if (refs[k].FirstSheetIndex == -1 && refs[k].ExtBookIndex == refs[ext].ExtBookIndex && !ExternUsed(wb, k, skip))
+				{
+					refs[k] = refs[ext];
+					refs.RemoveAt(ext);
+					return k;
+				}
+			return ext;
+		}
+		// EXTERNSHEET の参照 k を使う名前・数式があるか
+		static bool ExternUsed(HSSFWorkbook wb, int k, ICollection<NameRecord> skip)
+		{
+			for (int i = 0; i < wb.Workbook.NumNames; i++)
+				if (!skip.Contains(wb.Workbook.GetNameRecord(i)) && UsesExtern(wb.Workbook.GetNameRecord(i).NameDefinition, k))
+					return true;
+			foreach (ISheet s in wb)
+				foreach (IRow r in s)
+					foreach (ICell c in r)
+						if (c.CellType == CellType.Formula && UsesExtern(((FormulaRecordAggregate)((HSSFCell)c).CellValueRecord).FormulaTokens, k))
+							return true;
+			return false;
+		}
+		static bool UsesExtern(Ptg[] ptgs, int k)
+		{
+			foreach (Ptg p in ptgs)
+				if (p is IExternSheetReferenceToken && ((IExternSheetReferenceToken)p).ExternSheetIndex == k)
+					return true;
+			return false;
 		}
 		public static int XM_SheetName(int hBook, int sheetNo, sbyte* name)
 		{
@@ -475,7 +582,7 @@ namespace XlsCrtR
 				name = wb.CreateName();
 				name.NameName = "XlsCrtPaperSize";
 				name.SheetIndex = sheetNo;
-				wb.Workbook.GetNameRecord(wb.NumberOfNames - 1).IsHiddenName = true;
+				wb.Workbook.GetNameRecord(wb.Workbook.NumNames - 1).IsHiddenName = true;
 			}
 			name.RefersToFormula = "{" + height + "," + width + "}";
 			return 0;

@@ -272,7 +272,7 @@ namespace XlsCrtR
 					c = r.CreateCell(area.FirstColumn + x);
 					PasteCell(wb, cb.Cells[y, x], c, cb.Sheet, dRow, 0);	// 数式の参照は行・列ともずらす
 					if (cb.Cells[y, x].Formula != null && dCol != 0)
-						c.SetCellFormula(ShiftFormula(wb, c.CellFormula, cb.Sheet, 0, dCol));
+						c.SetCellFormula(ShiftFormula(wb, c.CellFormula, cb.Sheet, c.ColumnIndex - dCol, 0, dCol));
 				}
 			return 0;
 		}

@@ -180,14 +180,22 @@ namespace XlsCrtR
 			return v2 == v1 ? a : a + (b - a) * (v - v1) / (v2 - v1);
 		}
 
+		// 図形の種類(spt)の調整値の既定値(21600単位): 角丸四角形・二等辺三角形・平行四辺形・台形・六角形・八角形・十字形・直方体・
+		// ブローチ・円柱・メモ・額縁・左右の大かっこ・大かっこ・中かっこ
+		static readonly Dictionary<int, int> m_Adjust = new Dictionary<int, int> {
+			{ 2, 3600 }, { 5, 10800 }, { 7, 5400 }, { 8, 5400 }, { 9, 5400 }, { 10, 6326 }, { 11, 5400 }, { 16, 5400 },
+			{ 21, 3600 }, { 22, 5400 }, { 65, 18900 }, { 84, 2700 }, { 85, 1800 }, { 86, 1800 }, { 185, 3600 }, { 186, 1800 } };
 		static readonly MethodInfo m_GetOptRecord = typeof(HSSFShape).GetMethod("GetOptRecord", BindingFlags.Instance | BindingFlags.NonPublic);
 		// 1件分の SHAPEDATA_t(オフセットは XlsCrt.GetShapeData の読み出しと同じ)
 		static void PutShapeData(HSSFShape s, byte* d)
 		{
 			EscherOptRecord opt = (EscherOptRecord)m_GetOptRecord.Invoke(s, null);
 			HSSFSimpleShape ss = s as HSSFSimpleShape;
-			*(ushort*)d = (ushort)(((ss == null ? 0 : ss.ShapeType) << 4) | 2);	// 図形種別(spt<<4|2)
-			*(int*)(d + 6) = Prop(opt, EscherProperties.GEOMETRY__ADJUSTVALUE, 0);
+			int spt = ss == null ? 0 : ss.ShapeType;
+			*(ushort*)d = (ushort)((spt << 4) | 2);		// 図形種別(spt<<4|2)
+			int adjust;
+			m_Adjust.TryGetValue(spt, out adjust);		// 調整値が既定値のままの図形はファイルに調整値を持たない
+			*(int*)(d + 6) = Prop(opt, EscherProperties.GEOMETRY__ADJUSTVALUE, adjust);
 			*(int*)(d + 10) = Prop(opt, EscherProperties.GEOMETRY__ADJUST2VALUE, 0);
 			*(int*)(d + 14) = s.LineStyleColor;
 			*(int*)(d + 18) = Prop(opt, EscherProperties.LINESTYLE__LINEDASHING, 0);

@@ -98,13 +98,7 @@ namespace XlsCrtR
 				return 0;
 			if (last + count > MaxRow)
 				return -1;				// 下端からはみ出す
-			ShiftRows(sh, sy, last, count);
-			for (int y = sy; y < sy + count; y++)		// 挿入した行は空にする(行高も標準)
-			{
-				IRow r = sh.GetRow(y);
-				if (r != null)
-					sh.RemoveRow(r);
-			}
+			ShiftRows(sh, sy, last, count);				// 挿入した行は空になる(行高も標準)
 			return 0;
 		}
 		// dy=-1 はバッファへのコピーのみ
@@ -143,9 +137,13 @@ namespace XlsCrtR
 			return 0;
 		}
 
-		// 行をずらす(NPOIは上へずらすと結合セルを落とすので、結合セルは自分で移す)
+		// 行をずらす(NPOIは上へずらすと結合セルを落とすので、結合セルは自分で移す。
+		// また行の無い所から移した先と、移って空いた行に元の行高を残すので、それらの行は標準の行に戻す)
 		static void ShiftRows(ISheet sh, int start, int last, int n)
 		{
+			bool[] blank = new bool[last - start + 1];
+			for (int y = start; y <= last; y++)
+				blank[y - start] = sh.GetRow(y) == null;
 			List<CellRangeAddress> moved = new List<CellRangeAddress>();
 			for (int i = sh.NumMergedRegions - 1; i >= 0; i--)
 			{
@@ -157,6 +155,12 @@ namespace XlsCrtR
 				}
 			}
 			sh.ShiftRows(start, last, n, true, false);
+			for (int y = Math.Min(start, start + n); y <= Math.Max(last, last + n); y++)
+			{
+				IRow r = sh.GetRow(y);
+				if (r != null && (y - n < start || y - n > last || blank[y - n - start]))
+					sh.RemoveRow(r);
+			}
 			foreach (CellRangeAddress m in moved)
 				sh.AddMergedRegion(new CellRangeAddress(m.FirstRow + n, m.LastRow + n, m.FirstColumn, m.LastColumn));
 		}
@@ -232,11 +236,13 @@ namespace XlsCrtR
 					if (c != null && x < sx + count)
 						r.RemoveCell(c);
 					else if (c != null)
-						r.MoveCell(c, x - count);
+						MoveCell(r, c, x - count);
 				}
 			for (int x = sx; x <= MaxCol; x++)
 				CopyColumnWidth(sh, x + count, x);
 			ShiftMerged(sh, sx + count, -count);
+			if (sx + count <= MaxCol)
+				ShiftColumnFormulas(sh, sx + count, MaxCol, -count);
 			return 0;
 		}
 		// 値のみ消す(書式は残す)
@@ -271,11 +277,13 @@ namespace XlsCrtR
 				{
 					ICell c = r.GetCell(x);
 					if (c != null)
-						r.MoveCell(c, x + count);
+						MoveCell(r, c, x + count);
 				}
 			for (int x = MaxCol; x >= sx; x--)
 				CopyColumnWidth(sh, x - count >= sx ? x - count : -1, x);
 			ShiftMerged(sh, sx, count);
+			if (count > 0)
+				ShiftColumnFormulas(sh, sx, MaxCol - count, count);
 			return 0;
 		}
 		// dx=-1 はバッファへのコピーのみ
@@ -334,12 +342,30 @@ namespace XlsCrtR
 			sh.SetColumnWidth(dx, cb.Width);
 			sh.SetColumnHidden(dx, cb.Hidden);
 		}
+		// セルを列 x へ移す(NPOIの MoveCell はセルのレコードを元の列の位置に残すので、後でその列のセルを書き換えると移したセルが消える)
+		static void MoveCell(IRow r, ICell c, int x)
+		{
+			CellBuf cb = CopyCell(c, x);
+			r.RemoveCell(c);
+			PasteCell((HSSFWorkbook)r.Sheet.Workbook, cb, r.CreateCell(x), 0, 0, 0);
+		}
 		// 列幅・非表示を src から dst へ(src<0 または範囲外なら標準に戻す)
 		static void CopyColumnWidth(ISheet sh, int src, int dst)
 		{
 			bool std = src < 0 || src > MaxCol;
 			sh.SetColumnWidth(dst, std ? sh.DefaultColumnWidth * 256 : (int)sh.GetColumnWidth(src));
 			sh.SetColumnHidden(dst, !std && sh.IsColumnHidden(src));
+		}
+		// 列 first～last を n 列ずらした後、ブックの数式と名前の参照をずらす(行は NPOI の ShiftRows がずらす)
+		static void ShiftColumnFormulas(HSSFSheet sh, int first, int last, int n)
+		{
+			HSSFWorkbook wb = (HSSFWorkbook)sh.Workbook;
+			int sheetNo = wb.GetSheetIndex(sh);
+			int ext = wb.Workbook.CheckExternSheet(sheetNo);
+			FormulaShifter fs = FormulaShifter.CreateForColumnShift(ext, sh.SheetName, first, last, n, SpreadsheetVersion.EXCEL97);
+			for (int i = 0; i < wb.NumberOfSheets; i++)
+				((HSSFSheet)wb.GetSheetAt(i)).Sheet.UpdateFormulasAfterCellShift(fs, i == sheetNo ? ext : -1);	// 他のシートはシート名付きの参照だけ
+			wb.Workbook.UpdateNamesAfterCellShift(fs);
 		}
 		// 列 sx 以降にある結合セルを count 列ずらす
 		static void ShiftMerged(ISheet sh, int sx, int count)
@@ -382,7 +408,7 @@ namespace XlsCrtR
 		{
 			c.CellStyle = cb.Style;
 			if (cb.Formula != null)
-				c.SetCellFormula(ShiftFormula(wb, cb.Formula, sheetNo, dRow, dCol));
+				c.SetCellFormula(ShiftFormula(wb, cb.Formula, sheetNo, dRow != 0 ? c.RowIndex - dRow : c.ColumnIndex - dCol, dRow, dCol));
 			switch (cb.Type)
 			{
 				case CellType.Numeric:	c.SetCellValue(cb.Num); break;
@@ -391,7 +417,8 @@ namespace XlsCrtR
 				case CellType.Error:	c.SetCellErrorValue(cb.Err); break;
 			}
 		}
-		static string ShiftFormula(HSSFWorkbook wb, string formula, int sheetNo, int dRow, int dCol)
+		// from はコピー元の行(dRow≠0)または列
+		static string ShiftFormula(HSSFWorkbook wb, string formula, int sheetNo, int from, int dRow, int dCol)
 		{
 			if (dRow == 0 && dCol == 0)
 				return formula;
@@ -400,8 +427,8 @@ namespace XlsCrtR
 				Ptg[] ptgs = HSSFFormulaParser.Parse(formula, wb, FormulaType.Cell, sheetNo);
 				string name = wb.GetSheetName(sheetNo);
 				FormulaShifter fs = dRow != 0
-					? FormulaShifter.CreateForRowCopy(sheetNo, name, 0, MaxRow, dRow, SpreadsheetVersion.EXCEL97)
-					: FormulaShifter.CreateForColumnCopy(sheetNo, name, 0, MaxCol, dCol, SpreadsheetVersion.EXCEL97);
+					? FormulaShifter.CreateForRowCopy(sheetNo, name, from, from, dRow, SpreadsheetVersion.EXCEL97)
+					: FormulaShifter.CreateForColumnCopy(sheetNo, name, from, from, dCol, SpreadsheetVersion.EXCEL97);
 				if (fs.AdjustFormula(ptgs, sheetNo))
 					formula = HSSFFormulaParser.ToFormulaString(wb, ptgs);
 			}

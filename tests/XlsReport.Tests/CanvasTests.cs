@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
@@ -14,7 +15,8 @@ namespace XlsReport.Tests
 		static readonly Color Grey = Color.FromArgb(204, 255, 255);	// light turquoise
 		const double Px = 96 / 25.4;		// pixels per mm at 100%
 
-		// Template "S": A1, A2 and E6 with values (the page starts at A1 also after block copies), rows 1-6 of 20pt rows and 15-character columns, B2 filled grey (the cell the canvas is put on)
+		// Template "S": A1, A2 and E6 with values (the page starts at A1 also after block copies), rows 1-6 of 20pt rows and 15-character columns, B2 filled grey (the cell the canvas is put on),
+		// a lime isosceles triangle over D2:E4 left as inserted (no adjust value in the file)
 		static string Template()
 		{
 			var wb = new HSSFWorkbook();
@@ -31,6 +33,10 @@ namespace XlsReport.Tests
 			sh.GetRow(1).CreateCell(0).SetCellValue("b");
 			sh.GetRow(5).CreateCell(4).SetCellValue("e");
 			sh.GetRow(1).CreateCell(1).CellStyle = grey;
+			HSSFSimpleShape triangle = ((HSSFPatriarch)sh.CreateDrawingPatriarch()).CreateSimpleShape(new HSSFClientAnchor(0, 0, 0, 0, 3, 1, 5, 4));
+			triangle.ShapeType = 5;
+			triangle.SetFillColor(0, 255, 0);
+			triangle.SetLineStyleColor(0, 255, 0);
 			string file = Path.Combine(Path.GetTempPath(), "canvas_" + Guid.NewGuid().ToString("N") + ".xls");
 			using (FileStream fs = File.Create(file))
 				wb.Write(fs);
@@ -120,6 +126,24 @@ namespace XlsReport.Tests
 		}
 
 		[Fact]
+		public void TrianglesWithTheDefaultAdjustHaveTheApexInTheMiddle()
+		{
+			Rectangle cell;
+			using (Bitmap bmp = Preview(r =>
+			{
+				r.Cell("B2").Canvas.Shape(2, 1, 20, 10, xlShapeType.astIsoscelesTriangle, xlASLineStyle.alsNormal, 0.3, Color.Blue, Color.White);
+				r.Cell("B2").Canvas.FillColor(Color.Blue);
+			}, out cell))
+				foreach (Color c in new[] { Color.Blue, Color.Lime })
+				{
+					// a quarter down from the apex, the triangle is centred on its box (a right triangle would lean to the left)
+					Rectangle box = Find(bmp, c);
+					Rectangle row = Find(bmp.Clone(new Rectangle(box.X, box.Y + box.Height / 4, box.Width, 1), bmp.PixelFormat), c);
+					Assert.InRange(box.X + row.X + row.Width / 2 - (box.X + box.Width / 2), -3, 3);
+				}
+		}
+
+		[Fact]
 		public void TextOutWritesAtThePointAndTextOut2InTheCell()
 		{
 			Rectangle cell;
@@ -196,7 +220,7 @@ namespace XlsReport.Tests
 			using (FileStream fs = File.OpenRead(file))
 				wb = new HSSFWorkbook(fs);
 			File.Delete(file);
-			var pic = (HSSFPicture)((HSSFPatriarch)wb.GetSheetAt(0).DrawingPatriarch).Children[0];
+			var pic = ((HSSFPatriarch)wb.GetSheetAt(0).DrawingPatriarch).Children.OfType<HSSFPicture>().Single();
 			var anchor = (HSSFClientAnchor)pic.Anchor;
 			Assert.Equal(2, anchor.Col1);
 			Assert.Equal(2, anchor.Row1);

@@ -25,7 +25,7 @@ namespace XlsReport.Tests
 				return new HSSFWorkbook(fs);
 		}
 
-		// Template "Tpl": B2 bold "0.00", row 2 25pt, column B 15 chars, B4:C5 merged, landscape; a second sheet "Two".
+		// Template "Tpl": B2 bold "0.00", C2 =B2*2, row 2 25pt, column B 15 chars, B4:C5 merged, landscape; a second sheet "Two".
 		// Report: two groups on "Tpl", B2 = 1.5 and 2.25.
 		void TwoGroups()
 		{
@@ -39,6 +39,7 @@ namespace XlsReport.Tests
 			IRow r = sh.CreateRow(1);
 			r.HeightInPoints = 25;
 			r.CreateCell(1).CellStyle = st;
+			r.CreateCell(2).SetCellFormula("B2*2");
 			sh.SetColumnWidth(1, 15 * 256);
 			sh.AddMergedRegion(new CellRangeAddress(3, 4, 1, 2));
 			sh.PrintSetup.Landscape = true;
@@ -74,6 +75,7 @@ namespace XlsReport.Tests
 				ISheet sh = wb.GetSheetAt(i);
 				ICell c = sh.GetRow(1).GetCell(1);
 				Assert.Equal(i == 0 ? 1.5 : 2.25, c.NumericCellValue);
+				Assert.Equal(i == 0 ? 3 : 4.5, sh.GetRow(1).GetCell(2).NumericCellValue);	// the formula's result as Excel saves it
 				Assert.Equal("0.00", c.CellStyle.GetDataFormatString());
 				Assert.True(c.CellStyle.GetFont(wb).IsBold);
 				Assert.Equal(25, sh.GetRow(1).HeightInPoints);

@@ -15,7 +15,7 @@ namespace XlsReport.Tests
 		readonly string m_strTemplate = Path.Combine(Path.GetTempPath(), "flow_" + Guid.NewGuid().ToString("N") + ".xls");
 		readonly XlsReport m_Report = new XlsReport();
 
-		// テンプレート: Report(A1:Title, A2:Name, A3:Total) と Other(A1:Other)
+		// テンプレート: Report(A1:Title, A2:Name, A3:Total、印刷範囲 A1:C3、印刷タイトル 1行目) と Other(A1:Other)
 		public ReportFlowTests()
 		{
 			HSSFWorkbook wb = new HSSFWorkbook();
@@ -23,6 +23,8 @@ namespace XlsReport.Tests
 			string[] text = { "Title", "Name", "Total" };
 			for (int i = 0; i < text.Length; i++)
 				sh.CreateRow(i).CreateCell(0).SetCellValue(text[i]);
+			wb.SetPrintArea(0, "$A$1:$C$3");
+			sh.RepeatingRows = NPOI.SS.Util.CellRangeAddress.ValueOf("1:1");
 			wb.CreateSheet("Other").CreateRow(0).CreateCell(0).SetCellValue("Other");
 			using (FileStream fs = File.Create(m_strTemplate))
 				wb.Write(fs);
@@ -203,6 +205,7 @@ namespace XlsReport.Tests
 			ISheet sh = Group(0, "新規");
 			Assert.Equal("new", At(sh, "A1").StringCellValue);
 			Assert.True(At(sh, "A1").CellStyle.GetFont(sh.Workbook).IsBold);
+			Assert.False(sh.FitToPage);		// 新しいシートは等倍で印刷する
 		}
 
 		[Fact]
@@ -245,6 +248,7 @@ namespace XlsReport.Tests
 			{
 				m_Report.Page.Start(2, 2);
 				m_Report.Cell("B3").Value = i;
+				m_Report.Cell("C3").Func("B3*2", null);		// 最初のブロックは上の行へコピーされる
 				m_Report.Page.Next(false);
 			}
 			m_Report.Page.End();
@@ -258,10 +262,31 @@ namespace XlsReport.Tests
 			Assert.Equal(new[] { "block0", "block1", "block2" }, new[] { At(sh, "B2"), At(sh, "B5"), At(sh, "B8") }.Select(c => c.StringCellValue));
 			Assert.Equal("Total", At(sh, "A9").StringCellValue);
 			Assert.Equal(new[] { 2, 5, 8 }, sh.RowBreaks);
+			Assert.Equal("Report!$A$1:$C$3", sh.Workbook.GetPrintArea(0));		// コピーしたシートにも印刷範囲と印刷タイトル
+			Assert.Equal("1:1", sh.RepeatingRows.FormatAsString());
 			sh = Group(1, "Report");
 			Assert.Empty(sh.RowBreaks);
 			Assert.Equal(new[] { "Name", "Total", "Name", "Total", "Name", "Total" }, Enumerable.Range(0, 6).Select(r => sh.GetRow(r).GetCell(0).StringCellValue));
 			Assert.Equal(new double[] { 0, 1, 2 }, new[] { "B2", "B4", "B6" }.Select(c => At(sh, c).NumericCellValue));
+			Assert.Equal(new[] { "B2*2", "B4*2", "B6*2" }, new[] { "C2", "C4", "C6" }.Select(c => At(sh, c).CellFormula));
+		}
+
+		[Fact]
+		public void ThousandsOfBlocksStillMakeAReadableBook()
+		{
+			m_Report.Start.File();
+			m_Report.Page.Begin("Report", "1");
+			for (int i = 0; i < 1500; i++)
+			{
+				m_Report.Page.Start(2, 1);
+				m_Report.Cell("B2").Value = i;
+				m_Report.Page.Next(false);
+			}
+			m_Report.Page.End();
+			Assert.Equal(xlErrorNo.errNoError, m_Report.ErrorNo);
+			ISheet sh = Group(0, "Report");
+			Assert.Equal(1499, At(sh, "B1500").NumericCellValue);
+			Assert.Equal("Report!$A$1:$C$3", sh.Workbook.GetPrintArea(0));
 		}
 
 		[Fact]

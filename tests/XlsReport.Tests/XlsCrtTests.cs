@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
@@ -76,6 +77,7 @@ namespace XlsReport.Tests
 			m_crt.AddSheet(1);
 			m_crt.CloseBook(true);
 			Assert.Equal(3, Load(saved).NumberOfSheets);
+			Assert.False(Load(saved).GetSheetAt(2).FitToPage);		// a new sheet prints at 100%, as in Excel
 			Assert.Equal(2, Load(tpl).NumberOfSheets);
 			Assert.Equal(tplLength, new FileInfo(tpl).Length);
 
@@ -194,6 +196,28 @@ namespace XlsReport.Tests
 		}
 
 		[Fact]
+		public void RowShiftsCarryRowHeightsAndLeaveStandardRowsBehind()
+		{
+			HSSFWorkbook wb = new HSSFWorkbook();
+			ISheet s = wb.CreateSheet("S");
+			for (int r = 0; r < 6; r++)
+				s.CreateRow(r).CreateCell(0).SetCellValue(r);
+			s.GetRow(3).HeightInPoints = 19;
+			s.GetRow(4).HeightInPoints = s.GetRow(5).HeightInPoints = 20;
+			s.CreateRow(7).HeightInPoints = 18;			// an empty row, below a row that does not exist
+			string file = FilePath("heights.xls");
+			using (FileStream fs = File.Create(file))
+				wb.Write(fs);
+			m_crt.OpenBook(file, file);
+			m_crt.RowDelete(0, 3);						// rows 3-7 move up to 0-4, 5-7 are left behind
+			Assert.Equal(new double[] { 19, 20, 20, 12.75, 18, 12.75, 12.75 }, Enumerable.Range(0, 7).Select(r => m_crt.GetRowHeight(r)));
+			Assert.Equal(5, m_crt.get_MaxArea(Crt.xlPoint.ptMaxPoint).Height);
+			m_crt.RowInsert(3, 1);						// no row at 3: the inserted row and the one it moves to are standard
+			Assert.Equal(new double[] { 12.75, 12.75, 18 }, new[] { 3, 4, 5 }.Select(r => m_crt.GetRowHeight(r)));
+			m_crt.CloseBook(false);
+		}
+
+		[Fact]
 		public void ColumnsInsertDeleteClearCopyAndPaste()
 		{
 			string saved = FilePath("cols.xls");
@@ -214,6 +238,12 @@ namespace XlsReport.Tests
 			Assert.Equal(5, sh.GetRow(1).GetCell(5).NumericCellValue);
 			Assert.Equal(20 * 256, sh.GetColumnWidth(5));
 			Assert.Equal("C1:D2", sh.GetMergedRegion(0).FormatAsString());
+
+			m_crt.OpenBook(saved, saved);			// formulas follow the columns they refer to: C2 =B2*2 → E2 =D2*2 → D2 =C2*2
+			m_crt.ColumnInsert(0, 2);
+			m_crt.ColumnDelete(0, 1);
+			m_crt.CloseBook(true);
+			Assert.Equal("C2*2", Load(saved).GetSheetAt(0).GetRow(1).GetCell(3).CellFormula);
 		}
 
 		[Fact]
