@@ -304,15 +304,15 @@ namespace XlsCrtR
 			// 印刷範囲・印刷タイトルはブックの名前で、NPOIはシートを並べ替えても付け替えないので付け直す。
 			// Excelのシートのコピーと同じく、コピーにも元のシートのものを付ける
 			foreach (KeyValuePair<NameRecord, ISheet> n in names)
-			{
 				SetPrintName(wb, n.Key, wb.GetSheetIndex(n.Value), names.Keys);
-				if (n.Value != sh)
-					continue;
-				NameRecord r = wb.Workbook.CreateBuiltInName(n.Key.BuiltInName, wb.GetSheetIndex(copy) + 1);
-				r.NameDefinition = n.Key.NameDefinition;
-				SetPrintName(wb, r, wb.GetSheetIndex(copy), names.Keys);
-				b.PrintNames.Add(r);
-			}
+			foreach (KeyValuePair<NameRecord, ISheet> n in names)
+				if (n.Value == sh)
+				{
+					NameRecord r = wb.Workbook.CreateBuiltInName(n.Key.BuiltInName, wb.GetSheetIndex(copy) + 1);
+					r.NameDefinition = n.Key.NameDefinition;
+					SetPrintName(wb, r, wb.GetSheetIndex(copy), names.Keys);
+					b.PrintNames.Add(r);
+				}
 			return 0;
 		}
 		// シートの印刷範囲・印刷タイトル(組み込みの名前)とそのシート
