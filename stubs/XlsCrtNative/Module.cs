@@ -289,8 +289,9 @@ namespace XlsCrtR
 				int nRefs = ExternSheetRefs(wb).Count;
 				copy = wb.CloneSheet(sheetNo);
 				// NPOIは足したシートにも EXTERNSHEET の参照を足す(シートを削除しても残る)。まだどこからも使われていないので取り除く
-				if (ExternSheetRefs(wb).Count == nRefs + 1)
-					ExternSheetRefs(wb).RemoveAt(nRefs);
+				IList<RefSubRecord> refs = ExternSheetRefs(wb);
+				if (refs.Count == nRefs + 1)
+					refs.RemoveAt(nRefs);
 				if (sheetName != null)
 					wb.SetSheetName(wb.GetSheetIndex(copy), new string((char*)sheetName));
 				wb.SetSheetOrder(copy.SheetName, Math.Min(insertPos, wb.NumberOfSheets - 1));
@@ -361,8 +362,11 @@ namespace XlsCrtR
 			int n = ExternSheetRefs(wb).Count;
 			int ext = wb.Workbook.CheckExternSheet(sheetIdx);
 			IList<RefSubRecord> refs = ExternSheetRefs(wb);
-			for (int k = 0; k < n && refs.Count > n; k++)
-				if (refs[k].FirstSheetIndex == -1 && refs[k].ExtBookIndex == refs[ext].ExtBookIndex && !ExternUsed(wb, k, skip))
+			if (refs.Count == n)
+				return ext;				// 既にあった
+			HashSet<int> used = null;		// 削除したシートの参照がある時だけ調べる
+			for (int k = 0; k < n; k++)
+				if (refs[k].FirstSheetIndex == -1 && refs[k].ExtBookIndex == refs[ext].ExtBookIndex && !(used = used ?? ExternsUsed(wb, skip)).Contains(k))
 				{
 					refs[k] = refs[ext];
 					refs.RemoveAt(ext);
@@ -370,25 +374,25 @@ namespace XlsCrtR
 				}
 			return ext;
 		}
-		// EXTERNSHEET の参照 k を使う名前・数式があるか
-		static bool ExternUsed(HSSFWorkbook wb, int k, ICollection<NameRecord> skip)
+		// 名前・数式が使う EXTERNSHEET の参照の番号
+		static HashSet<int> ExternsUsed(HSSFWorkbook wb, ICollection<NameRecord> skip)
 		{
+			HashSet<int> used = new HashSet<int>();
 			for (int i = 0; i < wb.Workbook.NumNames; i++)
-				if (!skip.Contains(wb.Workbook.GetNameRecord(i)) && UsesExtern(wb.Workbook.GetNameRecord(i).NameDefinition, k))
-					return true;
+				if (!skip.Contains(wb.Workbook.GetNameRecord(i)))
+					AddExterns(wb.Workbook.GetNameRecord(i).NameDefinition, used);
 			foreach (ISheet s in wb)
 				foreach (IRow r in s)
 					foreach (ICell c in r)
-						if (c.CellType == CellType.Formula && UsesExtern(((FormulaRecordAggregate)((HSSFCell)c).CellValueRecord).FormulaTokens, k))
-							return true;
-			return false;
+						if (c.CellType == CellType.Formula)
+							AddExterns(((FormulaRecordAggregate)((HSSFCell)c).CellValueRecord).FormulaTokens, used);
+			return used;
 		}
-		static bool UsesExtern(Ptg[] ptgs, int k)
+		static void AddExterns(Ptg[] ptgs, HashSet<int> used)
 		{
 			foreach (Ptg p in ptgs)
-				if (p is IExternSheetReferenceToken && ((IExternSheetReferenceToken)p).ExternSheetIndex == k)
-					return true;
-			return false;
+				if (p is IExternSheetReferenceToken)
+					used.Add(((IExternSheetReferenceToken)p).ExternSheetIndex);
 		}
 		public static int XM_SheetName(int hBook, int sheetNo, sbyte* name)
 		{
