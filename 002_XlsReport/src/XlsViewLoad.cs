@@ -108,10 +108,11 @@ namespace XlsReport
 			if(vs.m_nShapeCount > 0)
 				crt.GetShapeData(0, vs.m_nShapeCount, sd, sp);
 
-			// 印刷範囲 (無ければA1から書式の使用範囲と図形まで)
+			// 印刷範囲 (無ければA1から書式の使用範囲と図形・キャンバスまで)
 			Rectangle rcArea = new Rectangle(0, 0, 0, 0);
 			vs.m_strArea = crt.GetPrintArea();
-			if(!ParseArea(vs.m_strArea, ref rcArea))
+			bool bArea = ParseArea(vs.m_strArea, ref rcArea);
+			if(!bArea)
 			{
 				Size sz = crt.get_MaxArea(XlsCrtR.xlPoint.ptEndPoint);
 				rcArea = new Rectangle(0, 0, Math.Max(0, sz.Width), Math.Max(0, sz.Height));
@@ -121,26 +122,39 @@ namespace XlsReport
 					rcArea.Height = Math.Max(rcArea.Height, (sp[i].Eyv > 0) ? sp[i].Ey : sp[i].Ey - 1);
 				}
 			}
-			// 図形の右下まで幅・高さを持つ
+			// 図形の右下とキャンバスを付けたセルまで幅・高さを持つ
 			int nCols = rcArea.Width + 1, nRows = rcArea.Height + 1;
 			for(int i = 0; i < vs.m_nShapeCount; i++)
 			{
 				nCols = Math.Max(nCols, sp[i].Ex + 1);
 				nRows = Math.Max(nRows, sp[i].Ey + 1);
 			}
+			int nSheet = m_alSheet.IndexOf(vs);
+			ArrayList alCanvas = (nSheet < m_alCanvasSheet.Count) ? (ArrayList)m_alCanvasSheet[nSheet] : new ArrayList();
+			foreach(CanvasData cd in alCanvas)
+			{
+				nCols = Math.Max(nCols, cd.nPos + 1);
+				nRows = Math.Max(nRows, cd.nPoint + 1);
+			}
 
 			// 列幅(1/256文字)・行高さ(ポイント)
 			int nDigit = GetDigitWidth(vs);
+			Func<int, int> fnWidth = c => (crt.GetColWidth(c) + 128 / nDigit) * nDigit / 256 * 2540 / DspDpi;
+			Func<int, int> fnHeight = r => (int)(crt.GetRowHeight(r) * 2540 / 72);
 			vs.m_alWidthOrg = new int[nCols];
 			vs.m_alHeightOrg = new int[nRows];
 			for(int c = 0; c < nCols; c++)
-			{
-				int nRaw = crt.GetColWidth(c);
-				int nPixel = (nRaw + 128 / nDigit) * nDigit / 256;
-				vs.m_alWidthOrg[c] = nPixel * 2540 / DspDpi;
-			}
+				vs.m_alWidthOrg[c] = fnWidth(c);
 			for(int r = 0; r < nRows; r++)
-				vs.m_alHeightOrg[r] = (int)(crt.GetRowHeight(r) * 2540 / 72);
+				vs.m_alHeightOrg[r] = fnHeight(r);
+			// 印刷範囲が無ければキャンバスの描画の右下まで (足りない列幅・行高さは読み足す)
+			for(int s = 0, e; !bArea && s < alCanvas.Count; s = e)
+			{
+				e = NextCanvasObject(alCanvas, s);
+				Rectangle rc = CanvasBounds(vs, alCanvas, s, e);
+				rcArea.Width = Math.Max(rcArea.Width, IndexAt(ref vs.m_alWidthOrg, rc.Right, fnWidth));
+				rcArea.Height = Math.Max(rcArea.Height, IndexAt(ref vs.m_alHeightOrg, rc.Bottom, fnHeight));
+			}
 
 			// セル
 			for(int r = rcArea.Y; r <= rcArea.Height; r++)
@@ -321,6 +335,23 @@ namespace XlsReport
 			for(int i = nFrom; i <= nTo && i < al.Length; i++)
 				nSum += al[i];
 			return nSum;
+		}
+
+		// 位置 nPos (0.01mm) にかかる列(行)の番号 (足りない列幅(行高さ)は fnSize で読み足す)
+		private static int IndexAt(ref int[] al, int nPos, Func<int, int> fnSize)
+		{
+			int i = 0;
+			for(int nSum = 0; ; i++)
+			{
+				if(i >= al.Length)
+				{
+					Array.Resize(ref al, i + 1);
+					al[i] = fnSize(i);
+				}
+				nSum += al[i];
+				if(nSum >= nPos)
+					return i;
+			}
 		}
 
 		// "A1:H20" → 列・行 (X:左列 Y:上行 Width:右列 Height:下行)

@@ -207,6 +207,33 @@ namespace XlsReport.Tests
 		}
 
 		[Fact]
+		public void CanvasOutsideTheUsedCellsWidensAPageWithoutPrintArea()
+		{
+			var bmp = new Bitmap(900, 1200);
+			using (var report = new XlsReport())
+			{
+				report.CtrlMode = xlCtrlMode.cmView;
+				report.Size = new Size(900, 1200);
+				report.Start.Create(xlVersion.ver97);
+				report.Page.Begin("Form", "1");
+				report.Cell("A1").Value = "Form";
+				report.Cell("C6").Canvas.Shape(5, 2, 60, 20, xlShapeType.astRectangular, xlASLineStyle.alsNormal, 0.5, Color.Blue, Color.White);
+				report.Cell("C6").Canvas.FillColor(Color.Red);
+				report.Page.End();
+				report.Out.PreView();
+				Assert.Equal(xlErrorNo.errNoError, report.ErrorNo);
+				report.DrawToBitmap(bmp, new Rectangle(0, 0, 900, 1200));
+			}
+			using (bmp)
+			{
+				Rectangle blue = Find(bmp, Color.Blue);
+				Assert.InRange(blue.Width, (int)(60 * Px) - 3, (int)(60 * Px) + 3);
+				Assert.InRange(blue.Height, (int)(20 * Px) - 3, (int)(20 * Px) + 3);
+				Assert.NotEqual(Rectangle.Empty, Find(bmp, Color.Red));
+			}
+		}
+
+		[Fact]
 		public void SavedFileHasTheCanvasAsAPictureAtItsCellAndSize()
 		{
 			string file = Path.Combine(Path.GetTempPath(), "canvas_" + Guid.NewGuid().ToString("N") + ".xls");
