@@ -959,7 +959,8 @@ namespace XlsCrtR
 		// 座標で指定
 		unsafe public XlsCrt get_Pos(int sx, int sy, int ex, int ey)
 		{
-			IsValid();	// オブジェクトのインスタンス存在チェック
+			if (!IsValid())	// オブジェクトのインスタンス存在チェック
+				return this;		// オブジェクトがない
 
 			m_strCell = new String(Module.ExcelCtrlPos(m_pExcelCtrl, sx, sy, ex, ey));
 			return this;

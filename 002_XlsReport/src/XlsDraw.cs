@@ -961,7 +961,7 @@ namespace XlsReport
 			{
 				if(m_bNoDraw)
 				{
-					m_Graphics.DrawRectangle(new Pen(Color.White), rcBound.X, rcBound.Y, rcBound.Width, rcBound.Height);
+					m_Graphics.DrawRectangle(new Pen(Color.White), rcBound.X, rcBound.Y, rcBound.Width-rcBound.X, rcBound.Height-rcBound.Y);
 				}
 				else
 				{
@@ -1069,9 +1069,13 @@ namespace XlsReport
 			Graphics g = Graphics.FromImage(img);
 			TextureBrush tb = new TextureBrush(bm2);
 			g.FillRectangle(tb, 0, 0, (int)(fvsizew*4), (int)(fvsizeh*4));
+			g.Dispose();
+			tb.Dispose();
+			bm2.Dispose();
 
 			// copy the tiled bitmap
 			bm2 = new Bitmap(img, (int)(fvsizew*4), (int)(fvsizeh*4));
+			img.Dispose();
 
 			// next, do zoom in consideration of zooming factor
 			float fvzoomh = fvsizeh * nZoom;
@@ -1088,9 +1092,12 @@ namespace XlsReport
 			// drawing
 			gz.DrawImage(bm2, new RectangleF(0, 0, fvzoomw, fvzoomh),
 				new RectangleF(4, 4, fvsizew, fvsizeh), GraphicsUnit.Pixel);
+			gz.Dispose();
+			bm2.Dispose();
 
 			// create new bitmap from here
 			Bitmap bm3 = new Bitmap(imgz, (int)fvzoomw, (int)fvzoomh);
+			imgz.Dispose();
 			return new TextureBrush(bm3);
 		}
 
@@ -2366,7 +2373,7 @@ namespace XlsReport
 					{
 						// when acritical point comes in the middle
 						// pass unit to space
-						p[i]=(cx-qq2)*600/m_cxDpi*nZoom/96;
+						p[i]=(cx-qq2)*600*96/m_cxDpi/nZoom;
 						cx=qq2;
 						break;
 					}
@@ -2490,6 +2497,7 @@ namespace XlsReport
 					m_Graphics.DrawPolygon(new Pen(GetPalette(color)), pt);
 					m_Graphics.FillPolygon(br2, pt, FillMode.Winding);
 				}
+				br2.Dispose();
 			}
 		}
 

@@ -44,11 +44,11 @@ namespace XlsReport
 						case xlGradationType.agbVariation2:
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 1, (byte)(100 - m_alPer[a]), (byte)(100 - m_alPer[a - 1]), m_alColor[a], m_alColor[a - 1]); }
 							break;
-						case xlGradationType.agbVariation3:
+						case xlGradationType.agbVariation4:
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 1, (byte)(50 + m_alPer[a - 1] / 2), (byte)(50 + m_alPer[a] / 2), m_alColor[a - 1], m_alColor[a]); }
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 1, (byte)(50 - m_alPer[a] / 2), (byte)(50 - m_alPer[a - 1] / 2), m_alColor[a], m_alColor[a - 1]); }
 							break;
-						case xlGradationType.agbVariation4:
+						case xlGradationType.agbVariation3:
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 1, (byte)(100 - m_alPer[a] / 2), (byte)(100 - m_alPer[a - 1] / 2), m_alColor[a], m_alColor[a - 1]); }
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 1, (byte)(m_alPer[a - 1] / 2), (byte)(m_alPer[a] / 2), m_alColor[a - 1], m_alColor[a]); }
 							break;
@@ -118,13 +118,13 @@ namespace XlsReport
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 5, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation2: 
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 5, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 6, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation3:
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 5, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 7, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation4:
-							 for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 5, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							 for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 8, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
 							break;
 					}
 					break;

@@ -133,8 +133,10 @@ namespace XlsReport
 
 						sheet.Paste(dest);
 						int cnt = sheet.Shapes().Count;
-						if (cnt == 0)
-							break;
+						if (cnt == 0) {
+							books.Close();	// ファイルを閉じる
+							return xlErrorNo.errPrintAbort;
+						}
 
 						Shape shape = sheet.Shapes(cnt);
 						shape.LockAspectRatio = (bool)false;
@@ -166,8 +168,10 @@ namespace XlsReport
 
 						// 最後に挿入した描画オブジェクトを修正(サイズと位置)
 						int cnt = sheet.Shapes().Count;
-						if (cnt == 0)
-							break;
+						if (cnt == 0) {
+							books.Close();	// ファイルを閉じる
+							return xlErrorNo.errPrintAbort;
+						}
 
 						Shape shape = sheet.Shapes(cnt);
 						shape.LockAspectRatio = (bool)false;

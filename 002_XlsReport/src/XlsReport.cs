@@ -539,6 +539,9 @@ namespace XlsReport
 
 				switch (m_nErrorNo)
 				{
+					case xlErrorNo.errNoError:        // エラーなし
+						m_strErrorMessage = "";
+						break;
 					case xlErrorNo.errDontOpen:       // ファイルオープンに失敗しました。
 						m_strErrorMessage = rm.GetString("errDontOpen");
 						break;
@@ -2101,11 +2104,12 @@ namespace XlsReport
 		{
 			if (DesignMode)
 			{
-				e.Graphics.DrawString(m_strViewCaption, 
-					Font, 
-					new SolidBrush(ForeColor), 
-					0, 0
-					);
+				using (SolidBrush brush = new SolidBrush(ForeColor))
+					e.Graphics.DrawString(m_strViewCaption, 
+						Font, 
+						brush, 
+						0, 0
+						);
 
 			}
 			else

@@ -57,7 +57,10 @@ namespace XlsReport
 			{
 				int idx = Marshal.IsComObject(m_objExcelApp) ? Marshal.ReleaseComObject(m_objExcelApp) : 0;
 				if(0 == idx)
+				{
 					m_objExcelApp = null;
+					m_typeExcelApp = null;
+				}
 			}
 		}
 
@@ -190,12 +193,12 @@ namespace XlsReport
 				return false;
 			}
 
-			object objResult = m_typeWorkbooks.InvokeMember("Close",
+			m_typeWorkbooks.InvokeMember("Close",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objWorkbooks,
 															null);
-			return (bool)(objResult);
+			return true;
 		}
 
 		public Workbook Add()
@@ -339,12 +342,12 @@ namespace XlsReport
 			nVersion = (nVersion == 95) ? 39 : -4143;
 
 			object[] objc = new object[]{strFileName, nVersion};
-			object objResult = m_typeWorkbook.InvokeMember("SaveAs",
+			m_typeWorkbook.InvokeMember("SaveAs",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objWorkbook,
 															objc);
-			return (bool)(objResult);
+			return true;
 		}
 
 		public bool PrintOut(int nFrom, int nTo, int nCopies, bool bPreview, string strPrinterName)
@@ -374,12 +377,12 @@ namespace XlsReport
 			}
 
 			object[] objc = new object[]{bSaveChanges};
-			object objResult = m_typeWorkbook.InvokeMember("Close",
+			m_typeWorkbook.InvokeMember("Close",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objWorkbook,
 															objc);
-			return (bool)(objResult);
+			return true;
 		}
 
 		public Worksheet ActiveSheet()
@@ -513,7 +516,7 @@ namespace XlsReport
 															null,
 															m_objSheets,
 															null);
-			return (bool)(objResult);
+			return (objResult != null);
 		}
 
 		public bool Copy(Worksheet Worksheet, bool bBefore)
@@ -525,13 +528,16 @@ namespace XlsReport
 			string strPosition = (bBefore == true) ? "Before" : "After";
 			object obj = Worksheet.GetDispatch();
 
-			object[] objc = new object[]{obj, strPosition};
-			object objResult = m_typeSheets.InvokeMember("Copy",
+			object[] objc = new object[]{obj};
+			m_typeSheets.InvokeMember("Copy",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objSheets,
-															objc);
-			return (bool)(objResult);
+															objc,
+															null,
+															null,
+															new string[]{strPosition});
+			return true;
 		}
 
 		public bool Delete()
@@ -540,13 +546,13 @@ namespace XlsReport
 			{
 				return false;
 			}
-			object objResult = m_typeSheets.InvokeMember("Delete",
+			m_typeSheets.InvokeMember("Delete",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objSheets,
 															null);
 
-			return ((bool)objResult);
+			return true;
 		}
 
 
@@ -736,13 +742,13 @@ namespace XlsReport
 				return false;
 			}
 
-			object objResult = m_typeWorksheet.InvokeMember("Delete",
+			m_typeWorksheet.InvokeMember("Delete",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objWorksheet,
 															null);
 
-			return (bool)(objResult);
+			return true;
 		}
 
 		public bool Copy(Worksheet Worksheet, bool bBefore)
@@ -757,7 +763,7 @@ namespace XlsReport
 
 			object obj = Worksheet.GetDispatch();
 			object[] objc = new object[]{obj};
-			object objResult = m_typeWorksheet.InvokeMember("Copy",
+			m_typeWorksheet.InvokeMember("Copy",
 												BindingFlags.InvokeMethod,
 												null,
 												m_objWorksheet,
@@ -765,7 +771,7 @@ namespace XlsReport
 												null,
 												null,
 												strParamNames);
-			return (bool)(objResult);
+			return true;
 		}
 
 		public bool Paste(Range Range)
@@ -775,13 +781,12 @@ namespace XlsReport
 				return false;
 			}
 
-			object objResult;
 			if(Range != null)
 			{
 				object[] param = new object[]{Range.GetDispatch()};
 				try
 				{
-					objResult = m_typeWorksheet.InvokeMember(
+					m_typeWorksheet.InvokeMember(
 													"Paste",
 													BindingFlags.InvokeMethod,
 													null,
@@ -797,7 +802,7 @@ namespace XlsReport
 			{
 				try
 				{
-					objResult = m_typeWorksheet.InvokeMember(
+					m_typeWorksheet.InvokeMember(
 																	"Paste",
 																	BindingFlags.InvokeMethod,
 																	null,
@@ -810,7 +815,7 @@ namespace XlsReport
 				}
 			}
 	
-			return (bool)(objResult);
+			return true;
 		}
 		
 		public bool Select(bool bReplace)
@@ -821,12 +826,12 @@ namespace XlsReport
 			}
 
 			object[] objc = new object[]{bReplace};
-			object objResult = m_typeWorksheet.InvokeMember("Select",
+			m_typeWorksheet.InvokeMember("Select",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objWorksheet,
 															objc);
-			return (bool)(objResult);
+			return true;
 		}
 		public bool PrintOut(int nFrom, int nTo, int nCopies, bool bPreview, string strPrinterName)
 		{
@@ -944,7 +949,7 @@ namespace XlsReport
 															null,
 															m_objStyles,
 															objc);
-			return (bool)(objResult);
+			return (objResult != null);
 		}
 
 		public bool Merge(Workbook Workbook)

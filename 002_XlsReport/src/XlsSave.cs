@@ -106,7 +106,7 @@ namespace XlsReport
 					if (bRetVal)
 					{
 						Wbs.Close();
-						return (xlErrorNo.errSaveAbort);
+						return (xlErrorNo.errSaveStop);
 					}
 					bool bShape			= false;
 					if (m_XlsReport.SetClipboard(nIdxFile,nCntCopy,ref  nLeft,ref  nTop,
@@ -120,7 +120,10 @@ namespace XlsReport
 						objWs.Paste(range);
 						int	 nCntShape		= objWs.Shapes().Count;
 						if (nCntShape == 0)
-							break;
+						{
+							Wbs.Close();
+							return(xlErrorNo.errSaveAbort);
+						}
 						Shape	shapeOrg	= objWs.Shapes(nCntShape);
 						shapeOrg.LockAspectRatio	= false;
 						shapeOrg.Height		= (float)dblHeight;
@@ -141,7 +144,10 @@ namespace XlsReport
 
 						int	 nCntShape		= objWs.Shapes().Count;
 						if (nCntShape == 0)
-							break;
+						{
+							Wbs.Close();
+							return(xlErrorNo.errSaveAbort);
+						}
 						Shape	shape		= objWs.Shapes(nCntShape);
 						shape.LockAspectRatio	= false ;
 						shape.Height		= (float)dblHeight;

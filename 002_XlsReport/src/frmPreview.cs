@@ -374,7 +374,8 @@ namespace XlsReport
 			// menu item whose text matches that printer name exactly.
 			if( m_strPrinterName != strPrinterName )
 			{
-				m_SelectedItem.Checked = false;
+				if( m_SelectedItem != null )
+					m_SelectedItem.Checked = false;
 				for( int i = 0; i < contextMenu.MenuItems.Count; i++ )
 				{
 					if( contextMenu.MenuItems[i].Text == strPrinterName )
@@ -424,6 +425,7 @@ namespace XlsReport
 				// what the view now reports.
 				m_strPrinterName = m_XlsView.GetSelectedPrinter();
 			}
+			frm.Dispose();
 		}
 
 		//----------------------------------------------------------------
@@ -930,8 +932,9 @@ namespace XlsReport
 		private void SelectPrinter(object sender, System.EventArgs e)
 		{
 			// The sender is one of the printer items that Load adds to the context menu. The check
-			// mark moves from the old item to this one.
-			m_SelectedItem.Checked = false;
+			// mark moves from the old item (if one is checked) to this one.
+			if( m_SelectedItem != null )
+				m_SelectedItem.Checked = false;
 			m_SelectedItem = (MenuItem)sender;
 			m_SelectedItem.Checked = true;
 			m_strPrinterName = m_SelectedItem.Text;

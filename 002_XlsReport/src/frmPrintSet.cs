@@ -303,12 +303,14 @@ namespace XlsReport
 			try
 			{
 				// Convert.ToInt16 throws on empty, non-numeric or out-of-range text such as
-				// "40000". The catch then leaves the dialog open with no message, and m_shCopies
-				// stays at 1.
+				// "40000". The catch then leaves the dialog open with the copies text selected,
+				// and m_shCopies stays at 1.
 				m_shCopies=Convert.ToInt16(textCopies.Text);
 			}
 			catch
 			{
+				textCopies.Focus();
+				textCopies.SelectAll();
 				return;
 			}
 			m_XlsView.Copies=m_shCopies;

@@ -1,7 +1,8 @@
 // Stand-in for Excel automation ("Excel.Application"): the application, its workbooks and styles.
 // Excel cannot be had here; XlsReportNet20.cs drives this class by late binding (InvokeMember), and
 // the workbook work is done on .xls (BIFF8) files through NPOI. Only the members the wrapper invokes
-// are present, in the shapes Mono's binder needs (exact names and argument counts, bool results).
+// are present, in the shapes Mono's binder needs (exact names and argument counts), each returning what
+// Excel's own returns (nothing where Excel's returns nothing).
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -47,11 +48,10 @@ namespace ExcelApp
 		}
 
 		// 開いているブックを全て閉じる (保存はしない)
-		public bool Close()
+		public void Close()
 		{
 			while(m_alBook.Count > 0)
 				m_alBook[0].Close(false);
-			return true;
 		}
 
 		Workbook Added(Workbook wb)
@@ -86,7 +86,7 @@ namespace ExcelApp
 
 		// FileFormat は -4143(xlWorkbookNormal) か 39(xlExcel7)。NPOI は BIFF8 しか書けないので、どちらも BIFF8 で書く
 		// Excel と同じく、数式はその計算結果と共に書く
-		public bool SaveAs(object Filename, object FileFormat)
+		public void SaveAs(object Filename, object FileFormat)
 		{
 			m_Sheets.SaveShapes();
 			HSSFFormulaEvaluator eval = new HSSFFormulaEvaluator(m_Book);
@@ -100,15 +100,13 @@ namespace ExcelApp
 						}
 			using(FileStream fs = File.Create((string)Filename))
 				m_Book.Write(fs);
-			return true;
 		}
 
 		// 呼び出し元は常に SaveChanges=false で閉じる (変更は捨てる)
-		public bool Close(object SaveChanges)
+		public void Close(object SaveChanges)
 		{
 			m_Owner.Remove(this);
 			m_Book.Close();
-			return true;
 		}
 	}
 

@@ -79,16 +79,15 @@ namespace ExcelApp
 			get { return new Range(this, RowIndex - 1, ColumnIndex - 1); }
 		}
 
-		public bool Delete()
+		public void Delete()
 		{
 			m_Workbook.Sheets.Remove(m_Sheet);
 			m_Workbook.m_Book.RemoveSheetAt(Index);
-			return true;
 		}
 
 		// After のシートの後ろへ、値・書式・列幅・行高・結合・ページ設定(印刷範囲・タイトルを含む)ごと写す。
 		// 同名のシートがあれば Excel と同じく "名前 (2)" とする
-		public bool Copy(Worksheet After)
+		public void Copy(Worksheet After)
 		{
 			HSSFWorkbook dest = After.m_Workbook.m_Book;
 			string strName = m_Sheet.SheetName;
@@ -103,21 +102,19 @@ namespace ExcelApp
 				dest.SetPrintArea(dest.GetSheetIndex(sheet), strArea.Substring(strArea.IndexOf('!') + 1));
 			sheet.RepeatingRows = m_Sheet.RepeatingRows;
 			sheet.RepeatingColumns = m_Sheet.RepeatingColumns;
-			return true;
 		}
 
 		// クリップボードの図を Destination のセルに貼り付ける
-		public bool Paste(object Destination)
+		public void Paste(object Destination)
 		{
-			return m_Shapes.Paste((Range)Destination);
+			m_Shapes.Paste((Range)Destination);
 		}
 
 		// Replace=true: このシートだけを選択し、アクティブにする
-		public bool Select(object Replace)
+		public void Select(object Replace)
 		{
 			m_Workbook.m_Book.SetActiveSheet(Index);
 			m_Workbook.m_Book.SetSelectedTab(Index);
-			return true;
 		}
 
 		// 印刷は Excel 自身の仕事で、ここでは作り直さない: 呼び出しを受けて成功を返す

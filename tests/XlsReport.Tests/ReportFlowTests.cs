@@ -325,6 +325,7 @@ namespace XlsReport.Tests
 			check(() => m_Report.Page.Attr.Header("", "x", ""), xlErrorNo.errInStartNext, "コメント行1行の行開始はできません。");
 			m_Report.Page.Next(true);
 			check(() => m_Report.Page.Name = "a/b", xlErrorNo.errParam, "パラメータが不正です。");
+			check(() => m_Report.Cell("A1").Value = "x", xlErrorNo.errNoError, "");
 			m_Report.Page.End();
 			Assert.Equal(1, m_Report.GetFileData().Count);
 		}

@@ -105,6 +105,10 @@ namespace XlsReport.Tests
 			m_crt.ReadBook(Template());
 			Assert.Equal(Crt.xlErrorNo.errNoError, m_crt.ErrorNo);
 			m_crt.CloseBook(false);
+			// a disposed object has no engine control: a cell is not selected, errOther
+			m_crt.Dispose();
+			m_crt.get_Pos(0, 0);
+			Assert.Equal(Crt.xlErrorNo.errOther, m_crt.ErrorNo);
 		}
 
 		[Fact]
