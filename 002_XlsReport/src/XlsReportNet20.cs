@@ -362,12 +362,12 @@ namespace XlsReport
 											nCopies		,
 											bPreview	,
 											strPrinterName	};
-			object objResult = m_typeWorkbook.InvokeMember("PrintOut",
+			m_typeWorkbook.InvokeMember("PrintOut",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objWorkbook,
 															objc);
-			return (bool)(objResult);
+			return true;
 		}
 		public bool Close(bool bSaveChanges)
 		{
@@ -564,12 +564,12 @@ namespace XlsReport
 			}
 
 			object[] objc = new object[]{nFrom, nTo, nCopies, bPreview, strPrinterName};
-			object objResult = m_typeSheets.InvokeMember("PrintOut",
+			m_typeSheets.InvokeMember("PrintOut",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objSheets,
 															objc);
-			return (bool)(objResult);
+			return true;
 		}
 
 		#region property
@@ -844,13 +844,13 @@ namespace XlsReport
 											nCopies		,
 											bPreview	,
 											strPrinterName	};
-			object objResult = m_typeWorksheet.InvokeMember("PrintOut",
+			m_typeWorksheet.InvokeMember("PrintOut",
 															BindingFlags.InvokeMethod,
 															null,
 															m_objWorksheet,
 															objc);
 
-			return (bool)(objResult);
+			return true;
 		}
 
 		public Range Cells(int y, int x)

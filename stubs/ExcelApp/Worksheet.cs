@@ -117,10 +117,9 @@ namespace ExcelApp
 			m_Workbook.m_Book.SetSelectedTab(Index);
 		}
 
-		// 印刷は Excel 自身の仕事で、ここでは作り直さない: 呼び出しを受けて成功を返す
-		public bool PrintOut(object From, object To, object Copies, object Preview, object ActivePrinter)
+		// 印刷は Excel 自身の仕事で、ここでは作り直さない: 呼び出しを受けるだけ
+		public void PrintOut(object From, object To, object Copies, object Preview, object ActivePrinter)
 		{
-			return true;
 		}
 
 		// 列の幅・行の高さ(ポイント)
