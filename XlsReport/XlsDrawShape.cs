@@ -382,7 +382,7 @@ namespace XlsReport
 		{
 			
 			int cnt=0,c1;
-			Rectangle rc=new Rectangle(0,0,siz.Width,(int)(siz.Height*Shape.m_nYellowPoint1/21600) );
+			Rectangle rc=new Rectangle(0,0,siz.Width,siz.Height*Shape.m_nYellowPoint1/21600 );
 			int lnrm=0;
 			Point []lnorm=new Point[80];
 			c1=0;
