@@ -143,7 +143,7 @@ namespace XlsReport
 
 			if(Shape.m_ShapeFill.nStyle >= 0 && (mode &xlShapeMode.fill)!=0)
 			{
-				Color backColor=Shape.m_ShapeFill.clrForeColor;
+				Color foreColor=Shape.m_ShapeFill.clrForeColor;
 				int margin=0;
 				int pnt=cnt;
 				if((Shape.m_ShapeLine.nStyle & 0xf0)!=0x10)
@@ -151,7 +151,7 @@ namespace XlsReport
 					margin=m_XlsDraw.ConvertValue((uint)Shape.m_ShapeLine.nWidth/2);
 				}
 				Point[] ptn=m_XlsDraw.MakePolyPoint(ptr,ref pnt,false,margin,false);
-				m_XlsDraw.PolygonEx(ptn,pnt,Shape.m_ShapeFill.nStyle,backColor,Shape.m_ShapeFill.clrBackColor);
+				m_XlsDraw.PolygonEx(ptn,pnt,Shape.m_ShapeFill.nStyle,foreColor,Shape.m_ShapeFill.clrBackColor);
 			}
 			if (Shape.m_ShapeLine.nStyle >= 0 && (mode &xlShapeMode.line)!=0) 
 			{
@@ -412,8 +412,8 @@ namespace XlsReport
 		private void Brackets(Point pos,Size siz,XlsShape Shape)
 		{
 			int l_nCountL=0 ,l_nCountR=0 ,l_nCountU=0,l_nCountD=0;
-			int total_x=(siz.Width < siz.Height ? siz.Width : siz.Height)*Shape.m_nYellowPoint1/21600;
-			Rectangle l_Rectangle=new Rectangle(0,0,total_x*2,total_x*2);
+			int l_nRadius=(siz.Width < siz.Height ? siz.Width : siz.Height)*Shape.m_nYellowPoint1/21600;
+			Rectangle l_Rectangle=new Rectangle(0,0,l_nRadius*2,l_nRadius*2);
 			Point[] l_pntU=new Point[80];
 			Point[] l_pntL=new Point[80];
 			Point[] l_pntR=new Point[80];
@@ -424,7 +424,7 @@ namespace XlsReport
 			for(i=0;i<l_nCountD;i++)
 			{
 				l_pntU[l_nCountU].X=l_pntL[l_nCountL].X=l_Temp[i].X;
-				l_pntU[l_nCountU].Y=l_pntL[l_nCountL].Y= l_Temp[i].Y + siz.Height-total_x*2;
+				l_pntU[l_nCountU].Y=l_pntL[l_nCountL].Y= l_Temp[i].Y + siz.Height-l_nRadius*2;
 				l_nCountU++;
 				l_nCountL++;
 			}
@@ -439,7 +439,7 @@ namespace XlsReport
 			m_XlsDraw.MakeCircleArc(l_Temp,l_Rectangle,ref l_nCountD,270,360);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntR[l_nCountR].X=l_Temp[i].X + siz.Width-total_x*2;
+				l_pntU[l_nCountU].X=l_pntR[l_nCountR].X=l_Temp[i].X + siz.Width-l_nRadius*2;
 				l_pntU[l_nCountU].Y=l_pntR[l_nCountR].Y= l_Temp[i].Y ;
 				l_nCountU++;
 				l_nCountR++;
@@ -447,8 +447,8 @@ namespace XlsReport
 			m_XlsDraw.MakeCircleArc(l_Temp,l_Rectangle,ref l_nCountD,0,90);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntR[l_nCountR].X=l_Temp[i].X + siz.Width-total_x*2;
-				l_pntU[l_nCountU].Y=l_pntR[l_nCountR].Y= l_Temp[i].Y + siz.Height -total_x*2;
+				l_pntU[l_nCountU].X=l_pntR[l_nCountR].X=l_Temp[i].X + siz.Width-l_nRadius*2;
+				l_pntU[l_nCountU].Y=l_pntR[l_nCountR].Y= l_Temp[i].Y + siz.Height -l_nRadius*2;
 				l_nCountU++;
 				l_nCountR++;
 			}
@@ -465,8 +465,8 @@ namespace XlsReport
 		private void CurlyBrace(Point pos,Size siz,XlsShape Shape)
 		{
 			int l_nCountU=0 ,l_nCountL=0 ,l_nCountR=0 ,l_nCountD=0;
-			int total_x=(siz.Width < siz.Height ? siz.Width : siz.Height)*Shape.m_nYellowPoint1/21600;
-			Rectangle l_Rectangle=new Rectangle(0,0,total_x*2,total_x*2);
+			int l_nRadius=(siz.Width < siz.Height ? siz.Width : siz.Height)*Shape.m_nYellowPoint1/21600;
+			Rectangle l_Rectangle=new Rectangle(0,0,l_nRadius*2,l_nRadius*2);
 			Point[] l_pntU=new Point[400];
 			Point[] l_pntL=new Point[200];
 			Point[] l_pntR=new Point[200];
@@ -476,8 +476,8 @@ namespace XlsReport
 			m_XlsDraw.MakeCircleArc(l_Temp,l_Rectangle,ref l_nCountD,90,180);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntL[l_nCountL].X=l_Temp[i].X + total_x*2;
-				l_pntU[l_nCountU].Y=l_pntL[l_nCountL].Y=l_Temp[i].Y + siz.Height-total_x*2;
+				l_pntU[l_nCountU].X=l_pntL[l_nCountL].X=l_Temp[i].X + l_nRadius*2;
+				l_pntU[l_nCountU].Y=l_pntL[l_nCountL].Y=l_Temp[i].Y + siz.Height-l_nRadius*2;
 				l_nCountU++;
 				l_nCountL++;
 			}
@@ -493,14 +493,14 @@ namespace XlsReport
 			for(i=l_nCountD - 1;i>=0;i--)
 			{
 				l_pntU[l_nCountU].X=l_pntL[l_nCountL].X=l_Temp[i].X;
-				l_pntU[l_nCountU].Y=l_pntL[l_nCountL].Y= l_Temp[i].Y + siz.Height/2 - total_x*2;
+				l_pntU[l_nCountU].Y=l_pntL[l_nCountL].Y= l_Temp[i].Y + siz.Height/2 - l_nRadius*2;
 				l_nCountL++;
 				l_nCountU++;
 			}
 			m_XlsDraw.MakeCircleArc(l_Temp,l_Rectangle,ref l_nCountD,180,270);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntL[l_nCountL].X=l_Temp[i].X + total_x*2;
+				l_pntU[l_nCountU].X=l_pntL[l_nCountL].X=l_Temp[i].X + l_nRadius*2;
 				l_pntU[l_nCountU].Y=l_pntL[l_nCountL].Y= l_Temp[i].Y ;
 				l_nCountU++;
 				l_nCountL++;
@@ -510,7 +510,7 @@ namespace XlsReport
 			m_XlsDraw.MakeCircleArc(l_Temp,l_Rectangle,ref l_nCountD,270,360);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntR[l_nCountR].X=l_Temp[i].X + siz.Width-total_x*2;
+				l_pntU[l_nCountU].X=l_pntR[l_nCountR].X=l_Temp[i].X + siz.Width-l_nRadius*2;
 				l_pntU[l_nCountU].Y=l_pntR[l_nCountR].Y= l_Temp[i].Y ;
 				l_nCountU++;
 				l_nCountR++;
@@ -519,7 +519,7 @@ namespace XlsReport
 			for(i=l_nCountD - 1;i>=0;i--)
 			{
 				l_pntU[l_nCountU].X=l_pntR[l_nCountR].X=l_Temp[i].X + siz.Width;
-				l_pntU[l_nCountU].Y=l_pntR[l_nCountR].Y= l_Temp[i].Y + siz.Height/2 - total_x*2;
+				l_pntU[l_nCountU].Y=l_pntR[l_nCountR].Y= l_Temp[i].Y + siz.Height/2 - l_nRadius*2;
 				l_nCountR++;
 				l_nCountU++;
 			}
@@ -534,8 +534,8 @@ namespace XlsReport
 			m_XlsDraw.MakeCircleArc(l_Temp,l_Rectangle,ref l_nCountD,0,90);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntR[l_nCountR].X=l_Temp[i].X + siz.Width-total_x*2;
-				l_pntU[l_nCountU].Y=l_pntR[l_nCountR].Y= l_Temp[i].Y + siz.Height-total_x*2;
+				l_pntU[l_nCountU].X=l_pntR[l_nCountR].X=l_Temp[i].X + siz.Width-l_nRadius*2;
+				l_pntU[l_nCountU].Y=l_pntR[l_nCountR].Y= l_Temp[i].Y + siz.Height-l_nRadius*2;
 				l_nCountU++;
 				l_nCountR++;
 			}
@@ -553,8 +553,8 @@ namespace XlsReport
 		private void Broach(Point pos,Size siz,XlsShape Shape)
 		{
 			int l_nCountU=0,l_nCountD=0;
-			int total_x=(siz.Width < siz.Height ? siz.Width : siz.Height)*Shape.m_nYellowPoint1/21600;
-			Rectangle l_Rectangle=new Rectangle(0,0,total_x*2,total_x*2);
+			int l_nRadius=(siz.Width < siz.Height ? siz.Width : siz.Height)*Shape.m_nYellowPoint1/21600;
+			Rectangle l_Rectangle=new Rectangle(0,0,l_nRadius*2,l_nRadius*2);
 			Point[] l_pntU=new Point[80];
 			Point[] l_pntD=new Point[80];
 			int i;
@@ -562,29 +562,29 @@ namespace XlsReport
 			m_XlsDraw.MakeCircleArc(l_pntD,l_Rectangle,ref l_nCountD,0,90);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntD[i].X - total_x;
-				l_pntU[l_nCountU].Y=l_pntD[i].Y - total_x;
+				l_pntU[l_nCountU].X=l_pntD[i].X - l_nRadius;
+				l_pntU[l_nCountU].Y=l_pntD[i].Y - l_nRadius;
 				l_nCountU++;
 			}
 			m_XlsDraw.MakeCircleArc(l_pntD,l_Rectangle,ref l_nCountD,270,360);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntD[i].X - total_x;
-				l_pntU[l_nCountU].Y= l_pntD[i].Y + siz.Height -total_x;
+				l_pntU[l_nCountU].X=l_pntD[i].X - l_nRadius;
+				l_pntU[l_nCountU].Y= l_pntD[i].Y + siz.Height -l_nRadius;
 				l_nCountU++;
 			}
 			m_XlsDraw.MakeCircleArc(l_pntD,l_Rectangle,ref l_nCountD,180,270);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntD[i].X + siz.Width -total_x;
-				l_pntU[l_nCountU].Y= l_pntD[i].Y + siz.Height -total_x;
+				l_pntU[l_nCountU].X=l_pntD[i].X + siz.Width -l_nRadius;
+				l_pntU[l_nCountU].Y= l_pntD[i].Y + siz.Height -l_nRadius;
 				l_nCountU++;
 			}
 			m_XlsDraw.MakeCircleArc(l_pntD,l_Rectangle,ref l_nCountD,90,180);
 			for(i=0;i<l_nCountD;i++)
 			{
-				l_pntU[l_nCountU].X=l_pntD[i].X + siz.Width -total_x;
-				l_pntU[l_nCountU].Y= l_pntD[i].Y  -total_x;
+				l_pntU[l_nCountU].X=l_pntD[i].X + siz.Width -l_nRadius;
+				l_pntU[l_nCountU].Y= l_pntD[i].Y  -l_nRadius;
 				l_nCountU++;
 			}
 			l_pntU[l_nCountU]=l_pntU[0];
@@ -597,8 +597,8 @@ namespace XlsReport
 		private void LeftBrackets(Point pos,Size siz,XlsShape Shape)
 		{
 			int l_nCountU=0,l_nCountD=0;
-			int total_x=siz.Height*Shape.m_nYellowPoint1/21600;
-			Rectangle l_Rectangle=new Rectangle(0,0,siz.Width*2,total_x*2);
+			int l_nRadius=siz.Height*Shape.m_nYellowPoint1/21600;
+			Rectangle l_Rectangle=new Rectangle(0,0,siz.Width*2,l_nRadius*2);
 			Point[] l_pntU=new Point[80];
 			Point[] l_pntD=new Point[80];
 			int i;
@@ -607,7 +607,7 @@ namespace XlsReport
 			for(i=0;i<l_nCountD;i++)
 			{
 				l_pntU[l_nCountU].X=l_pntD[i].X ;
-				l_pntU[l_nCountU].Y=l_pntD[i].Y + siz.Height - total_x*2;
+				l_pntU[l_nCountU].Y=l_pntD[i].Y + siz.Height - l_nRadius*2;
 				l_nCountU++;
 			}
 			m_XlsDraw.MakeCircleArc(l_pntD,l_Rectangle,ref l_nCountD,180,270);
@@ -625,8 +625,8 @@ namespace XlsReport
 		private void RightBrackets(Point pos,Size siz,XlsShape Shape)
 		{
 			int l_nCountU=0,l_nCountD=0;
-			int total_x=siz.Height*Shape.m_nYellowPoint1/21600;
-			Rectangle l_Rectangle=new Rectangle(0,0,siz.Width*2,total_x*2);
+			int l_nRadius=siz.Height*Shape.m_nYellowPoint1/21600;
+			Rectangle l_Rectangle=new Rectangle(0,0,siz.Width*2,l_nRadius*2);
 			Point[] l_pntU=new Point[80];
 			Point[] l_pntD=new Point[80];
 			int i;
@@ -642,7 +642,7 @@ namespace XlsReport
 			for(i=0;i<l_nCountD;i++)
 			{
 				l_pntU[l_nCountU].X=l_pntD[i].X - siz.Width;
-				l_pntU[l_nCountU].Y= l_pntD[i].Y + siz.Height - total_x*2;
+				l_pntU[l_nCountU].Y= l_pntD[i].Y + siz.Height - l_nRadius*2;
 				l_nCountU++;
 			}
 			PointCheck(l_pntU,ref l_nCountU);
@@ -652,32 +652,32 @@ namespace XlsReport
 		private void LeftCurlyBrace(Point pos,Size siz,XlsShape Shape)
 		{
 			int l_nCountU=0,l_nCountD=0;
-			int total_x=siz.Height*Shape.m_nYellowPoint1/21600;
-			Rectangle l_Rectangle=new Rectangle(0,0,siz.Width,total_x*2);
+			int l_nRadius=siz.Height*Shape.m_nYellowPoint1/21600;
+			Rectangle l_Rectangle=new Rectangle(0,0,siz.Width,l_nRadius*2);
 			Point[] l_pntU=new Point[80];
 			Point[] l_pntD=new Point[80];
-			int temp2=siz.Height*Shape.m_nYellowPoint2/21600;
+			int l_nTipY=siz.Height*Shape.m_nYellowPoint2/21600;
 			int i;
 
 			m_XlsDraw.MakeCircleArc(l_pntD,l_Rectangle,ref l_nCountD,90,180);
 			for(i=0;i<l_nCountD;i++)
 			{
 				l_pntU[l_nCountU].X=l_pntD[i].X+siz.Width/2 ;
-				l_pntU[l_nCountU].Y=l_pntD[i].Y + siz.Height - total_x*2;
+				l_pntU[l_nCountU].Y=l_pntD[i].Y + siz.Height - l_nRadius*2;
 				l_nCountU++;
 			}
 			m_XlsDraw.MakeCircleArc(l_pntD,l_Rectangle,ref l_nCountD,270,360);
 			for(i=l_nCountD -1;i>=0;i--)	
 			{
 				l_pntU[l_nCountU].X=l_pntD[i].X  - siz.Width/2;
-				l_pntU[l_nCountU].Y= l_pntD[i].Y + temp2;
+				l_pntU[l_nCountU].Y= l_pntD[i].Y + l_nTipY;
 				l_nCountU++;
 			}
 			m_XlsDraw.MakeCircleArc(l_pntD,l_Rectangle,ref l_nCountD,0,90);
 			for(i=l_nCountD -1;i>=0;i--)	
 			{
 				l_pntU[l_nCountU].X=l_pntD[i].X  -siz.Width/2;
-				l_pntU[l_nCountU].Y= l_pntD[i].Y + temp2 -total_x*2;
+				l_pntU[l_nCountU].Y= l_pntD[i].Y + l_nTipY -l_nRadius*2;
 				l_nCountU++;
 			}
 			m_XlsDraw.MakeCircleArc(l_pntD,l_Rectangle,ref l_nCountD,180,270);
@@ -700,7 +700,7 @@ namespace XlsReport
 			
 			Point []lnorm=new Point[80];
 			Point [] upper=new Point[80];
-			int temp2=siz.Height*Shape.m_nYellowPoint2/21600;
+			int tipY=siz.Height*Shape.m_nYellowPoint2/21600;
 			int i;
 
 			m_XlsDraw.MakeCircleArc(upper,rc1,ref cnt,270,360);
@@ -714,14 +714,14 @@ namespace XlsReport
 			for(i=cnt -1;i>=0;i--)
 			{
 				lnorm[cnt2].X=upper[i].X  +siz.Width/2;
-				lnorm[cnt2].Y= upper[i].Y + temp2  -dx*2;
+				lnorm[cnt2].Y= upper[i].Y + tipY  -dx*2;
 				cnt2++;
 			}
 			m_XlsDraw.MakeCircleArc(upper,rc1,ref cnt,180,270);
 			for(i=cnt -1;i>=0;i--)
 			{
 				lnorm[cnt2].X=upper[i].X  +siz.Width/2;
-				lnorm[cnt2].Y= upper[i].Y + temp2 ;
+				lnorm[cnt2].Y= upper[i].Y + tipY ;
 				cnt2++;
 			}
 			m_XlsDraw.MakeCircleArc(upper,rc1,ref cnt,0,90);
