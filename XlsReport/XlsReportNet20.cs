@@ -55,8 +55,8 @@ namespace XlsReport
 				m_Workbooks.Release();
 			if(null != m_objExcelApp)
 			{
-				int idx = Marshal.IsComObject(m_objExcelApp) ? Marshal.ReleaseComObject(m_objExcelApp) : 0;
-				if(0 == idx)
+				int nRefCount = Marshal.IsComObject(m_objExcelApp) ? Marshal.ReleaseComObject(m_objExcelApp) : 0;
+				if(0 == nRefCount)
 				{
 					m_objExcelApp = null;
 					m_typeExcelApp = null;
@@ -159,8 +159,8 @@ namespace XlsReport
 
 			if(null != m_objWorkbooks)
 			{
-				int idx = Marshal.IsComObject(m_objWorkbooks) ? Marshal.ReleaseComObject(m_objWorkbooks) : 0;
-				if(0 >= idx)
+				int nRefCount = Marshal.IsComObject(m_objWorkbooks) ? Marshal.ReleaseComObject(m_objWorkbooks) : 0;
+				if(0 >= nRefCount)
 					m_objWorkbooks = null;
 			}
 		}
@@ -327,8 +327,8 @@ namespace XlsReport
 
 			if(null != m_objWorkbook)
 			{
-				int idx = Marshal.IsComObject(m_objWorkbook) ? Marshal.ReleaseComObject(m_objWorkbook) : 0;
-				if(0 >= idx)
+				int nRefCount = Marshal.IsComObject(m_objWorkbook) ? Marshal.ReleaseComObject(m_objWorkbook) : 0;
+				if(0 >= nRefCount)
 					m_objWorkbook = null;
 			}
 		}
@@ -498,8 +498,8 @@ namespace XlsReport
 
 			if(null != m_objSheets)
 			{
-				int idx = Marshal.IsComObject(m_objSheets) ? Marshal.ReleaseComObject(m_objSheets) : 0;
-				if(0 >= idx)
+				int nRefCount = Marshal.IsComObject(m_objSheets) ? Marshal.ReleaseComObject(m_objSheets) : 0;
+				if(0 >= nRefCount)
 					m_objSheets = null;
 			}
 		}
@@ -645,12 +645,12 @@ namespace XlsReport
 
 		public Worksheet(Type typeSheets, object objSheets, string strSheetName)
 		{
-			object[] stcc = new object[]{strSheetName};
+			object[] objc = new object[]{strSheetName};
 			m_objWorksheet = typeSheets.InvokeMember("Item",
 													BindingFlags.GetProperty,
 													null,
 													objSheets,
-													stcc);
+													objc);
 			m_typeWorksheet = m_objWorksheet.GetType();
 			if(m_typeWorksheet == null || m_objWorksheet == null)
 			{
@@ -696,8 +696,8 @@ namespace XlsReport
 
 			if(null != m_objWorksheet)
 			{
-				int idx = Marshal.IsComObject(m_objWorksheet) ? Marshal.ReleaseComObject(m_objWorksheet) : 0;
-				if(0 >= idx)
+				int nRefCount = Marshal.IsComObject(m_objWorksheet) ? Marshal.ReleaseComObject(m_objWorksheet) : 0;
+				if(0 >= nRefCount)
 					m_objWorksheet = null;
 			}
 		}
@@ -930,8 +930,8 @@ namespace XlsReport
 		{
 			if(null != m_objStyles)
 			{
-				int idx = Marshal.IsComObject(m_objStyles) ? Marshal.ReleaseComObject(m_objStyles) : 0;
-				if(0 >= idx)
+				int nRefCount = Marshal.IsComObject(m_objStyles) ? Marshal.ReleaseComObject(m_objStyles) : 0;
+				if(0 >= nRefCount)
 					m_objStyles = null;
 			}
 		}
@@ -999,16 +999,16 @@ namespace XlsReport
 				int nSize = m_alShape.Count;
 				for(int i=0; i<nSize; i++)
 				{
-					Shape range = (Shape)(m_alShape[i]);
-					range.Release();
+					Shape shape = (Shape)(m_alShape[i]);
+					shape.Release();
 				}
 				m_alShape = null;
 			}
 
 			if(null != m_objShapes)
 			{
-				int idx = Marshal.IsComObject(m_objShapes) ? Marshal.ReleaseComObject(m_objShapes) : 0;
-				if(0 >= idx)
+				int nRefCount = Marshal.IsComObject(m_objShapes) ? Marshal.ReleaseComObject(m_objShapes) : 0;
+				if(0 >= nRefCount)
 					m_objShapes = null;
 			}
 		}
@@ -1069,14 +1069,14 @@ namespace XlsReport
 			m_typeShape = m_objShape.GetType();
 		}
 		
-		public Shape(Type typeShapes, object objShapes, string strSheetName)
+		public Shape(Type typeShapes, object objShapes, string strShapeName)
 		{
-			object[] stcc = new object[]{strSheetName};
+			object[] objc = new object[]{strShapeName};
 			m_objShape = typeShapes.InvokeMember("Item",
 													BindingFlags.InvokeMethod,
 													null,
 													objShapes,
-													stcc);
+													objc);
 			m_typeShape = m_objShape.GetType();
 		}
 
@@ -1089,8 +1089,8 @@ namespace XlsReport
 		{
 			if(null != m_objShape)
 			{
-				int idx = Marshal.IsComObject(m_objShape) ? Marshal.ReleaseComObject(m_objShape) : 0;
-				if(0 >= idx)
+				int nRefCount = Marshal.IsComObject(m_objShape) ? Marshal.ReleaseComObject(m_objShape) : 0;
+				if(0 >= nRefCount)
 					m_objShape = null;
 			}
 		}
@@ -1235,8 +1235,8 @@ namespace XlsReport
 		{
 			if(null != m_objRange)
 			{
-				int idx = Marshal.IsComObject(m_objRange) ? Marshal.ReleaseComObject(m_objRange) : 0;
-				if(0 >= idx)
+				int nRefCount = Marshal.IsComObject(m_objRange) ? Marshal.ReleaseComObject(m_objRange) : 0;
+				if(0 >= nRefCount)
 					m_objRange = null;
 			}
 		}
