@@ -15,7 +15,7 @@ namespace XlsReport
 			m_XlsReport.CanvasScale = xlScaleMode.smMillimeter;
 			m_CanvasData = new CanvasData();
 			m_CanvasData.nArrow = m_nArrowM = m_nArrowL = 0;
-			m_CanvasData.nStyle = 1;
+			m_CanvasData.nStyle = (int)xlASLineStyle.alsNormal;
 			m_CanvasData.nWeight = 0;
 			m_CanvasData.clrForeColor = System.Drawing.Color.Black;
 			m_CanvasData.clrBackColor = System.Drawing.Color.White;
@@ -97,7 +97,7 @@ namespace XlsReport
 
 		public void FillColor(System.Drawing.Color clrColor, bool bTranslucence)
 		{
-			m_CanvasData.nCanvasType = 5;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctFillColor;
 			m_CanvasData.clrColor = clrColor;
 			m_CanvasData.bTranslucence = bTranslucence;
 			m_CanvasData.nNext = 0;
@@ -116,7 +116,7 @@ namespace XlsReport
 
 		public void FillPattern(xlFillPattern nPattern, System.Drawing.Color clrForeColor, System.Drawing.Color clrBackColor)
 		{
-			m_CanvasData.nCanvasType = 6;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctFillPattern;
 			m_CanvasData.nPattern = (int)nPattern;
 			m_CanvasData.clrForeColor = clrForeColor;
 			m_CanvasData.clrBackColor = clrBackColor;
@@ -131,7 +131,7 @@ namespace XlsReport
 
 		public void FillTexture(xlFillPattern nTexture)
 		{
-			m_CanvasData.nCanvasType = 7;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctFillTexture;
 			m_CanvasData.nTexture = (int)nTexture;
 			m_CanvasData.nNext = 0;
 			m_XlsReport.SetCanvasData(m_CanvasData);
@@ -149,7 +149,7 @@ namespace XlsReport
 
 		public void FillGradation(xlGradationType nType, System.Drawing.Color clrColor1, System.Drawing.Color clrColor2)
 		{
-			m_CanvasData.nCanvasType = 8;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctFillGradation;
 			m_CanvasData.nType = (int)nType;
 			m_CanvasData.clrForeColor = clrColor1;
 			m_CanvasData.clrBackColor = clrColor2;
@@ -189,7 +189,7 @@ namespace XlsReport
 
 		public void TextOut2(string strText, string strFontName, double dblFontPoint, xlFontStyle nFontStyle, xlFontULine nUnderLine, System.Drawing.Color clrColor)
 		{
-			m_CanvasData.nCanvasType = 11;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctTextOut2;
 			m_CanvasData.strFontName = strFontName;
 			m_CanvasData.dblFontPoint = dblFontPoint;
 			m_CanvasData.nFontStyle = (int)nFontStyle;

@@ -7,7 +7,7 @@ namespace XlsReport
 		/// </summary>
 		public void Draw(System.Drawing.Image imgDraw, double x, double y, double dblWidth, double dblHeight, bool bBottom, int nRepeatX, int nRepeatY)
 		{
-			SetImage(1, imgDraw, null, x, y, dblWidth, dblHeight, bBottom, nRepeatX, nRepeatY);
+			SetImage((int)xlCanvasType.ctImage, imgDraw, null, x, y, dblWidth, dblHeight, bBottom, nRepeatX, nRepeatY);
 		}
 
 		/// <summary>
@@ -15,7 +15,7 @@ namespace XlsReport
 		/// </summary>
 		public void Draw(System.Drawing.Imaging.Metafile mfDraw, double x, double y, double dblWidth, double dblHeight, bool bBottom, int nRepeatX, int nRepeatY)
 		{
-			SetImage(2, null, mfDraw, x, y, dblWidth, dblHeight, bBottom, nRepeatX, nRepeatY);
+			SetImage((int)xlCanvasType.ctMetafile, null, mfDraw, x, y, dblWidth, dblHeight, bBottom, nRepeatX, nRepeatY);
 		}
 
 		/// <summary>
@@ -23,7 +23,7 @@ namespace XlsReport
 		/// </summary>
 		public void MoveTo(double x, double y, xlArrowType nArrow)
 		{
-			m_CanvasData.nCanvasType = 3;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctMoveTo;
 			m_CanvasData.pt = new System.Drawing.Point(ConvertScale(x), ConvertScale(y));
 			m_CanvasData.nArrow = m_nArrowM = (int)nArrow;
 			m_CanvasData.nNext = 0;
@@ -35,7 +35,7 @@ namespace XlsReport
 		/// </summary>
 		public void LineTo(double x, double y, xlASLineStyle nStyle, double dblWeight, System.Drawing.Color clrForeColor, System.Drawing.Color clrBackColor, xlArrowType nArrow)
 		{
-			m_CanvasData.nCanvasType = 4;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctLineTo;
 			m_CanvasData.pt = new System.Drawing.Point(ConvertScale(x), ConvertScale(y));
 			m_CanvasData.nStyle = (int)nStyle;
 			m_dblWeightL = dblWeight;
@@ -52,7 +52,7 @@ namespace XlsReport
 		/// </summary>
 		public void TextOut(double x, double y, string strText, string strFontName, double dblFontPoint, xlFontStyle nFontStyle, xlFontULine nUnderLine, System.Drawing.Color clrColor)
 		{
-			m_CanvasData.nCanvasType = 9;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctTextOut;
 			m_CanvasData.pt = new System.Drawing.Point(ConvertScale(x), ConvertScale(y));
 			m_CanvasData.strFontName = strFontName;
 			m_CanvasData.dblFontPoint = dblFontPoint;
@@ -69,7 +69,7 @@ namespace XlsReport
 		/// </summary>
 		public void TextRect(double x, double y, double dblWidth, double dblHeight, xlPosHorz nHorz, xlPosVert nVert, int nOrientation, bool bFit)
 		{
-			m_CanvasData.nCanvasType = 10;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctTextRect;
 			m_CanvasData.pt = new System.Drawing.Point(ConvertScale(x), ConvertScale(y));
 			m_CanvasData.siz = new System.Drawing.Size(ConvertScale(dblWidth), ConvertScale(dblHeight));
 			m_CanvasData.nHorz = (int)nHorz;
@@ -85,7 +85,7 @@ namespace XlsReport
 		/// </summary>
 		public void Shape(double x, double y, double dblWidth, double dblHeight, xlShapeType nShapeType, xlASLineStyle nLineStyle, double dblLineWeight, System.Drawing.Color clrLineForeColor, System.Drawing.Color clrLineBackColor, int nAngle, int nNext)
 		{
-			m_CanvasData.nCanvasType = 12;
+			m_CanvasData.nCanvasType = (int)xlCanvasType.ctShape;
 			m_CanvasData.pt = new System.Drawing.Point(ConvertScale(x), ConvertScale(y));
 			m_CanvasData.siz = new System.Drawing.Size(ConvertScale(dblWidth), ConvertScale(dblHeight));
 			m_CanvasData.nShapeType = (int)nShapeType;
