@@ -139,7 +139,7 @@ namespace XlsReport
 						}
 
 						Shape shape = sheet.Shapes(cnt);
-						shape.LockAspectRatio = (bool)false;
+						shape.LockAspectRatio = false;
 						shape.Height = (float)dHeight;
 						shape.Width = (float)dWidth;
 						// 再度コピーしなおした方がEXCEL上の質が良くなる
@@ -174,7 +174,7 @@ namespace XlsReport
 						}
 
 						Shape shape = sheet.Shapes(cnt);
-						shape.LockAspectRatio = (bool)false;
+						shape.LockAspectRatio = false;
 						shape.Height = (float)dHeight;
 						shape.Width = (float)dWidth;
 						shape.IncrementLeft((float)dLeft);
@@ -239,7 +239,7 @@ namespace XlsReport
 				// ended.
 				nPageOffset += fileData.nRealPageCount;
 
-				Thread.Sleep((int)1);
+				Thread.Sleep(1);
 			}
 
 			if (books.Close() == false) {
