@@ -44,7 +44,7 @@ namespace XlsReport {
 		phEven}
 
 	/// <summary>
-	/// Contorol the rotation direction
+	/// Control the rotation direction
 	/// </summary>
 	public enum xlPosTurn{
 		/// <summary>Horizontal</summary>
