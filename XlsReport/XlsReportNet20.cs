@@ -339,7 +339,7 @@ namespace XlsReport
 				return false;
 			}
 
-			nVersion = (nVersion == 95) ? 39 : -4143;
+			nVersion = (nVersion == (int)xlVersion.ver95) ? 39 : -4143;
 
 			object[] objc = new object[]{strFileName, nVersion};
 			m_typeWorkbook.InvokeMember("SaveAs",
