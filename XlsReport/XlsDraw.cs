@@ -1932,19 +1932,19 @@ namespace XlsReport
 			Point pt;
 
 			// std
-			int nderta = 5;
+			int nDelta = 5;
 			if(r<=90)
 			{
-				nderta=10;
+				nDelta=10;
 			}
 
-			// count of the latter nderta <270
+			// count of the latter nDelta <270
 			// 0
 			pt= new Point(rc.X,rc.Y+r);
 			array.Add(pt);
 			pcnt = pcnt+1;
 			// 90
-			for(j=180+nderta; j<270; j+=nderta)
+			for(j=180+nDelta; j<270; j+=nDelta)
 			{
 				pt= new Point((int)(Math.Cos(j*2*m_dblPai/360)*r)+rc.X+r,(int)(Math.Sin(j*2*m_dblPai/360)*r)+rc.Y+r);
 				array.Add(pt);
@@ -1958,7 +1958,7 @@ namespace XlsReport
 			array.Add(pt);
 			pcnt = pcnt+1;
 			// 270
-			for(j=270+nderta; j<360; j+=nderta)
+			for(j=270+nDelta; j<360; j+=nDelta)
 			{
 
 				pt= new Point((int)(Math.Cos(j*2*m_dblPai/360)*r)+rc.Width-r,(int)(Math.Sin(j*2*m_dblPai/360)*r)+rc.Y+r);
@@ -1973,7 +1973,7 @@ namespace XlsReport
 			array.Add(pt);
 			pcnt = pcnt+1;
 			// 90
-			for(j=nderta; j<90; j+=nderta)
+			for(j=nDelta; j<90; j+=nDelta)
 			{
 				pt= new Point((int)(Math.Cos(j*2*m_dblPai/360)*r)+rc.Width-r,(int)(Math.Sin(j*2*m_dblPai/360)*r)+rc.Height-r);
 				array.Add(pt);
@@ -1988,7 +1988,7 @@ namespace XlsReport
 			array.Add(pt);
 			pcnt = pcnt+1;
 			// 180
-			for(j=90+nderta; j<180; j+=nderta)
+			for(j=90+nDelta; j<180; j+=nDelta)
 			{
 				pt= new Point((int)(Math.Cos(j*2*m_dblPai/360)*r)+rc.X+r,(int)(Math.Sin(j*2*m_dblPai/360)*r)+rc.Height-r);
 				array.Add(pt);

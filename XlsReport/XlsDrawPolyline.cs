@@ -154,14 +154,14 @@ namespace XlsReport
 			double ry = (rc.Height-rc.Y)/2.0;
 
 			// step as MakeRoundRect (at most 73 points for 360 degrees)
-			int nderta = 10;
+			int nDelta = 10;
 			if(Math.Max(rx, ry)>90)
 			{
-				nderta = 5;
+				nDelta = 5;
 			}
 
 			cnt = 0;
-			for(int j=startDeg; ; j+=nderta)
+			for(int j=startDeg; ; j+=nDelta)
 			{
 				if(j>endDeg) j = endDeg;
 				// rounded so that 0 and 360 degrees give the same point
