@@ -2509,7 +2509,7 @@ namespace XlsReport
 		/// <returns>value rounded</returns>
 		private int Round9(double a ,double b)
 		{
-			return (int)((double)a/(double)b+((a < 0)? -0.9 : 0.9));
+			return (int)(a/b+((a < 0)? -0.9 : 0.9));
 		}
 
 		/// <summary>
@@ -2520,7 +2520,7 @@ namespace XlsReport
 		/// <returns>value rounded</returns>
 		private int Round5(double a, double b)
 		{
-			return (int)((double)a/(double)b+((a < 0)? -0.5 : 0.5));
+			return (int)(a/b+((a < 0)? -0.5 : 0.5));
 		}
 		#endregion internal functions
 	}

@@ -39,7 +39,7 @@ namespace XlsReport
 					switch((xlGradationType)(m_nType & 0x300000))
 					{
 						case xlGradationType.agbVariation1:
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 1, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 1, m_alPer[a - 1], m_alPer[a], m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation2:
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 1, (byte)(100 - m_alPer[a]), (byte)(100 - m_alPer[a - 1]), m_alColor[a], m_alColor[a - 1]); }
@@ -58,7 +58,7 @@ namespace XlsReport
 					switch((xlGradationType)(m_nType & 0x300000))
 					{
 						case xlGradationType.agbVariation1:
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 2, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 2, m_alPer[a - 1], m_alPer[a], m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation2: 
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 2, (byte)(100 - m_alPer[a]), (byte)(100 - m_alPer[a - 1]), m_alColor[a], m_alColor[a - 1]); }
@@ -77,7 +77,7 @@ namespace XlsReport
 					switch((xlGradationType)(m_nType & 0x300000))
 					{
 						case xlGradationType.agbVariation1:
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 3, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 3, m_alPer[a - 1], m_alPer[a], m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation2:
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 3, (byte)(100 - m_alPer[a]), (byte)(100 - m_alPer[a - 1]), m_alColor[a], m_alColor[a - 1]); }
@@ -96,7 +96,7 @@ namespace XlsReport
 					switch((xlGradationType)(m_nType & 0x300000))
 					{
 						case xlGradationType.agbVariation1:
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 4, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 4, m_alPer[a - 1], m_alPer[a], m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation2:
 							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 4, (byte)(100 - m_alPer[a]), (byte)(100 - m_alPer[a - 1]), m_alColor[a], m_alColor[a - 1]); }
@@ -115,16 +115,16 @@ namespace XlsReport
 					switch((xlGradationType)(m_nType & 0x300000))
 					{
 						case xlGradationType.agbVariation1:
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 5, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 5, m_alPer[a - 1], m_alPer[a], m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation2: 
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 6, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 6, m_alPer[a - 1], m_alPer[a], m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation3:
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 7, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 7, m_alPer[a - 1], m_alPer[a], m_alColor[a - 1], m_alColor[a]); }
 							break;
 						case xlGradationType.agbVariation4:
-							 for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 8, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							 for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 8, m_alPer[a - 1], m_alPer[a], m_alColor[a - 1], m_alColor[a]); }
 							break;
 					}
 					break;
@@ -135,7 +135,7 @@ namespace XlsReport
 							for (a = m_nCount - 1;a >= 1;a--) { xlsdraw.DrawGradation2(rc, pt, 9, (byte)(100 - m_alPer[a]), (byte)(100 - m_alPer[a - 1]), m_alColor[a], m_alColor[a - 1]); }
 							break;
 						case xlGradationType.agbVariation2:
-							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 9, (byte)(m_alPer[a - 1]), (byte)(m_alPer[a]), m_alColor[a - 1], m_alColor[a]); }
+							for (a = 1; a < m_nCount; a++) { xlsdraw.DrawGradation2(rc, pt, 9, m_alPer[a - 1], m_alPer[a], m_alColor[a - 1], m_alColor[a]); }
 							break;
 					}
 					break;
