@@ -2077,10 +2077,8 @@ namespace XlsReport
 		/// <returns>converted value</returns>
 		internal int ConvertValue(uint nValue)
 		{
-			long dblValue;
 			// converted value by  twip angle
-			dblValue = (((nValue/72)*m_cxDpi)/100*m_nZoom)/12700;
-			return (int)dblValue;
+			return (int)((((nValue/72)*m_cxDpi)/100*m_nZoom)/12700);
 		}
 
 		/// <summary>
