@@ -54,7 +54,7 @@ namespace XlsReport
 		private Graphics m_Graphics;
 
 		/// <summary>
-		/// is rendering charcter on screen or not
+		/// is rendering character on screen or not
 		/// </summary>
 		private bool m_bDisplay;
 
@@ -481,7 +481,7 @@ namespace XlsReport
 			// exclude pattern(pattern with color use another task
 			// prepare pattern which needs rendering
 			// patterns for monochrome and others are available.
-			// drwa vertical horizontal, cruciform, diagonal line, crosses
+			// draw vertical horizontal, cruciform, diagonal line, crosses
 
 			int nZoom = m_nZoom*96/m_nPageZoom;
 
@@ -942,7 +942,7 @@ namespace XlsReport
 					}
 				}
 
-				// fuill polygon
+				// fill polygon
 				if(m_bNoDraw == false && strResName.Length!=0)
 				{
 					m_Graphics.FillPolygon(CreatePattern(strResName, div, colFore, colBack, bSrc), p, FillMode.Winding);
@@ -1016,7 +1016,7 @@ namespace XlsReport
 		/// <param name="bm">bitmap</param>
 		/// <param name="nZoom">zoom percentage</param>
 		/// <param name="colfore"> color for foreground</param>
-		/// <param name="colback"> color for foreground</param>
+		/// <param name="colback"> color for background</param>
 		/// <returns>brush created</returns>
 		private TextureBrush CreateBrush(Bitmap bm, int nZoom, Color colfore, Color colback)
 		{
@@ -1039,10 +1039,10 @@ namespace XlsReport
 					break;
 			}
 
-			// pallete set when monochrome
+			// palette set when monochrome
 			if(cnCps==2)
 			{
-				// get pallete
+				// get palette
 				ColorPalette cp=bm.Palette;
 
 				// set palette
@@ -1132,7 +1132,7 @@ namespace XlsReport
 				// for half gradation
 				case(0x08):
 				case(0x10):
-					// make colarscheme half tone of col1 and col2
+					// make color scheme half tone of col1 and col2
 					int nRed1 = col1.R;
 					int nGreen1 = col1.G;
 					int nBlue1 = col1.B;
@@ -1140,7 +1140,7 @@ namespace XlsReport
 					// for half tone
 					if((style&0x18)==0x08)
 					{
-						// make lover part of colarscheme 
+						// make lower part of color scheme 
 						if(col2.ToArgb()<500)
 						{
 							col2=Color.FromArgb(nRed1*col2.ToArgb()/500, nGreen1*col2.ToArgb()/500, nBlue1*col2.ToArgb()/500);
@@ -2087,7 +2087,7 @@ namespace XlsReport
 		/// <param name="shPattern">index to pattern</param>
 		/// <param name="shforecolor">index to  for color for foreground</param>
 		/// <param name="shbackcolor">index  to for color for background</param>
-		/// <returns>pattern brash</returns>
+		/// <returns>pattern brush</returns>
 		private Brush GetPattern(short shPattern, short shforecolor, short shbackcolor)
 		{
 			int nZoom = m_nZoom*96/m_nPageZoom;
@@ -2222,7 +2222,7 @@ namespace XlsReport
 				case(15):
 					strResName="pat16";
 					break;
-				// latice
+				// lattice
 				case(16):
 					strResName="pat17";
 					break;
@@ -2230,7 +2230,7 @@ namespace XlsReport
 				case(17):
 					strResName="pat18";
 					break;
-				// diagonal latice
+				// diagonal lattice
 				case(18):
 					strResName="pat19";
 					break;
@@ -2369,7 +2369,7 @@ namespace XlsReport
 					cx+=cyy;
 					if(cx>qq2)
 					{
-						// when acritical point comes in the middle
+						// when a critical point comes in the middle
 						// pass unit to space
 						p[i]=(cx-qq2)*600*96/m_cxDpi/nZoom;
 						cx=qq2;
@@ -2462,7 +2462,7 @@ namespace XlsReport
 				}
 
 				// when line segment is straight width, ones to check width, continuous float
-				// problems sne do not take resctangle, drawing heavy, much
+				// problems sne do not take rectangle, drawing heavy, much
 				if((pt[0].X==pt[1].X &&
 					pt[2].X==pt[3].X &&
 					pt[0].Y==pt[3].Y &&
@@ -2503,7 +2503,7 @@ namespace XlsReport
 		/// round
 		/// </summary>
 		/// <param name="a">numerator</param>
-		/// <param name="b">denomirator</param>
+		/// <param name="b">denominator</param>
 		/// <returns>value rounded</returns>
 		private int Round9(double a ,double b)
 		{
