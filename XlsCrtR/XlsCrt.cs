@@ -56,24 +56,24 @@ namespace XlsCrtR
 			{
 				char* pwch;					// Ｕｎｉｃｏｄｅ文字列 
 				int nLen = strFileName.Length;
-				pwch = (char*)XlsCrtR.Module.@new(((uint)((nLen + 1) * 2)));
+				pwch = (char*)Module.@new(((uint)((nLen + 1) * 2)));
 				StringToWCHAR(strFileName, pwch, nLen);
 
 				if (MutexSet(5000) == false)		// ミューテックスでロック
 				{
 					SetError(xlErrorNo.errDontOpen);
-					XlsCrtR.Module.delete(pwch);
+					Module.delete(pwch);
 					return -1;
 				}
 
-				m_hBook = XlsCrtR.Module.XM_CreateVW((ushort*)pwch, sheetmax, (int)version);
+				m_hBook = Module.XM_CreateVW((ushort*)pwch, sheetmax, (int)version);
 
 				MutexReset();			// ミューテックスロック解除
 				if (m_hBook < 0)
 					SetError((xlErrorNo)m_hBook);
 
 				m_nOpenMode = 1;
-				XlsCrtR.Module.delete(pwch);
+				Module.delete(pwch);
 				return m_hBook;
 			}
 		}
@@ -145,7 +145,7 @@ namespace XlsCrtR
 				// 保存ファイル名 文字列のビット幅変換(UniCode:char型)
 				char *chWork;
 				int nLen = strFileName.Length;
-				chWork = (char*)XlsCrtR.Module.@new((uint)((nLen + 1) * 2));
+				chWork = (char*)Module.@new((uint)((nLen + 1) * 2));
 				StringToWCHAR(strFileName, chWork, nLen);
 				if (strOverlay == null || strOverlay.Length == 0)
 				{
@@ -156,7 +156,7 @@ namespace XlsCrtR
 						return -1;
 					}
 					
-					m_hBook = XlsCrtR.Module.XM_OpenW((ushort*)chWork, null);
+					m_hBook = Module.XM_OpenW((ushort*)chWork, null);
 					MutexReset();
 				}
 				else
@@ -165,7 +165,7 @@ namespace XlsCrtR
 					// 上書きファイル名のバッファ確保
 					char* chOverlay;			// オーバーレイファイル名
 					int nOverSize = strOverlay.Length;
-					chOverlay = (char*)XlsCrtR.Module.@new((uint)((nOverSize + 1) * 2));
+					chOverlay = (char*)Module.@new((uint)((nOverSize + 1) * 2));
 					StringToWCHAR(strOverlay, chOverlay, nOverSize);
 
 					if (MutexSet(5000) == false)		// ミューテックスでロック
@@ -176,7 +176,7 @@ namespace XlsCrtR
 						return -1;
 					}
 
-					m_hBook = XlsCrtR.Module.XM_OpenW((ushort*)chOverlay, (ushort*)chWork);
+					m_hBook = Module.XM_OpenW((ushort*)chOverlay, (ushort*)chWork);
 
 					MutexReset();			// ミューテックスロック解除
 					Module.delete(chOverlay);
@@ -205,15 +205,15 @@ namespace XlsCrtR
 			{
 				case 1:		// 新規作成
 					if (mode == true)
-						nResult = XlsCrtR.Module.XM_Close(m_hBook);
+						nResult = Module.XM_Close(m_hBook);
 					else
-						nResult = XlsCrtR.Module.XM_Cancel(m_hBook);
+						nResult = Module.XM_Cancel(m_hBook);
 					break;
 				case 2:		// 読み込みモード
-					XlsCrtR.Module.XM_ReadClose(m_hBook);
+					Module.XM_ReadClose(m_hBook);
 					break;
 				case 3:		// 上書きモード
-					nResult = XlsCrtR.Module.XM_OpenClose(m_hBook, (mode == true) ? 1 : 0);
+					nResult = Module.XM_OpenClose(m_hBook, (mode == true) ? 1 : 0);
 					break;
 				default:
 					return;
@@ -245,7 +245,7 @@ namespace XlsCrtR
 			
 			int nSheetNo = m_nSheetNo;
 			int hBook = m_hBook;
-			XlsCrtR.Module.XM_SetPageMode(hBook, nSheetNo, pagemode, scale, orientation, headermargin, footermargin);
+			Module.XM_SetPageMode(hBook, nSheetNo, pagemode, scale, orientation, headermargin, footermargin);
 
 		}
 		#endregion
@@ -263,7 +263,7 @@ namespace XlsCrtR
 			}
 
 			int nResult;
-			nResult = XlsCrtR.Module.XM_SetAddSheet(m_hBook, count);
+			nResult = Module.XM_SetAddSheet(m_hBook, count);
 
 			SetError((xlErrorNo)nResult);
 		}
@@ -280,7 +280,7 @@ namespace XlsCrtR
 			}
 
 			int nResult;
-			nResult = XlsCrtR.Module.XM_SetDelSheet(m_hBook, sheetno, count);
+			nResult = Module.XM_SetDelSheet(m_hBook, sheetno, count);
 
 			SetError((xlErrorNo)nResult);
 		}
@@ -301,7 +301,7 @@ namespace XlsCrtR
 
 			if (sheetname == null || sheetname.Length == 0)
 			{
-				nResult = XlsCrtR.Module.XM_CopySheetW(m_hBook, sheetno, insertpos, null);
+				nResult = Module.XM_CopySheetW(m_hBook, sheetno, insertpos, null);
 				if (nResult == -1)
 					nResult = 21;/* コピーエラー */
 				SetError((xlErrorNo)nResult);
@@ -315,7 +315,7 @@ namespace XlsCrtR
 				chSheet = (char*)Module.@new((uint)((nLen + 1) * 2));
 				StringToWCHAR(sheetname, chSheet, nLen);
 
-				nResult = XlsCrtR.Module.XM_CopySheetW(m_hBook, sheetno, insertpos, (ushort*)chSheet);
+				nResult = Module.XM_CopySheetW(m_hBook, sheetno, insertpos, (ushort*)chSheet);
 				Module.delete(chSheet);
 				if (nResult == -1)
 					nResult = 21;/* コピーエラー */
@@ -364,9 +364,9 @@ namespace XlsCrtR
 			nSizeCenter = center.Length;
 			nSizeRight = right.Length;
 
-			chHeadLeft = (char*)XlsCrtR.Module.@new((uint)((nSizeLeft + 1) * 2));
-			chHeadCenter = (char*)XlsCrtR.Module.@new((uint)((nSizeCenter + 1) * 2));
-			chHeadRight = (char*)XlsCrtR.Module.@new((uint)((nSizeRight + 1) * 2));
+			chHeadLeft = (char*)Module.@new((uint)((nSizeLeft + 1) * 2));
+			chHeadCenter = (char*)Module.@new((uint)((nSizeCenter + 1) * 2));
+			chHeadRight = (char*)Module.@new((uint)((nSizeRight + 1) * 2));
 
 			StringToWCHAR(left, chHeadLeft, nSizeLeft);
 			StringToWCHAR(center, chHeadCenter, nSizeCenter);
@@ -374,10 +374,10 @@ namespace XlsCrtR
 
 			// ヘッダーの表示
 			int nResult;
-			nResult = XlsCrtR.Module.XM_PutHeadFooterW(m_hBook, m_nSheetNo, (ushort*)chHeadLeft, (ushort*)chHeadCenter, (ushort*)chHeadRight, 0);
-			XlsCrtR.Module.delete(chHeadLeft);
-			XlsCrtR.Module.delete(chHeadCenter);
-			XlsCrtR.Module.delete(chHeadRight);
+			nResult = Module.XM_PutHeadFooterW(m_hBook, m_nSheetNo, (ushort*)chHeadLeft, (ushort*)chHeadCenter, (ushort*)chHeadRight, 0);
+			Module.delete(chHeadLeft);
+			Module.delete(chHeadCenter);
+			Module.delete(chHeadRight);
 
 			SetError((xlErrorNo)nResult);
 		}
@@ -399,9 +399,9 @@ namespace XlsCrtR
 			nSizeCenter = center.Length;
 			nSizeRight = right.Length;
 
-			chHeadLeft = (char*)XlsCrtR.Module.@new((uint)((nSizeLeft + 1) * 2));
-			chHeadCenter = (char*)XlsCrtR.Module.@new((uint)((nSizeCenter + 1) * 2));
-			chHeadRight = (char*)XlsCrtR.Module.@new((uint)((nSizeRight + 1) * 2));
+			chHeadLeft = (char*)Module.@new((uint)((nSizeLeft + 1) * 2));
+			chHeadCenter = (char*)Module.@new((uint)((nSizeCenter + 1) * 2));
+			chHeadRight = (char*)Module.@new((uint)((nSizeRight + 1) * 2));
 
 			StringToWCHAR(left, chHeadLeft, nSizeLeft);
 			StringToWCHAR(center, chHeadCenter, nSizeCenter);
@@ -409,10 +409,10 @@ namespace XlsCrtR
 
 			// フッターの表示
 			int nResult;
-			nResult = XlsCrtR.Module.XM_PutHeadFooterW(m_hBook, m_nSheetNo, (ushort*)chHeadLeft, (ushort*)chHeadCenter, (ushort*)chHeadRight, 1);
-			XlsCrtR.Module.delete(chHeadLeft);
-			XlsCrtR.Module.delete(chHeadCenter);
-			XlsCrtR.Module.delete(chHeadRight);
+			nResult = Module.XM_PutHeadFooterW(m_hBook, m_nSheetNo, (ushort*)chHeadLeft, (ushort*)chHeadCenter, (ushort*)chHeadRight, 1);
+			Module.delete(chHeadLeft);
+			Module.delete(chHeadCenter);
+			Module.delete(chHeadRight);
 
 			SetError((xlErrorNo)nResult);
 		}
@@ -436,7 +436,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_RowDelete(m_hBook, m_nSheetNo, sy, count);
+			nResult = Module.XM_RowDelete(m_hBook, m_nSheetNo, sy, count);
 
 			if (nResult == -1)
 				nResult = 24;		/* 行属性設定範囲エラー */
@@ -459,7 +459,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_RowClear(m_hBook, m_nSheetNo, sy, count);
+			nResult = Module.XM_RowClear(m_hBook, m_nSheetNo, sy, count);
 
 			if (nResult == -1)
 				nResult = 20;	/* 行無しデータコピーエラー */
@@ -482,7 +482,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_RowInsert(m_hBook, m_nSheetNo, sy, count);
+			nResult = Module.XM_RowInsert(m_hBook, m_nSheetNo, sy, count);
 
 			if (nResult == -1)
 				nResult = 23;	/* 行挿入設定範囲エラー */
@@ -505,7 +505,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_RowCopy(m_hBook, m_nSheetNo, sy, dy);
+			nResult = Module.XM_RowCopy(m_hBook, m_nSheetNo, sy, dy);
 
 			if (nResult == -1)
 				nResult = 21;	/* 行属性コピーエラー */
@@ -525,7 +525,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_RowPaste(m_hBook, m_nSheetNo, dy);
+			nResult = Module.XM_RowPaste(m_hBook, m_nSheetNo, dy);
 
 			if (nResult == -1)
 				nResult = 22;	/* 行属性貼付エラー */
@@ -550,7 +550,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_ColumnDelete(m_hBook, m_nSheetNo, sx, count);
+			nResult = Module.XM_ColumnDelete(m_hBook, m_nSheetNo, sx, count);
 
 			if (nResult == -1)
 				nResult = 24;		/* 属性設定範囲エラー */
@@ -573,7 +573,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_ColumnClear(m_hBook, m_nSheetNo, sx, count);
+			nResult = Module.XM_ColumnClear(m_hBook, m_nSheetNo, sx, count);
 
 			if (nResult == -1)
 				nResult = 20;	/* データコピーエラー */
@@ -596,7 +596,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_ColumnInsert(m_hBook, m_nSheetNo, sx, count);
+			nResult = Module.XM_ColumnInsert(m_hBook, m_nSheetNo, sx, count);
 
 			if (nResult == -1)
 				nResult = 23;	/* 挿入設定範囲エラー */
@@ -619,7 +619,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_ColumnCopy(m_hBook, m_nSheetNo, sx, dx);
+			nResult = Module.XM_ColumnCopy(m_hBook, m_nSheetNo, sx, dx);
 
 			if (nResult == -1)
 				nResult = 21;	/* 属性コピーエラー */
@@ -639,7 +639,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_ColumnPaste(m_hBook, m_nSheetNo, dx);
+			nResult = Module.XM_ColumnPaste(m_hBook, m_nSheetNo, dx);
 
 			if (nResult == -1)
 				nResult = 22;	/* 属性貼付エラー */
@@ -701,7 +701,7 @@ namespace XlsCrtR
 				}
 				m_nSheetNo = value;				// シートNOを更新する
 				int nSheetNoPlus1 = m_nSheetNo;
-				nResult = XlsCrtR.Module.XM_SelSheetNo(m_hBook, nSheetNoPlus1);	// アクティブシートの設定
+				nResult = Module.XM_SelSheetNo(m_hBook, nSheetNoPlus1);	// アクティブシートの設定
 
 				SetError((xlErrorNo)nResult);
 			}
@@ -748,9 +748,9 @@ namespace XlsCrtR
 				// 文字列のビット幅変換(UniCode:char型)
 				char *pwch;					// Ｕｎｉｃｏｄｅ文字列 
 				int nLen = value.Length;
-				pwch = (char*)XlsCrtR.Module.@new((uint)((nLen + 1) * 2));
+				pwch = (char*)Module.@new((uint)((nLen + 1) * 2));
 				StringToWCHAR(value, pwch, nLen);
-				int nResult = XlsCrtR.Module.XM_SetRefSheetW(m_hBook, m_nSheetNo, (ushort*)pwch);
+				int nResult = Module.XM_SetRefSheetW(m_hBook, m_nSheetNo, (ushort*)pwch);
 
 				Module.delete(pwch);
 
@@ -778,7 +778,7 @@ namespace XlsCrtR
 				StringToLPSTR(value, ranptr);
 
 				int nSheetNo = m_nSheetNo;
-				nResult = XlsCrtR.Module.XM_SheetName(m_hBook, nSheetNo, ranptr);
+				nResult = Module.XM_SheetName(m_hBook, nSheetNo, ranptr);
 				SetError((xlErrorNo)nResult);
 
 				Module.delete(ranptr);
@@ -793,7 +793,7 @@ namespace XlsCrtR
 				if (!IsValid())	// オブジェクトのインスタンス存在チェック
 					return -1;		// オブジェクトがない
 
-				return XlsCrtR.Module.XM_GetSheetCount(m_hBook);
+				return Module.XM_GetSheetCount(m_hBook);
 			}
 		}
 		// アクティブシートNO	
@@ -805,7 +805,7 @@ namespace XlsCrtR
 					return;		// オブジェクトがない
 
 				int nResult;
-				nResult = XlsCrtR.Module.XM_SetActiveSheet(m_hBook, value);
+				nResult = Module.XM_SetActiveSheet(m_hBook, value);
 				SetError((xlErrorNo)nResult);
 			}
 			get
@@ -813,7 +813,7 @@ namespace XlsCrtR
 				if (!IsValid())	// オブジェクトのインスタンス存在チェック
 					return -1;		// オブジェクトがない
 
-				return XlsCrtR.Module.XM_GetActiveSheet(m_hBook);
+				return Module.XM_GetActiveSheet(m_hBook);
 			}
 		}
 
@@ -837,7 +837,7 @@ namespace XlsCrtR
 				chvalue = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
 				StringToLPSTR(m_strDefFont, chvalue);
 				dblPoint = m_dblDefFont;
-				nResult = XlsCrtR.Module.XM_SetDefFont(m_hBook, chvalue, dblPoint);
+				nResult = Module.XM_SetDefFont(m_hBook, chvalue, dblPoint);
 				SetError((xlErrorNo)nResult);
 
 				Module.delete(chvalue);
@@ -864,7 +864,7 @@ namespace XlsCrtR
 				nSize = m_strDefFont.Length;
 				chvalue = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
 				StringToLPSTR(m_strDefFont, chvalue);
-				nResult = XlsCrtR.Module.XM_SetDefFont(m_hBook, chvalue, m_dblDefFont);		// ポイント数も再設定
+				nResult = Module.XM_SetDefFont(m_hBook, chvalue, m_dblDefFont);		// ポイント数も再設定
 				SetError((xlErrorNo)nResult);
 
 				Module.delete(chvalue);
@@ -883,7 +883,7 @@ namespace XlsCrtR
 				int nWork;
 				int nSheetNo = m_nSheetNo;
 				nWork = (value == true) ? 1 : 0; 
-				nResult = XlsCrtR.Module.XM_SetGridMode(m_hBook, nSheetNo, nWork);
+				nResult = Module.XM_SetGridMode(m_hBook, nSheetNo, nWork);
 				SetError((xlErrorNo)nResult);
 			}
 		}
@@ -897,7 +897,7 @@ namespace XlsCrtR
 
 				int nResult;
 				int nSheetNo = m_nSheetNo;
-				nResult = XlsCrtR.Module.XM_SetZoom(m_hBook, nSheetNo, value);
+				nResult = Module.XM_SetZoom(m_hBook, nSheetNo, value);
 				SetError((xlErrorNo)nResult);
 			}
 		}
@@ -1056,7 +1056,7 @@ namespace XlsCrtR
 			if (!IsValid())	// オブジェクトのインスタンス存在チェック
 				return;		// オブジェクトがない
 
-			version = XlsCrtR.Module.XM_GetVersion(m_hBook);
+			version = Module.XM_GetVersion(m_hBook);
 		}
 
 
@@ -1076,7 +1076,7 @@ namespace XlsCrtR
 				return;		// オブジェクトがない
 
 			int nResult;
-			nResult = XlsCrtR.Module.XM_SetPageMode2(m_hBook, m_nSheetNo, orientation, scale,
+			nResult = Module.XM_SetPageMode2(m_hBook, m_nSheetNo, orientation, scale,
 													-2, -2, papersize, -2, pagestart);
 			SetError((xlErrorNo)nResult);
 		}
@@ -1088,7 +1088,7 @@ namespace XlsCrtR
 				return;		// オブジェクトがない
 
 			int nResult;
-			nResult = XlsCrtR.Module.XM_SetMargin2(m_hBook, m_nSheetNo, (short)left, (short)right,
+			nResult = Module.XM_SetMargin2(m_hBook, m_nSheetNo, (short)left, (short)right,
 													(short)top, (short)bottom, (short)header, (short)footer);
 			SetError((xlErrorNo)nResult);
 		}
@@ -1126,7 +1126,7 @@ namespace XlsCrtR
 				return;		// オブジェクトがない
 
 			int nResult;
-			nResult = XlsCrtR.Module.XM_PrintCenter(m_hBook, m_nSheetNo, (short)center);
+			nResult = Module.XM_PrintCenter(m_hBook, m_nSheetNo, (short)center);
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -1155,7 +1155,7 @@ namespace XlsCrtR
 				? XlsCrtR.Constants.XL_NOCHG : ((gridline == true) ? 1 : 0); 
 
 			int nResult;
-			nResult = XlsCrtR.Module.XM_SetSheetMode(m_hBook, m_nSheetNo, nGrid, nBw, nDraft, nHead, comment, order);
+			nResult = Module.XM_SetSheetMode(m_hBook, m_nSheetNo, nGrid, nBw, nDraft, nHead, comment, order);
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -1175,7 +1175,7 @@ namespace XlsCrtR
 
 			int nResult;
 
-			nResult = XlsCrtR.Module.XM_RowCopyEx(m_hBook, m_nSheetNo, sy, count, sheetno, dy);
+			nResult = Module.XM_RowCopyEx(m_hBook, m_nSheetNo, sy, count, sheetno, dy);
 
 			if (nResult == -1)
 				nResult = 21;	/* 行属性コピーエラー */
@@ -1243,7 +1243,7 @@ namespace XlsCrtR
 			chHead[0] = '\0';
 			chFoot[0] = '\0';
 
-			XlsCrtR.Module.XM_GetHeadFootW(m_hBook, m_nSheetNo, (ushort*)chHead, (ushort*)chFoot);
+			Module.XM_GetHeadFootW(m_hBook, m_nSheetNo, (ushort*)chHead, (ushort*)chFoot);
 
 			// カレントの値をストック
 			header = new String(chHead);
@@ -1261,7 +1261,7 @@ namespace XlsCrtR
 			ranptr = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
 			StringToLPSTR(fontname, ranptr);
 
-			height = XlsCrtR.Module.ExcelCtrlFontHeight(m_pExcelCtrl, ranptr, point);
+			height = Module.ExcelCtrlFontHeight(m_pExcelCtrl, ranptr, point);
 
 			Module.delete(ranptr);
 		}
@@ -1280,7 +1280,7 @@ unsafe public int GetfMCellCnt()
 	if (!IsValid())	// オブジェクトのインスタンス存在チェック
 		return 0;		// オブジェクトがない
 
-	nResult = XlsCrtR.Module.XM_GetfMCellCnt(m_hBook, m_nSheetNo);
+	nResult = Module.XM_GetfMCellCnt(m_hBook, m_nSheetNo);
 	return nResult;
 }
 
@@ -1314,7 +1314,7 @@ unsafe public int GetColXfNo(int column)
 	if (!IsValid())	// オブジェクトのインスタンス存在チェック
 		return 0;		// オブジェクトがない
 
-	nResult = XlsCrtR.Module.XM_GetColXfNo(m_hBook, m_nSheetNo, column);
+	nResult = Module.XM_GetColXfNo(m_hBook, m_nSheetNo, column);
 	return nResult;
 }
 
@@ -1325,7 +1325,7 @@ unsafe public int GetColWidth(int column)
 	if (!IsValid())	// オブジェクトのインスタンス存在チェック
 		return 0;		// オブジェクトがない
 
-	nResult = XlsCrtR.Module.XM_GetColWidth(m_hBook, m_nSheetNo, column);
+	nResult = Module.XM_GetColWidth(m_hBook, m_nSheetNo, column);
 	return nResult;
 }
 
@@ -1336,7 +1336,7 @@ unsafe public double GetRowHeight(int row)
 	if (!IsValid())	// オブジェクトのインスタンス存在チェック
 		return 0;		// オブジェクトがない
 
-	dblResult = XlsCrtR.Module.XM_GetRowHeight(m_hBook, m_nSheetNo, row);
+	dblResult = Module.XM_GetRowHeight(m_hBook, m_nSheetNo, row);
 	return dblResult;
 }
 
