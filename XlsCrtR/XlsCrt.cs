@@ -1005,45 +1005,45 @@ namespace XlsCrtR
 					rm = new System.Resources.ResourceManager("XlsCrt", Assembly.GetExecutingAssembly());
 					switch (m_nErrorNo)
 					{
-						case xlErrorNo.errDontOpen:         strmsg = (String)rm.GetString("errDontOpen"); break;
-						case xlErrorNo.errFileHandle:		strmsg = (String)rm.GetString("errFileHandle"); break;
-						case xlErrorNo.errNotOpen:			strmsg = (String)rm.GetString("errNotOpen"); break;
-						case xlErrorNo.errSheetNo:			strmsg = (String)rm.GetString("errSheetNo"); break;
-						case xlErrorNo.errWrite:			strmsg = (String)rm.GetString("errWrite"); break;
-						case xlErrorNo.errAction:			strmsg = (String)rm.GetString("errAction"); break;
-						case xlErrorNo.errDataCat:			strmsg = (String)rm.GetString("errDataCat"); break;
-						case xlErrorNo.errErrorValue:		strmsg = (String)rm.GetString("errErrorValue"); break;
-						case xlErrorNo.errComboFile:		strmsg = (String)rm.GetString("errComboFile"); break;
-						case xlErrorNo.errClear:			strmsg = (String)rm.GetString("errClear"); break;
-						case xlErrorNo.errCopy:				strmsg = (String)rm.GetString("errCopy"); break;
-						case xlErrorNo.errPaste:			strmsg = (String)rm.GetString("errPaste"); break;
-						case xlErrorNo.errInsert:			strmsg = (String)rm.GetString("errInsert"); break;
-						case xlErrorNo.errDelete:			strmsg = (String)rm.GetString("errDelete"); break;
-						case xlErrorNo.errLength:			strmsg = (String)rm.GetString("errLength"); break;
-						case xlErrorNo.errLocate:			strmsg = (String)rm.GetString("errLocate"); break;
-						case xlErrorNo.errAttr:				strmsg = (String)rm.GetString("errAttr"); break;
-						case xlErrorNo.errParam:			strmsg = (String)rm.GetString("errParam"); break;
-						case xlErrorNo.errNoData:			strmsg = (String)rm.GetString("errNoData"); break;
-						case xlErrorNo.errEndOfData:		strmsg = (String)rm.GetString("errEndOfData"); break;
-						case xlErrorNo.errVarPoint:			strmsg = (String)rm.GetString("errVarPoint"); break;
-						case xlErrorNo.errBreakCount:		strmsg = (String)rm.GetString("errBreakCount"); break;
-						case xlErrorNo.errMemory1:			strmsg = (String)rm.GetString("errMemory1"); break;
-						case xlErrorNo.errMemory2:			strmsg = (String)rm.GetString("errMemory2"); break;
-						case xlErrorNo.errOther:			strmsg = (String)rm.GetString("errOther"); break;
-						case xlErrorNo.errFunction:			strmsg = (String)rm.GetString("errFunction"); break;
-						case xlErrorNo.errCreate:			strmsg = (String)rm.GetString("errCreate"); break;
-						case xlErrorNo.errTempCreate:		strmsg = (String)rm.GetString("errTempCreate"); break;
-						case xlErrorNo.errTempOpen:			strmsg = (String)rm.GetString("errTempOpen"); break;
-						case xlErrorNo.errStream:			strmsg = (String)rm.GetString("errStream"); break;
-						case xlErrorNo.errProtect:			strmsg = (String)rm.GetString("errProtect"); break;
-						case xlErrorNo.errDoubleOpen:		strmsg = (String)rm.GetString("errDoubleOpen"); break;		// ブックが開かれている
-						case xlErrorNo.errMutex:			strmsg = (String)rm.GetString("errMutex"); break; // ミューテックスの取得失敗
-						case xlErrorNo.errMaxFileName:		strmsg = (String)rm.GetString("errMaxFileName"); break; // Excelファイル名が長過ぎる
-						case xlErrorNo.errInvalidFileName:	strmsg = (String)rm.GetString("errInvalidFileName"); break; // イメージファイル名が不正
-						case xlErrorNo.errEmbedFile:		strmsg = (String)rm.GetString("errEmbedFile"); break; // 同じイメージファイル名が使われている
+						case xlErrorNo.errDontOpen:         strmsg = rm.GetString("errDontOpen"); break;
+						case xlErrorNo.errFileHandle:		strmsg = rm.GetString("errFileHandle"); break;
+						case xlErrorNo.errNotOpen:			strmsg = rm.GetString("errNotOpen"); break;
+						case xlErrorNo.errSheetNo:			strmsg = rm.GetString("errSheetNo"); break;
+						case xlErrorNo.errWrite:			strmsg = rm.GetString("errWrite"); break;
+						case xlErrorNo.errAction:			strmsg = rm.GetString("errAction"); break;
+						case xlErrorNo.errDataCat:			strmsg = rm.GetString("errDataCat"); break;
+						case xlErrorNo.errErrorValue:		strmsg = rm.GetString("errErrorValue"); break;
+						case xlErrorNo.errComboFile:		strmsg = rm.GetString("errComboFile"); break;
+						case xlErrorNo.errClear:			strmsg = rm.GetString("errClear"); break;
+						case xlErrorNo.errCopy:				strmsg = rm.GetString("errCopy"); break;
+						case xlErrorNo.errPaste:			strmsg = rm.GetString("errPaste"); break;
+						case xlErrorNo.errInsert:			strmsg = rm.GetString("errInsert"); break;
+						case xlErrorNo.errDelete:			strmsg = rm.GetString("errDelete"); break;
+						case xlErrorNo.errLength:			strmsg = rm.GetString("errLength"); break;
+						case xlErrorNo.errLocate:			strmsg = rm.GetString("errLocate"); break;
+						case xlErrorNo.errAttr:				strmsg = rm.GetString("errAttr"); break;
+						case xlErrorNo.errParam:			strmsg = rm.GetString("errParam"); break;
+						case xlErrorNo.errNoData:			strmsg = rm.GetString("errNoData"); break;
+						case xlErrorNo.errEndOfData:		strmsg = rm.GetString("errEndOfData"); break;
+						case xlErrorNo.errVarPoint:			strmsg = rm.GetString("errVarPoint"); break;
+						case xlErrorNo.errBreakCount:		strmsg = rm.GetString("errBreakCount"); break;
+						case xlErrorNo.errMemory1:			strmsg = rm.GetString("errMemory1"); break;
+						case xlErrorNo.errMemory2:			strmsg = rm.GetString("errMemory2"); break;
+						case xlErrorNo.errOther:			strmsg = rm.GetString("errOther"); break;
+						case xlErrorNo.errFunction:			strmsg = rm.GetString("errFunction"); break;
+						case xlErrorNo.errCreate:			strmsg = rm.GetString("errCreate"); break;
+						case xlErrorNo.errTempCreate:		strmsg = rm.GetString("errTempCreate"); break;
+						case xlErrorNo.errTempOpen:			strmsg = rm.GetString("errTempOpen"); break;
+						case xlErrorNo.errStream:			strmsg = rm.GetString("errStream"); break;
+						case xlErrorNo.errProtect:			strmsg = rm.GetString("errProtect"); break;
+						case xlErrorNo.errDoubleOpen:		strmsg = rm.GetString("errDoubleOpen"); break;		// ブックが開かれている
+						case xlErrorNo.errMutex:			strmsg = rm.GetString("errMutex"); break; // ミューテックスの取得失敗
+						case xlErrorNo.errMaxFileName:		strmsg = rm.GetString("errMaxFileName"); break; // Excelファイル名が長過ぎる
+						case xlErrorNo.errInvalidFileName:	strmsg = rm.GetString("errInvalidFileName"); break; // イメージファイル名が不正
+						case xlErrorNo.errEmbedFile:		strmsg = rm.GetString("errEmbedFile"); break; // 同じイメージファイル名が使われている
 
 
-						default:							strmsg = (String)rm.GetString("errError"); break;
+						default:							strmsg = rm.GetString("errError"); break;
 					}
 				}
 
@@ -1353,7 +1353,7 @@ unsafe public void GetVBreak(int[] vbreak, int vcount)
 	Module.XM_GetVBreak(m_hBook, m_nSheetNo, vbreakRet, vcount);
 
 	for (int i=0; i < vcount; i++)
-		vbreak[i] = *((int*)vbreakRet + i);
+		vbreak[i] = *(vbreakRet + i);
 	Module.delete(vbreakRet);
 }
 
@@ -1370,7 +1370,7 @@ unsafe public void GetHBreak(int[] hbreak, int hcount)
 	Module.XM_GetHBreak(m_hBook, m_nSheetNo, hbreakRet, hcount);
 
 	for (int i=0; i < hcount; i++)
-		hbreak[i] = *((int*)hbreakRet + i);
+		hbreak[i] = *(hbreakRet + i);
 	Module.delete(hbreakRet);
 }
 
@@ -1518,8 +1518,8 @@ unsafe public void ReleaseDevMode(IntPtr hDevMode)
 			}
 			bufUni[nIndex] = (char)0;	// ターミネータ
 			Module.WideCharToMultiByte(
-							(uint)0, 
-							(uint)0, 
+							0, 
+							0, 
 							(ushort*)bufUni, 
 							-1, 
 							lpstr, 
