@@ -243,9 +243,7 @@ namespace XlsCrtR
 			if (footermargin < 0)		// デフォルト値
 				footermargin = 13;	// フッター余白 13mm
 			
-			int nSheetNo = m_nSheetNo;
-			int hBook = m_hBook;
-			Module.XM_SetPageMode(hBook, nSheetNo, pagemode, scale, orientation, headermargin, footermargin);
+			Module.XM_SetPageMode(m_hBook, m_nSheetNo, pagemode, scale, orientation, headermargin, footermargin);
 
 		}
 		#endregion
@@ -341,8 +339,7 @@ namespace XlsCrtR
 				bottom = 25;		// 下余白 25mm
 
 			int nResult;
-			int nSheetNo = m_nSheetNo;
-			nResult = Module.XM_SetMargin(m_hBook, nSheetNo, (short)left, (short)right,
+			nResult = Module.XM_SetMargin(m_hBook, m_nSheetNo, (short)left, (short)right,
 										(short)top, (short)bottom);
 			SetError((xlErrorNo)nResult);
 		}
@@ -700,8 +697,7 @@ namespace XlsCrtR
 					return;
 				}
 				m_nSheetNo = value;				// シートNOを更新する
-				int nSheetNoPlus1 = m_nSheetNo;
-				nResult = Module.XM_SelSheetNo(m_hBook, nSheetNoPlus1);	// アクティブシートの設定
+				nResult = Module.XM_SelSheetNo(m_hBook, m_nSheetNo);	// アクティブシートの設定
 
 				SetError((xlErrorNo)nResult);
 			}
@@ -777,8 +773,7 @@ namespace XlsCrtR
 				ranptr = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
 				StringToLPSTR(value, ranptr);
 
-				int nSheetNo = m_nSheetNo;
-				nResult = Module.XM_SheetName(m_hBook, nSheetNo, ranptr);
+				nResult = Module.XM_SheetName(m_hBook, m_nSheetNo, ranptr);
 				SetError((xlErrorNo)nResult);
 
 				Module.delete(ranptr);
@@ -830,14 +825,12 @@ namespace XlsCrtR
 				// 文字列の変換(ANSI)
 				m_strDefFont = value;
 				int nSize;
-				double dblPoint;
 				sbyte* chvalue;
 				int nResult;
 				nSize = m_strDefFont.Length;
 				chvalue = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
 				StringToLPSTR(m_strDefFont, chvalue);
-				dblPoint = m_dblDefFont;
-				nResult = Module.XM_SetDefFont(m_hBook, chvalue, dblPoint);
+				nResult = Module.XM_SetDefFont(m_hBook, chvalue, m_dblDefFont);
 				SetError((xlErrorNo)nResult);
 
 				Module.delete(chvalue);
@@ -881,9 +874,8 @@ namespace XlsCrtR
 
 				int nResult;
 				int nWork;
-				int nSheetNo = m_nSheetNo;
 				nWork = (value == true) ? 1 : 0; 
-				nResult = Module.XM_SetGridMode(m_hBook, nSheetNo, nWork);
+				nResult = Module.XM_SetGridMode(m_hBook, m_nSheetNo, nWork);
 				SetError((xlErrorNo)nResult);
 			}
 		}
@@ -896,8 +888,7 @@ namespace XlsCrtR
 					return;		// オブジェクトがない
 
 				int nResult;
-				int nSheetNo = m_nSheetNo;
-				nResult = Module.XM_SetZoom(m_hBook, nSheetNo, value);
+				nResult = Module.XM_SetZoom(m_hBook, m_nSheetNo, value);
 				SetError((xlErrorNo)nResult);
 			}
 		}
@@ -1276,12 +1267,10 @@ namespace XlsCrtR
 // シートデータMarkの数
 unsafe public int GetfMCellCnt()
 {
-	int nResult;
 	if (!IsValid())	// オブジェクトのインスタンス存在チェック
 		return 0;		// オブジェクトがない
 
-	nResult = Module.XM_GetfMCellCnt(m_hBook, m_nSheetNo);
-	return nResult;
+	return Module.XM_GetfMCellCnt(m_hBook, m_nSheetNo);
 }
 
 unsafe public void GetfMCellScope(Rectangle[] scope, int count)
@@ -1310,34 +1299,28 @@ unsafe public void GetfMCellScope(Rectangle[] scope, int count)
 // 列属性XFレコード番号
 unsafe public int GetColXfNo(int column)
 {
-	int nResult;
 	if (!IsValid())	// オブジェクトのインスタンス存在チェック
 		return 0;		// オブジェクトがない
 
-	nResult = Module.XM_GetColXfNo(m_hBook, m_nSheetNo, column);
-	return nResult;
+	return Module.XM_GetColXfNo(m_hBook, m_nSheetNo, column);
 }
 
 // 列幅
 unsafe public int GetColWidth(int column)
 {
-	int nResult;
 	if (!IsValid())	// オブジェクトのインスタンス存在チェック
 		return 0;		// オブジェクトがない
 
-	nResult = Module.XM_GetColWidth(m_hBook, m_nSheetNo, column);
-	return nResult;
+	return Module.XM_GetColWidth(m_hBook, m_nSheetNo, column);
 }
 
 // 行高さ
 unsafe public double GetRowHeight(int row)
 {
-	double dblResult;
 	if (!IsValid())	// オブジェクトのインスタンス存在チェック
 		return 0;		// オブジェクトがない
 
-	dblResult = Module.XM_GetRowHeight(m_hBook, m_nSheetNo, row);
-	return dblResult;
+	return Module.XM_GetRowHeight(m_hBook, m_nSheetNo, row);
 }
 
 // 垂直改ページ配列取得
@@ -1390,8 +1373,7 @@ unsafe public void GetShapeData(int pos, int count, ShapeData[] shapedata, Shape
 	psd = (SHAPEDATA_t*)Module.@new((uint)(nDataSize * count));
 	psp = (SHAPEPOS_t*)Module.@new((uint)(nPosSize * count));
 
-	int nSheetNo = m_nSheetNo;
-	Module.XM_GetShapeData(m_hBook, nSheetNo, pos, psd, psp);
+	Module.XM_GetShapeData(m_hBook, m_nSheetNo, pos, psd, psp);
 
 	// copy shapedata
 	for (int i=0; i < count; i++)
