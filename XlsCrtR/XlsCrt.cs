@@ -301,7 +301,7 @@ namespace XlsCrtR
 			{
 				nResult = Module.XM_CopySheetW(m_hBook, sheetno, insertpos, null);
 				if (nResult == -1)
-					nResult = 21;/* コピーエラー */
+					nResult = (int)xlErrorNo.errCopy;/* コピーエラー */
 				SetError((xlErrorNo)nResult);
 			}
 			else
@@ -316,7 +316,7 @@ namespace XlsCrtR
 				nResult = Module.XM_CopySheetW(m_hBook, sheetno, insertpos, (ushort*)chSheet);
 				Module.delete(chSheet);
 				if (nResult == -1)
-					nResult = 21;/* コピーエラー */
+					nResult = (int)xlErrorNo.errCopy;/* コピーエラー */
 				SetError((xlErrorNo)nResult);
 			}
 		}
@@ -436,7 +436,7 @@ namespace XlsCrtR
 			nResult = Module.XM_RowDelete(m_hBook, m_nSheetNo, sy, count);
 
 			if (nResult == -1)
-				nResult = 24;		/* 行属性設定範囲エラー */
+				nResult = (int)xlErrorNo.errDelete;		/* 行属性設定範囲エラー */
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -459,7 +459,7 @@ namespace XlsCrtR
 			nResult = Module.XM_RowClear(m_hBook, m_nSheetNo, sy, count);
 
 			if (nResult == -1)
-				nResult = 20;	/* 行無しデータコピーエラー */
+				nResult = (int)xlErrorNo.errClear;	/* 行無しデータコピーエラー */
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -482,7 +482,7 @@ namespace XlsCrtR
 			nResult = Module.XM_RowInsert(m_hBook, m_nSheetNo, sy, count);
 
 			if (nResult == -1)
-				nResult = 23;	/* 行挿入設定範囲エラー */
+				nResult = (int)xlErrorNo.errInsert;	/* 行挿入設定範囲エラー */
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -505,7 +505,7 @@ namespace XlsCrtR
 			nResult = Module.XM_RowCopy(m_hBook, m_nSheetNo, sy, dy);
 
 			if (nResult == -1)
-				nResult = 21;	/* 行属性コピーエラー */
+				nResult = (int)xlErrorNo.errCopy;	/* 行属性コピーエラー */
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -525,7 +525,7 @@ namespace XlsCrtR
 			nResult = Module.XM_RowPaste(m_hBook, m_nSheetNo, dy);
 
 			if (nResult == -1)
-				nResult = 22;	/* 行属性貼付エラー */
+				nResult = (int)xlErrorNo.errPaste;	/* 行属性貼付エラー */
 			SetError((xlErrorNo)nResult);
 		}
 		#endregion
@@ -550,7 +550,7 @@ namespace XlsCrtR
 			nResult = Module.XM_ColumnDelete(m_hBook, m_nSheetNo, sx, count);
 
 			if (nResult == -1)
-				nResult = 24;		/* 属性設定範囲エラー */
+				nResult = (int)xlErrorNo.errDelete;		/* 属性設定範囲エラー */
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -573,7 +573,7 @@ namespace XlsCrtR
 			nResult = Module.XM_ColumnClear(m_hBook, m_nSheetNo, sx, count);
 
 			if (nResult == -1)
-				nResult = 20;	/* データコピーエラー */
+				nResult = (int)xlErrorNo.errClear;	/* データコピーエラー */
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -596,7 +596,7 @@ namespace XlsCrtR
 			nResult = Module.XM_ColumnInsert(m_hBook, m_nSheetNo, sx, count);
 
 			if (nResult == -1)
-				nResult = 23;	/* 挿入設定範囲エラー */
+				nResult = (int)xlErrorNo.errInsert;	/* 挿入設定範囲エラー */
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -619,7 +619,7 @@ namespace XlsCrtR
 			nResult = Module.XM_ColumnCopy(m_hBook, m_nSheetNo, sx, dx);
 
 			if (nResult == -1)
-				nResult = 21;	/* 属性コピーエラー */
+				nResult = (int)xlErrorNo.errCopy;	/* 属性コピーエラー */
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -639,7 +639,7 @@ namespace XlsCrtR
 			nResult = Module.XM_ColumnPaste(m_hBook, m_nSheetNo, dx);
 
 			if (nResult == -1)
-				nResult = 22;	/* 属性貼付エラー */
+				nResult = (int)xlErrorNo.errPaste;	/* 属性貼付エラー */
 			SetError((xlErrorNo)nResult);
 		}
 		#endregion
@@ -1169,7 +1169,7 @@ namespace XlsCrtR
 			nResult = Module.XM_RowCopyEx(m_hBook, m_nSheetNo, sy, count, sheetno, dy);
 
 			if (nResult == -1)
-				nResult = 21;	/* 行属性コピーエラー */
+				nResult = (int)xlErrorNo.errCopy;	/* 行属性コピーエラー */
 			SetError((xlErrorNo)nResult);
 		}
 

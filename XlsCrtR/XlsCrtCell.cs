@@ -174,7 +174,7 @@ namespace XlsCrtR
 			Module.delete(chCell);
 
 			if (nResult == -1)
-				nResult = 21;	/* コピーエラー */
+				nResult = (int)xlErrorNo.errCopy;	/* コピーエラー */
 			SetError((xlErrorNo)nResult);
 		}
 
@@ -192,7 +192,7 @@ namespace XlsCrtR
 			Module.delete(chCell);
 
 			if (nResult == -1)
-				nResult = 22;	/* 貼付けエラー */
+				nResult = (int)xlErrorNo.errPaste;	/* 貼付けエラー */
 			SetError((xlErrorNo)nResult);
 		}
 		#endregion
