@@ -768,15 +768,15 @@ namespace XlsCrtR
 				// 文字列の変換(ANSI)
 				int nSize;
 				int nResult;
-				sbyte *ranptr;
+				sbyte *chSheetName;
 				nSize = value.Length;
-				ranptr = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
-				StringToLPSTR(value, ranptr);
+				chSheetName = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
+				StringToLPSTR(value, chSheetName);
 
-				nResult = Module.XM_SheetName(m_hBook, m_nSheetNo, ranptr);
+				nResult = Module.XM_SheetName(m_hBook, m_nSheetNo, chSheetName);
 				SetError((xlErrorNo)nResult);
 
-				Module.delete(ranptr);
+				Module.delete(chSheetName);
 			}
 		}
 		
@@ -1092,20 +1092,20 @@ namespace XlsCrtR
 
 			// 文字列の変換(ANSI)
 			int nSize;
-			sbyte* px, py;
+			sbyte* chPrinter, chPaper;
 			nSize = papername.Length;
-			py = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
-			StringToLPSTR(papername, py);
+			chPaper = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
+			StringToLPSTR(papername, chPaper);
 
 		    nSize = printername.Length;
-			px = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
-			StringToLPSTR(printername, px);
+			chPrinter = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
+			StringToLPSTR(printername, chPrinter);
 
 			int nResult;
 			nResult = Module.XM_SetPaperSize(m_hBook, m_nSheetNo, (ushort)(((uint)(height * 10) & 0xFFFF)),
-										(ushort)(((uint)(width * 10) & 0xFFFF)), py, px);
-			Module.delete(py);
-			Module.delete(px);
+										(ushort)(((uint)(width * 10) & 0xFFFF)), chPaper, chPrinter);
+			Module.delete(chPaper);
+			Module.delete(chPrinter);
 
 			SetError((xlErrorNo)nResult);
 		}
@@ -1187,13 +1187,13 @@ namespace XlsCrtR
 			char* chFootC;
 			char* chFootR;
 
-			int chlSize = 512 + 1;	// 最大文字数分 +1はＮＵＬターミネイター分
-			chHeadL = (char*)Module.@new((uint)chlSize * 2);
-			chHeadC = (char*)Module.@new((uint)chlSize * 2);
-			chHeadR = (char*)Module.@new((uint)chlSize * 2);
-			chFootL = (char*)Module.@new((uint)chlSize * 2);
-			chFootC = (char*)Module.@new((uint)chlSize * 2);
-			chFootR = (char*)Module.@new((uint)chlSize * 2);
+			int nSize = 512 + 1;	// 最大文字数分 +1はＮＵＬターミネイター分
+			chHeadL = (char*)Module.@new((uint)nSize * 2);
+			chHeadC = (char*)Module.@new((uint)nSize * 2);
+			chHeadR = (char*)Module.@new((uint)nSize * 2);
+			chFootL = (char*)Module.@new((uint)nSize * 2);
+			chFootC = (char*)Module.@new((uint)nSize * 2);
+			chFootR = (char*)Module.@new((uint)nSize * 2);
 			chHeadL[0] = '\0';		// ヘッダーの左寄
 			chHeadC[0] = '\0';
 			chHeadR[0] = '\0';
@@ -1247,14 +1247,14 @@ namespace XlsCrtR
 		{
 			// 文字列の変換(ANSI)
 			int nSize;
-			sbyte* ranptr;
+			sbyte* chFontName;
 			nSize = fontname.Length;
-			ranptr = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
-			StringToLPSTR(fontname, ranptr);
+			chFontName = (sbyte*)Module.@new((uint)(nSize * 2 + 1));
+			StringToLPSTR(fontname, chFontName);
 
-			height = Module.ExcelCtrlFontHeight(m_pExcelCtrl, ranptr, point);
+			height = Module.ExcelCtrlFontHeight(m_pExcelCtrl, chFontName, point);
 
-			Module.delete(ranptr);
+			Module.delete(chFontName);
 		}
 		unsafe public void DeleteFont(int hfont)
 		{
