@@ -604,10 +604,10 @@ namespace XlsReport
 			btnSave.Enabled  = m_XlsReport.ViewSaveEnable;
 			btnPrint.Enabled = m_XlsReport.ViewPrintEnable;
 			Point pt = btnSave.Location;
-			// Despite its name, nHeight is the horizontal gap between the save and print buttons:
+			// nGap is the horizontal gap between the save and print buttons:
 			// 78 − (2 + 74) = 2 pixels. The visible controls are placed again from left to right
 			// with this gap, so hidden buttons leave no holes.
-			int nHeight = (btnPrint.Location.X - (btnSave.Location.X + btnSave.Size.Width));
+			int nGap = (btnPrint.Location.X - (btnSave.Location.X + btnSave.Size.Width));
 			if( m_XlsReport.ViewSaveButtonHide == true )
 			{
 				btnSave.Hide();
@@ -615,7 +615,7 @@ namespace XlsReport
 			else
 			{
 				btnSave.Location = pt;
-				pt.X += btnSave.Width + nHeight;
+				pt.X += btnSave.Width + nGap;
 			}
 			if( m_XlsReport.ViewPrintButtonHide == true )
 			{
@@ -624,7 +624,7 @@ namespace XlsReport
 			else
 			{
 				btnPrint.Location = pt;
-				pt.X += btnPrint.Width + nHeight;
+				pt.X += btnPrint.Width + nGap;
 			}
 			if( m_XlsReport.ViewPrevButtonHide == true )
 			{
@@ -633,7 +633,7 @@ namespace XlsReport
 			else
 			{
 				btnPrev.Location = pt;
-				pt.X += btnPrev.Width + nHeight;
+				pt.X += btnPrev.Width + nGap;
 			}
 			if( m_XlsReport.ViewNextButtonHide == true )
 			{
@@ -642,12 +642,12 @@ namespace XlsReport
 			else
 			{
 				btnNext.Location = pt;
-				pt.X += btnNext.Width + nHeight;
+				pt.X += btnNext.Width + nGap;
 			}
 			// The page box and the zoom combo box are always shown and take the next free
 			// position.
 			textPage.Location = pt;
-			pt.X += textPage.Width + nHeight;
+			pt.X += textPage.Width + nGap;
 			if( m_XlsReport.ViewZoomButtonHide == true )
 			{
 				btnZoom.Hide();
@@ -656,12 +656,12 @@ namespace XlsReport
 			else
 			{
 				btnZoom.Location = pt;
-				pt.X += btnZoom.Width + nHeight;
+				pt.X += btnZoom.Width + nGap;
 				btnZoom2.Location = pt;
-				pt.X += btnZoom2.Width + nHeight;
+				pt.X += btnZoom2.Width + nGap;
 			}
 			cbxZoom.Location = pt;
-			pt.X += cbxZoom.Width + nHeight;
+			pt.X += cbxZoom.Width + nGap;
 			if( m_XlsReport.ViewCloseButtonHide == true )
 			{
 				btnClose.Hide();
