@@ -707,13 +707,13 @@ namespace XlsReport
 			switch( nIndex )
 			{
 			case 0:
-				SetZoom(-1);	// 全体表示
+				SetZoom((int)xlViewZoom.xzPageFit);	// 全体表示
 				break;
 			case 1:
-				SetZoom(-2);	// 横にあわせる
+				SetZoom((int)xlViewZoom.xzWidthFit);	// 横にあわせる
 				break;
 			case 2:
-				SetZoom(-3);	// 縦にあわせる
+				SetZoom((int)xlViewZoom.xzHeightFit);	// 縦にあわせる
 				break;
 			case 3:
 				SetZoom(50);	// 50%
