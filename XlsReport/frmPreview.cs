@@ -861,9 +861,7 @@ namespace XlsReport
 				m_nPage = nPage;
 				m_panelSheetName.Text = m_XlsView.GetSheetName();
 
-				string	strPage;
-				strPage = string.Format( "{0}/{1}", m_nPage, m_nAllPage );
-				textPage.Text = strPage;
+				textPage.Text = string.Format( "{0}/{1}", m_nPage, m_nAllPage );
 				m_panelPaperSize.Text = m_XlsView.GetPaperName();
 			}		
 		}
@@ -919,8 +917,7 @@ namespace XlsReport
 			}
 			else
 			{
-				string strZoom = string.Format("{0} %", nZoom);
-				cbxZoom.Text = strZoom;
+				cbxZoom.Text = string.Format("{0} %", nZoom);
 			}
 		}
 

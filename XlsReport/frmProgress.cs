@@ -138,8 +138,7 @@ namespace XlsReport
 			// lets any page up to the new maximum be accepted; for example, SetPage(10,3) shows
 			// the bar at 3 of 10 and the text "3/10".
 			progressStatus.Value=nNowPage;
-			string str=string.Format("{0}/{1}",nNowPage,nMaxPage);
-			lblPage.Text=str;
+			lblPage.Text=string.Format("{0}/{1}",nNowPage,nMaxPage);
 		}
 
 		/// <summary>
