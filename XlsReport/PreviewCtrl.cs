@@ -55,7 +55,7 @@ namespace XlsReport
             int previousVValue = vScrollBar.Value;
             int previousHValue = hScrollBar.Value;           
 
-            // previeCtrl의 폭보다 인쇄영역이 작을 경우
+            // previewCtrl의 폭보다 인쇄영역이 작을 경우
             if (this.Width >= size.Width)
             {
                 hScrollBar.Value = 0;
