@@ -103,8 +103,7 @@ namespace XlsReport
 		{
 			get
 			{
-				object obj = m_XlsReport.XlsCrtR.Value;
-				return obj;
+				return m_XlsReport.XlsCrtR.Value;
 			}
 			set
 			{

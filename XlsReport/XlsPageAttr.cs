@@ -26,7 +26,7 @@ namespace XlsReport
 		{
 			// Enum values are cast to int for XlsCrtR, and -2 is always passed as the fourth
 			// argument.
-			m_XlsReport.XlsCrtR.SetPageMode2((int)nOrientation, nScale, (int)nPaperSize, (int)-2);
+			m_XlsReport.XlsCrtR.SetPageMode2((int)nOrientation, nScale, (int)nPaperSize, -2);
 			m_XlsReport.SetError(m_XlsReport.XlsCrtR.ErrorNo);
 
 		}

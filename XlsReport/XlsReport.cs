@@ -1795,10 +1795,10 @@ namespace XlsReport
 			// 位置を戻す
 			cx += 1;
 			cy += 1;
-			dblXOffset = (double)((double)nXOffset * 72.0 / 2540.0);
-			dblYOffset = (double)((double)nYOffset * 72.0 / 2540.0);
-			dblWidth = (double)((double)nWidth * 72.0 / 2540.0);
-			dblHeight = (double)((double)nHeight * 72.0 / 2540.0);
+			dblXOffset = (double)nXOffset * 72.0 / 2540.0;
+			dblYOffset = (double)nYOffset * 72.0 / 2540.0;
+			dblWidth = (double)nWidth * 72.0 / 2540.0;
+			dblHeight = (double)nHeight * 72.0 / 2540.0;
 
 			return true;
 		}
@@ -2084,9 +2084,9 @@ namespace XlsReport
 			vScrollBar.LargeChange = (Height - hScrollBar.Height < 0) ? 0 : Height - hScrollBar.Height;
 			hScrollBar.LargeChange = (Width - vScrollBar.Width < 0) ? 0 : Width - vScrollBar.Width;
 			if (vScrollBar.LargeChange != 0)
-				vScrollBar.SmallChange = (int)(vScrollBar.LargeChange / 4);
+				vScrollBar.SmallChange = vScrollBar.LargeChange / 4;
 			if (hScrollBar.LargeChange != 0)
-				hScrollBar.SmallChange = (int)(hScrollBar.LargeChange / 4);
+				hScrollBar.SmallChange = hScrollBar.LargeChange / 4;
 
 			if (vScrollBar.Value != 0 && nVPos > sz.Height && vScrollBar.Value > Height)
 				vScrollBar.Value -= Height;
@@ -2115,7 +2115,7 @@ namespace XlsReport
 			else
 			{
 				if (m_bPreView)
-					m_XlsView.Draw(e.Graphics, (int)(-hScrollBar.Value), (int)(-vScrollBar.Value));
+					m_XlsView.Draw(e.Graphics, -hScrollBar.Value, -vScrollBar.Value);
 			}
 		}
 
@@ -2132,8 +2132,7 @@ namespace XlsReport
 			if (m_nCtrlMode == xlCtrlMode.cmView)
 			{
 				m_XlsView.SetViewBounds(Bounds);
-				int xx = m_XlsView.GetZoom2();
-				m_XlsView.SetZoom(xx);
+				m_XlsView.SetZoom(m_XlsView.GetZoom2());
 			}
 
 			SetScrollInfo();
