@@ -44,7 +44,7 @@ namespace XlsReport
 		private XlsPrinter m_XlsPrinter;               // 印刷コレクション
 		internal frmProgress m_Progress;               // 進行状況フォーム
 		private string m_strFileName;                  // テンプレートファイル
-		private string m_strDumyOut;                   // 出力テンプレートファイル
+		private string m_strDummyOut;                  // 出力テンプレートファイル
 		private xlCtrlMode m_nCtrlMode;                // 動作モード 0:コントロール設定 1:プロパティ設定
 		private	bool m_bExcelMode;                     // Excelで印刷 TRUE:Excel FALSE:内蔵ビュワー
 		private bool m_bDoubleMode;                    // Excelで印刷時にDOUBLEモード FALSE:SINGLE TRUE:DOUBLE
@@ -128,7 +128,7 @@ namespace XlsReport
 
 			//
 			m_strFileName = "";
-			m_strDumyOut = "";
+			m_strDummyOut = "";
 
 			m_nCtrlMode = xlCtrlMode.cmView;		// プロパティモード
 			m_bExcelMode = false;					// 内蔵ビュワー
@@ -1193,11 +1193,11 @@ namespace XlsReport
 				return;
 			}
 
-			if (m_strDumyOut.Length != 0)
+			if (m_strDummyOut.Length != 0)
 			{
 				try
 				{
-					File.Copy(m_strDumyOut, strFileName, true);
+					File.Copy(m_strDummyOut, strFileName, true);
 				}
 				catch
 				{
@@ -1703,7 +1703,7 @@ namespace XlsReport
 		}
 
 		//--- 印刷ページ情報取得 ---
-		internal bool GetPrintPage(int nCount1, ref int nCount2,
+		internal bool GetPrintPage(int nFileNo, ref int nPageCounter,
 			ref int nStartNo, ref int nFrom, ref int nTo, 
 			ref int nCopies, int nTotal)
 		{
@@ -1718,32 +1718,32 @@ namespace XlsReport
 			nCopies = m_nCopies;
 
 			// ファイルのレンジに入っているか？
-			FileData fdTemp = (FileData)m_FileData[nCount1];
+			FileData fdTemp = (FileData)m_FileData[nFileNo];
 			bool bLookIn = false;
 			FromTo ft;
 			int nCnt;
 			// ページ判定
-			while(nCount2 <= nMaxPage)
+			while(nPageCounter <= nMaxPage)
 			{
 				// ファイルのページ数を超えたら終了
-				if (fdTemp.nRealPageCount + nTotal < nCount2)
+				if (fdTemp.nRealPageCount + nTotal < nPageCounter)
 					break;
 
 				ft = new FromTo(m_strPageNo);
-				if (ft.Check(nCount2))
+				if (ft.Check(nPageCounter))
 				{
 					bLookIn = true;
 					break;
 				}
 				
-				nCount2++;
+				nPageCounter++;
 			}
 
 			// 処理範囲のページが見つかった場合の処理
 			if(bLookIn)
 			{
 				// ファイルのページ数（ブレイクの回数）
-				nCnt = nCount2;
+				nCnt = nPageCounter;
 				nCnt -= nTotal;			// 一つ前のページまでの総ページ数を引く
 
 				// これではシートの中でのページ数
@@ -1765,7 +1765,7 @@ namespace XlsReport
 				}
 				
 				// 視野内での順次開始ページ
-				nStartNo = nCount2 - nFrom + 1;
+				nStartNo = nPageCounter - nFrom + 1;
 
 				// ファイル内の印刷開始ページ
 				nTo = nFrom;
@@ -1842,20 +1842,20 @@ namespace XlsReport
 		private void GetWorkFile(bool bDelete)
 		{
 			// ワーキングファイル削除
-			if (m_strDumyOut.Length != 0)
+			if (m_strDummyOut.Length != 0)
 			{
 				try
 				{
-					File.Delete(m_strDumyOut);
+					File.Delete(m_strDummyOut);
 				}
 				catch
 				{
 				}
 			}
-			m_strDumyOut = "";
+			m_strDummyOut = "";
 
 			if (bDelete)
-				m_strDumyOut = Path.GetTempFileName();
+				m_strDummyOut = Path.GetTempFileName();
 		}
 
 		//--- レポートクリア ---
@@ -1886,7 +1886,7 @@ namespace XlsReport
 				GetWorkFile(true);
 				try
 				{
-					File.Delete(m_strDumyOut);
+					File.Delete(m_strDummyOut);
 				}
 				catch
 				{
@@ -1904,7 +1904,7 @@ namespace XlsReport
 				for (int i = 0; i < m_nFileCount; i++)
 				{
 					FileData fd = (FileData)m_FileData[i];
-					m_XlsView.SetData(m_strDumyOut, fd.strSheetName, i, fd.strPage);
+					m_XlsView.SetData(m_strDummyOut, fd.strSheetName, i, fd.strPage);
 				}
 				m_XlsView.TermData();
 
@@ -1979,7 +1979,7 @@ namespace XlsReport
 				XlsSave xlsSave = new XlsSave(this);
 				if (xlsSave.StartExcel())
 				{
-					nRetc = xlsSave.SaveFile(m_strDumyOut, nVersion);
+					nRetc = xlsSave.SaveFile(m_strDummyOut, nVersion);
 					xlsSave.ReleaseExcel();
 					xlsSave = null;					// 保存クラス削除
 					System.GC.Collect();
@@ -2208,37 +2208,37 @@ namespace XlsReport
 			Rectangle hbarrect = new Rectangle(hScrollBar.Location.X, hScrollBar.Location.Y, hScrollBar.Size.Width, hScrollBar.Size.Height);
 
 			ScrollBar sb;
-			int nWidth;
+			int nViewSize;
 
 			if (vbarrect.Contains(e.X, e.Y) && m_bVScroll)
 			{
 				sb = vScrollBar;
-				nWidth = Height - hScrollBar.Height;
+				nViewSize = Height - hScrollBar.Height;
 			}
 			else if (hbarrect.Contains(e.X, e.Y) && m_bHScroll)
 			{
 				sb = hScrollBar;
-				nWidth = Width - vScrollBar.Width;
+				nViewSize = Width - vScrollBar.Width;
 			}
 			else
 			{
 				if (m_bVScroll)
 				{
 					sb = vScrollBar;
-					nWidth = Height - hScrollBar.Height;
+					nViewSize = Height - hScrollBar.Height;
 				}
 				else
 				{
 					sb = hScrollBar;
-					nWidth = Width - vScrollBar.Width;
+					nViewSize = Width - vScrollBar.Width;
 				}
 			}
 
 			// スクロールする
 			if (e.Delta < 0)
 			{
-				if (sb.Value + sb.SmallChange > (sb.Maximum - nWidth) + 1)
-					sb.Value = (sb.Maximum - nWidth) + 1;
+				if (sb.Value + sb.SmallChange > (sb.Maximum - nViewSize) + 1)
+					sb.Value = (sb.Maximum - nViewSize) + 1;
 				else
 					sb.Value += sb.SmallChange * 1;
 			}
