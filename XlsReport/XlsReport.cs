@@ -873,7 +873,7 @@ namespace XlsReport
 		//--- PageStart ---
 		internal void PageStart(int nRowNo, int nRowCount)
 		{
-			if(m_bUseStartNext) return;	// StarttNext使用時はOutファンクションは使えない
+			if(m_bUseStartNext) return;	// StartNext使用時はOutファンクションは使えない
 
 			// 行の計算
 			m_nStartRow = nRowNo - 1;

@@ -43,7 +43,7 @@ namespace XlsReport {
 		pgFile = 2}
 
 	/// <summary>
-	/// Error code returned from XlsRepoert class property ErrorNo
+	/// Error code returned from XlsReport class property ErrorNo
 	/// </summary>
 	public enum xlErrorNo{
 		/// <summary>No error</summary>
