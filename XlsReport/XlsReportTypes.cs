@@ -100,7 +100,7 @@ namespace XlsReport {
 		errOther = 50,
 		/// <summary>Excel function is not supported</summary>
 		errFunction = 100,
-		/// <summary>Function is not worked sinch other XLS file is opened</summary>
+		/// <summary>Function is not worked since other XLS file is opened</summary>
 		errDupOpen = 200,
 		/// <summary>File is not XLS format</summary>
 		errNotExcel = 202,
@@ -132,19 +132,19 @@ namespace XlsReport {
 		errFileType,
 		/// <summary>Error of using PrintZoom() property</summary>
 		errNowPrint,
-		/// <summary>Print is already opend</summary>
+		/// <summary>Print is already opened</summary>
 		errPrintStart,
-		/// <summary>Print is not opend</summary>
+		/// <summary>Print is not opened</summary>
 		errPrintEnd,
 		/// <summary>Next sheet or zoom is received while printing is already opened</summary>
 		errStartNext,
 		/// <summary>Received a message while processing a message is going</summary>
 		errInStartNext,
-		/// <summary>Invalid version or No permited in license mode</summary>
+		/// <summary>Invalid version or No permitted in license mode</summary>
 		errVersion,
 		/// <summary>Save stream is opened or you try Paste()</summary>
 		errSaveStream,
-		/// <summary>Coud not delete file at SaveAbort()</summary>
+		/// <summary>Could not delete file at SaveAbort()</summary>
 		errSaveDelete,
 		/// <summary>InternalPaint()/SaveGraphic() is cancelled</summary>
 		errCancel,
@@ -190,7 +190,7 @@ namespace XlsReport {
 	public enum xlViewZoom{
 		/// <summary>Whole sheet</summary>
 		xzPageFit = -1,
-		/// <summary>Witdh adjust</summary>
+		/// <summary>Width adjust</summary>
 		xzWidthFit = -2,
 		/// <summary>Height adjust</summary>
 		xzHeightFit = -3}
