@@ -1774,7 +1774,7 @@ namespace XlsReport
 		}
 
 		//--- クリップボード ---
-		internal bool SetClipboard(int x, int y, ref int cx, ref int cy, 
+		internal bool SetClipboard(int nFile, int nItem, ref int nCol, ref int nRow, 
 			ref double dblXOffset, ref double dblYOffset,
 			ref double dblWidth, ref double dblHeight, ref bool bDraw)
 		{
@@ -1784,8 +1784,8 @@ namespace XlsReport
 			int nHeight = 0;
 
 
-			// ページ取得（xは行、yは列）
-			Metafile mf = m_XlsView.GetCanvasMeta(x, y, ref cx, ref cy,
+			// ページ取得（nFileはファイル、nItemは図の番号）
+			Metafile mf = m_XlsView.GetCanvasMeta(nFile, nItem, ref nCol, ref nRow,
 				ref nXOffset, ref nYOffset, ref nWidth, ref nHeight, ref bDraw);
 			if(mf == null) return false;
 
@@ -1793,8 +1793,8 @@ namespace XlsReport
 			m_XlsCrtR.SetClipboard(Handle, mf);
 
 			// 位置を戻す
-			cx += 1;
-			cy += 1;
+			nCol += 1;
+			nRow += 1;
 			dblXOffset = (double)nXOffset * 72.0 / 2540.0;
 			dblYOffset = (double)nYOffset * 72.0 / 2540.0;
 			dblWidth = (double)nWidth * 72.0 / 2540.0;
