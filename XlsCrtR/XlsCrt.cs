@@ -937,7 +937,7 @@ namespace XlsCrtR
 			return this;
 		}
 
-		// 座標で指定
+		// セル名で指定
 		public XlsCrt get_Cell(String cell)
 		{
 			return get_Cell(cell, 0, 0);

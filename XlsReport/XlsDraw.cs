@@ -2071,7 +2071,7 @@ namespace XlsReport
 		}
 
 		/// <summary>
-		/// CnvValue
+		/// ConvertValue
 		/// </summary>
 		/// <param name="nValue">value to convert</param>
 		/// <returns>converted value</returns>
@@ -2082,7 +2082,7 @@ namespace XlsReport
 		}
 
 		/// <summary>
-		/// CreatePattern
+		/// GetPattern
 		/// </summary>
 		/// <param name="shPattern">index to pattern</param>
 		/// <param name="shforecolor">index to  for color for foreground</param>

@@ -14,7 +14,7 @@ namespace XlsReport {
 		pcVert}
 
 	/// <summary>
-	/// Direction direction to follow when shifting pages
+	/// Direction to follow when shifting pages
 	/// </summary>
 	public enum xlPageOrder{
 		/// <summary>Right to Left, Up to Down</summary>
